@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace SubjectNerd.Utilities
+{
+	public class EditScriptableAttribute : PropertyAttribute
+	{
+		public EditScriptableAttribute()
+		{
+		}
+	}
+}
