@@ -49,7 +49,7 @@ public class BuildLevelUpMissionObserver : MonoBehaviour {
             List<RoomSaveData.RoomData> roomDatas = RoomSaveData.Instance.getRoomDatas(floor + 1);
             for(int j = 0; j < roomDatas.Count; j++){
                 // NORMAL, BIG_HOUSE and CELEB_HOUSE rooms never count towards these missions.
-                if(roomDatas[j].Kind == ConstData.ROOM_KIND.NORMAL ||
+                if(roomDatas[j].Kind == ConstData.ROOM_KIND.NORMAL_HOUSE ||
                    roomDatas[j].Kind == ConstData.ROOM_KIND.BIG_HOUSE ||
                     roomDatas[j].Kind == ConstData.ROOM_KIND.CELEB_HOUSE){
                     continue;

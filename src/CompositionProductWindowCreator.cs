@@ -78,7 +78,7 @@ public class CompositionProductWindowCreator :BaseProductWindowCreator {
                     continue;
                 }
 
-                if(data.ToolKind != (ConstData.TOOL_KIND)i) {
+                if(data.ToolKind != (ToolStats.ToolStatsKind)i) {
                     continue;
                 }
 
@@ -107,7 +107,7 @@ public class CompositionProductWindowCreator :BaseProductWindowCreator {
 
         SaleProductToggleButton saleProduct = panel.GetComponent<SaleProductToggleButton>();
         saleProduct.ProductData = compData.CompositionObject.gameObject;
-        saleProduct.TempData = _productInfo.TempData;
+        saleProduct.TempData = (ProductTempData)_productInfo.TempData;
         saleProduct.Owner = _productInfo.OwnerSerif;
         saleProduct.ProductKind = _productInfo.ItemKind;
 

@@ -79,7 +79,7 @@ public class MansionEnterWindowChanger : MonoBehaviour {
     }
 
     private bool isHouse(ConstData.ROOM_KIND kind) {
-        if(kind == ConstData.ROOM_KIND.HOUSE || kind == ConstData.ROOM_KIND.BIG_HOUSE || kind == ConstData.ROOM_KIND.CELEB_HOUSE) {
+        if(kind == ConstData.ROOM_KIND.NORMAL_HOUSE || kind == ConstData.ROOM_KIND.BIG_HOUSE || kind == ConstData.ROOM_KIND.CELEB_HOUSE) {
             return true;
         }
 

@@ -12,7 +12,7 @@ public class MansionMenuButton : BaseButton
     private void Awake()
     {
         // The button only reacts while the mansion is in its start state.
-        addEnableState(State.STATE_KIND.MANSION_START);
+        addEnableState((int)State.STATE_KIND.MANSION_START);
     }
 
     /// <summary>

@@ -21,7 +21,7 @@ public class MansionMenuCloseArea : BaseButton {
 
     private void Awake()
     {
-        addEnableState(State.STATE_KIND.MANSION_MENU);
+        addEnableState((int)State.STATE_KIND.MANSION_MENU);
     }
 
     /// <summary>

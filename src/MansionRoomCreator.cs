@@ -93,7 +93,7 @@ public class MansionRoomCreator : MonoBehaviour {
 			roomObj = _pawnRoomList[level-1];
 		}else if(kind == ConstData.ROOM_KIND.SMITH){
 			roomObj = _smithRoomList[level-1];
-		}else if(kind == ConstData.ROOM_KIND.HOUSE){
+		}else if(kind == ConstData.ROOM_KIND.NORMAL_HOUSE){
 			roomObj = _houseRoomList[level-1];
 		}else if(kind == ConstData.ROOM_KIND.BIG_HOUSE){
 			roomObj = _bigHouseRoomList[level-1];
@@ -184,7 +184,7 @@ public class MansionRoomCreator : MonoBehaviour {
 	}
 	private void addHouseData(GameObject shop,ConstData.ROOM_KIND kind,int floor,int number){
 		// Only house kinds earn coins. Other rooms return here.
-		if(kind != ConstData.ROOM_KIND.HOUSE && kind != ConstData.ROOM_KIND.BIG_HOUSE && kind != ConstData.ROOM_KIND.CELEB_HOUSE)return;
+		if(kind != ConstData.ROOM_KIND.NORMAL_HOUSE && kind != ConstData.ROOM_KIND.BIG_HOUSE && kind != ConstData.ROOM_KIND.CELEB_HOUSE)return;
 		MansionEnterCoinTime enterTime = _enterObjectList[8].transform.Find("TimeText").gameObject.GetComponent<MansionEnterCoinTime>();
 		MissionClear clear = _enterObjectList[11].GetComponent<MissionClear>();
 		RoomSaveData.RoomData data = RoomSaveData.Instance.searchRoomData(floor,number);

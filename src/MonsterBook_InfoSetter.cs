@@ -21,16 +21,16 @@ public class MonsterBook_InfoSetter : MonoBehaviour
 		// Elements without a case leave the text as it was in the prefab.
 		switch(SM._elementType_Defence)
 		{
-		case MonsterStats.ELEMENT_ARRIBUTE.NORMAL:
+		case MonsterStats.ElementType.NORMAL:
 			_weakElement.text = "弱点：なし";
 			break;
-		case MonsterStats.ELEMENT_ARRIBUTE.WATER:
+		case MonsterStats.ElementType.WATER:
 			_weakElement.text = "弱点：水";
 			break;
-		case MonsterStats.ELEMENT_ARRIBUTE.WOOD:
+		case MonsterStats.ElementType.WOOD:
 			_weakElement.text = "弱点：木";
 			break;
-		case MonsterStats.ELEMENT_ARRIBUTE.FIRE:
+		case MonsterStats.ElementType.FIRE:
 			_weakElement.text = "弱点：火";
 			break;
 		}

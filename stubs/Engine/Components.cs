@@ -161,3 +161,13 @@ namespace UnityEngine
         };
     }
 }
+
+namespace UnityEngine
+{
+    /// <summary>The listener's master volume: 0 silences every source.</summary>
+    public static class AudioListener
+    {
+        public static float volume { get; set; } = 1f;
+        public static bool pause { get; set; }
+    }
+}

@@ -19,6 +19,10 @@ namespace UnityEngine
         static readonly Dictionary<string, Action> _sceneBuilders = new Dictionary<string, Action>();
         static readonly Dictionary<(Type, string, int), MethodInfo> _methodCache = new Dictionary<(Type, string, int), MethodInfo>();
         static string _pendingScene;
+        static readonly List<Action> _nextFrame = new List<Action>();
+
+        /// <summary>Runs the action on the main thread at the next frame, as a plug-in's callback arrives.</summary>
+        public static void NextFrame(Action action) => _nextFrame.Add(action);
 
         /// <summary>Seconds each frame lasts when the host runs frames.</summary>
         public static float FrameTime = 1f / 60f;
@@ -34,7 +38,7 @@ namespace UnityEngine
         public static void Reset(string dataPath = null)
         {
             _objects.Clear(); _registered.Clear(); _startQueue.Clear(); _destroyQueue.Clear(); _timedDestroys.Clear();
-            _invokes.Clear(); _sceneBuilders.Clear(); _pendingScene = null; Log.Clear();
+            _invokes.Clear(); _sceneBuilders.Clear(); _nextFrame.Clear(); _pendingScene = null; Log.Clear();
             Time.Reset();
             Input.Reset();
             Resources.Reset();
@@ -45,6 +49,7 @@ namespace UnityEngine
             Camera.ResetMain();
             UnityEngine.EventSystems.EventSystem.current = null;
             Random.InitState(0);
+            AudioListener.volume = 1f;
         }
 
         /// <summary>Builds prefabs and assets: objects made inside are not in the scene (no Awake, no Update) until
@@ -79,6 +84,9 @@ namespace UnityEngine
         {
             Time.Advance(FrameTime);
             RunStarts();
+            var callbacks = _nextFrame.ToList();
+            _nextFrame.Clear();
+            foreach (var a in callbacks) a();
             foreach (var b in Live()) if (b._started && b.isActiveAndEnabled) Message(b, "Update");
             RunInvokes();
             foreach (var co in AllCoroutines()) co.Tick(Coroutine.Phase.Update);
