@@ -43,6 +43,7 @@ namespace UnityEngine
             var rt = new RectTransform();
             _components[_components.IndexOf(_transform)] = rt;
             rt._gameObject = this;
+            rt.TakeOver(_transform);
             _transform = rt;
             return rt;
         }

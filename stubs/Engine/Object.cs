@@ -141,7 +141,7 @@ namespace UnityEngine
             for (; t != null && t != typeof(object) && t != typeof(Object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.Attributes.HasFlag(FieldAttributes.NotSerialized) || f.IsInitOnly && !f.IsDefined(typeof(SerializeField), true)) continue;
+                    if (f.IsNotSerialized || f.IsInitOnly && !f.IsDefined(typeof(SerializeField), true)) continue;
                     if (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) yield return f;
                 }
         }

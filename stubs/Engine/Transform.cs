@@ -54,6 +54,15 @@ namespace UnityEngine
             }
             gameObject.RefreshActive();
         }
+        /// <summary>Takes the place of the old transform in the hierarchy (a UI component turns it into a RectTransform).</summary>
+        internal void TakeOver(Transform old)
+        {
+            CopyLocal(old);
+            _parent = old._parent;
+            if (_parent != null) _parent._children[_parent._children.IndexOf(old)] = this;
+            foreach (var c in old._children) { c._parent = this; _children.Add(c); }
+            old._children.Clear();
+        }
         internal void SetParentRaw(Transform p)
         {
             _parent?._children.Remove(this);
