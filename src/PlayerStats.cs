@@ -74,6 +74,10 @@ public class PlayerStats : MonoBehaviour
 
     public void UpdateStats(Scene sceneBefore, Scene sceneAfter)
     {
+        //最大HPと現在HPの更新
+        PLAYER_MAX_HP = PLAYER_START_HP + (PlayerPrefs.GetInt(DataKey.DATAKEY_INT_PLAYER_RANK) * 5);
+        PLAYER_CURRENT_HP = Mathf.Clamp(PLAYER_CURRENT_HP, 0, PLAYER_MAX_HP);
+        PlayerPrefs.SetInt(DataKey.DATAKEY_INT_PLAYER_HP, PLAYER_CURRENT_HP);
 
         //HPバーの表示更新
         _playerHPGauge.fillAmount = (float)PLAYER_CURRENT_HP / (float)PLAYER_MAX_HP;
@@ -91,11 +95,6 @@ public class PlayerStats : MonoBehaviour
         _playerHPNum.text = PLAYER_CURRENT_HP.ToString() + " / " + PLAYER_MAX_HP.ToString();
         _playerRankNum.text = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_PLAYER_RANK).ToString();
         _playerCoinNum.text = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_PLAYER_COIN).ToString();
-
-        //最大HPと現在HPの更新
-        PLAYER_MAX_HP = PLAYER_START_HP + (PlayerPrefs.GetInt(DataKey.DATAKEY_INT_PLAYER_RANK) * 5);
-        PLAYER_CURRENT_HP = Mathf.Clamp(PLAYER_CURRENT_HP, 0, PLAYER_MAX_HP);
-        PlayerPrefs.SetInt(DataKey.DATAKEY_INT_PLAYER_HP, PLAYER_CURRENT_HP);
 
         //Canvasを表示するかどうか
         if (sceneAfter.name == "MonsterBook_SelectDungeon" || sceneAfter.name == "CreditScene")
@@ -146,7 +145,6 @@ public class PlayerStats : MonoBehaviour
         Debug.Log(TimeTool.getTimeProgress() + "秒の時間経過により" + _healCount + "回復");
         Debug.Log("次の回復まで" + _healTimeCount + "秒");
         PLAYER_CURRENT_HP += _healCount;
-        PLAYER_CURRENT_HP = Mathf.Clamp(PLAYER_CURRENT_HP, 0, PLAYER_MAX_HP);
 
         UpdateStats(SceneManager.GetActiveScene(), SceneManager.GetActiveScene());
         // Seconds until full: the intervals for the missing points, minus the part of the current
