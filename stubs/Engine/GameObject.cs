@@ -85,29 +85,40 @@ namespace UnityEngine
             return p == null ? Engine.IsRegistered(this) : p.gameObject._activeInHierarchy;
         }
 
-        /// <summary>Brings activeInHierarchy up to date for this object and its children, raising the messages.</summary>
+        /// <summary>Brings activeInHierarchy up to date for this object and its children, raising the messages. As in
+        /// Unity, the whole hierarchy is marked first, so a parent's Awake/OnEnable already sees its children active.</summary>
         internal void RefreshActive()
         {
-            bool now = ComputeActive();
-            if (now != _activeInHierarchy)
+            var changed = new List<GameObject>();
+            MarkActive(changed);
+            foreach (var go in changed)
             {
-                _activeInHierarchy = now;
-                if (now)
+                if (go._activeInHierarchy)
                 {
-                    foreach (var c in _components.ToList())
+                    foreach (var c in go._components.ToList())
                     {
-                        if (!_activeInHierarchy) break;
+                        if (!go._activeInHierarchy) break;
                         if (c is Behaviour b) b.Activate();
                     }
                 }
                 else
                 {
-                    foreach (var c in _components.ToList())
+                    foreach (var c in go._components.ToList())
                         if (c is Behaviour b) b.Deactivate();
                 }
             }
+        }
+
+        void MarkActive(List<GameObject> changed)
+        {
+            bool now = ComputeActive();
+            if (now != _activeInHierarchy)
+            {
+                _activeInHierarchy = now;
+                changed.Add(this);
+            }
             foreach (var child in transform._children.ToList())
-                child.gameObject.RefreshActive();
+                child.gameObject.MarkActive(changed);
         }
 
         // ---- components ----
