@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>What the game's scenes hold for the player, built with the game's own components: the HUD canvas
-/// (PlayerStats), item prefabs in an ItemList, the four bag assets with the BagHandler and BagDataLoad, and the
+/// (PlayerStats, built by the example's PlayerHud), item prefabs in an ItemList, the four bag assets with the BagHandler and BagDataLoad, and the
 /// bag screen.</summary>
 public static class PlayerScene
 {
@@ -22,32 +22,9 @@ public static class PlayerScene
             }
     }
 
-    // ---- the HUD ----
-    public class Hud
-    {
-        public PlayerStats Stats;
-        public Canvas Canvas;
-        public Image Gauge;
-        public Text Hp, HealTime, Rank, Coin;
-    }
-
-    /// <summary>The HUD canvas of the first scene; PlayerStats' Start runs at the next frame.</summary>
-    public static Hud BuildHud()
-    {
-        var go = new GameObject("PlayerStatsCanvas");
-        var h = new Hud
-        {
-            Canvas = go.AddComponent<Canvas>(), Gauge = Child<Image>(go, "HPGauge"), Hp = Child<Text>(go, "HPNum"),
-            HealTime = Child<Text>(go, "HealTime"), Rank = Child<Text>(go, "RankNum"), Coin = Child<Text>(go, "CoinNum"),
-        };
-        h.Stats = go.AddComponent<PlayerStats>();
-        h.Stats._playerHPGauge = h.Gauge;
-        h.Stats._playerHPNum = h.Hp;
-        h.Stats._playerHealTime = h.HealTime;
-        h.Stats._playerRankNum = h.Rank;
-        h.Stats._playerCoinNum = h.Coin;
-        return h;
-    }
+    /// <summary>The HUD canvas of the first scene (PlayerStats with its gauge and texts), as the example builds it;
+    /// PlayerStats' Start runs at the next frame.</summary>
+    public static PlayerHud BuildHud() => PlayerHud.Build();
 
     public static T Child<T>(GameObject parent, string name) where T : Component
     {
