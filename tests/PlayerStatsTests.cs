@@ -40,10 +40,12 @@ public class PlayerStatsTests : GameTest
             Assert.Equal(Color.red, hud.Gauge.color);
             Engine.RunUntil(() => PlayerStats.PLAYER_CURRENT_HP == 9);
             Assert.Equal("00：30", hud.HealTime.text);
+            Assert.Equal(Color.red, hud.Gauge.color);
             Engine.RunSeconds(29);
             Assert.Equal("00：01", hud.HealTime.text);
             Engine.RunSeconds(1);
             Assert.Equal("10 / 30", hud.Hp.text);
+            Assert.Equal(Color.green, hud.Gauge.color);
         }
         finally { Engine.FrameTime = 1f / 60f; }
         Assert.Equal(10, PlayerPrefs.GetInt(DataKey.DATAKEY_INT_PLAYER_HP));

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>What the game's scenes hold for the player, built with the game's own components: the HUD canvas
-/// (PlayerStats, built by the example's PlayerHud), item prefabs in an ItemList, the four bag assets with the BagHandler and BagDataLoad, and the
-/// bag screen.</summary>
+/// (PlayerStats, built by the example's PlayerHud), item prefabs in an ItemList, the four bag assets with the
+/// BagHandler and BagDataLoad, and the bag screen.</summary>
 public static class PlayerScene
 {
     /// <summary>PlayerStats' and the save classes' statics as a new process has them. GameTest.Restart drops the
