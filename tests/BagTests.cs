@@ -6,9 +6,7 @@ using Xunit;
 
 public class BagTests : GameTest
 {
-    public BagTests() => PlayerScene.FreshStatics();
 
-    new void Restart() { base.Restart(); PlayerScene.FreshStatics(); }
 
     string SaveFile(string name) => Path.Combine(Application.persistentDataPath, name + ".json");
 

@@ -5,7 +5,6 @@ using Xunit;
 
 public class DataToolsTests : GameTest
 {
-    public DataToolsTests() => PlayerScene.FreshStatics();
 
     [Fact]
     public void DeleteDataLeavesOnlyTheStartingPrefsNoSaveFilesEmptyBagsAndRankOneShown()

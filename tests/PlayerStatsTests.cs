@@ -4,9 +4,7 @@ using Xunit;
 
 public class PlayerStatsTests : GameTest
 {
-    public PlayerStatsTests() => PlayerScene.FreshStatics();
 
-    new void Restart() { base.Restart(); PlayerScene.FreshStatics(); }
 
     static void SavedPlayer(int hp, int rank, int coins, int secondsAway, int healCount)
     {
@@ -32,22 +30,18 @@ public class PlayerStatsTests : GameTest
 
         PlayerStats.PLAYER_CURRENT_HP = 8;
         Engine.FrameTime = 0.25f;
-        try
-        {
-            Engine.RunUntil(() => hud.HealTime.enabled);
-            Assert.Equal("00：29", hud.HealTime.text);
-            Assert.Equal("8 / 30", hud.Hp.text);
-            Assert.Equal(Color.red, hud.Gauge.color);
-            Engine.RunUntil(() => PlayerStats.PLAYER_CURRENT_HP == 9);
-            Assert.Equal("00：30", hud.HealTime.text);
-            Assert.Equal(Color.red, hud.Gauge.color);
-            Engine.RunSeconds(29);
-            Assert.Equal("00：01", hud.HealTime.text);
-            Engine.RunSeconds(1);
-            Assert.Equal("10 / 30", hud.Hp.text);
-            Assert.Equal(Color.green, hud.Gauge.color);
-        }
-        finally { Engine.FrameTime = 1f / 60f; }
+        Engine.RunUntil(() => hud.HealTime.enabled);
+        Assert.Equal("00：29", hud.HealTime.text);
+        Assert.Equal("8 / 30", hud.Hp.text);
+        Assert.Equal(Color.red, hud.Gauge.color);
+        Engine.RunUntil(() => PlayerStats.PLAYER_CURRENT_HP == 9);
+        Assert.Equal("00：30", hud.HealTime.text);
+        Assert.Equal(Color.red, hud.Gauge.color);
+        Engine.RunSeconds(29);
+        Assert.Equal("00：01", hud.HealTime.text);
+        Engine.RunSeconds(1);
+        Assert.Equal("10 / 30", hud.Hp.text);
+        Assert.Equal(Color.green, hud.Gauge.color);
         Assert.Equal(10, PlayerPrefs.GetInt(DataKey.DATAKEY_INT_PLAYER_HP));
         Assert.Empty(Errors());
     }

@@ -38,7 +38,7 @@ namespace UnityEngine
         public static void Reset(string dataPath = null)
         {
             _objects.Clear(); _registered.Clear(); _startQueue.Clear(); _destroyQueue.Clear(); _timedDestroys.Clear();
-            _invokes.Clear(); _sceneBuilders.Clear(); _nextFrame.Clear(); _pendingScene = null; Log.Clear();
+            _invokes.Clear(); _sceneBuilders.Clear(); _nextFrame.Clear(); FrameTime = 1f / 60f; _pendingScene = null; Log.Clear();
             Time.Reset();
             Input.Reset();
             Resources.Reset();

@@ -7,21 +7,6 @@ using UnityEngine.UI;
 /// BagHandler and BagDataLoad, and the bag screen.</summary>
 public static class PlayerScene
 {
-    /// <summary>PlayerStats' and the save classes' statics as a new process has them. GameTest.Restart drops the
-    /// singletons only, while numbers and strings (HP, max HP, the save classes' cached JSON text) would carry over.</summary>
-    public static void FreshStatics()
-    {
-        foreach (var t in typeof(PlayerStats).Assembly.GetTypes())
-            if ((t == typeof(PlayerStats) || t.IsSubclassOf(typeof(BaseSaveData))) && t.TypeInitializer != null)
-            {
-                var rerun = new System.Reflection.Emit.DynamicMethod("cctor", null, null, t, true);
-                var il = rerun.GetILGenerator();
-                il.Emit(System.Reflection.Emit.OpCodes.Call, t.TypeInitializer);
-                il.Emit(System.Reflection.Emit.OpCodes.Ret);
-                rerun.Invoke(null, null);
-            }
-    }
-
     /// <summary>The HUD canvas of the first scene (PlayerStats with its gauge and texts), as the example builds it;
     /// PlayerStats' Start runs at the next frame.</summary>
     public static PlayerHud BuildHud() => PlayerHud.Build();
