@@ -23,7 +23,7 @@ public class MonsterBook_MonsterButton : MonoBehaviour
 	}
 	
 	
-	void OpenMonsterInfo()
+	public void OpenMonsterInfo()
 	{
 		GameObject MonsterInfo = Instantiate(Resources.Load("Canvas_Monster_Info")) as GameObject;
 

@@ -50,6 +50,7 @@ namespace UnityEngine
             UnityEngine.EventSystems.EventSystem.current = null;
             Random.InitState(0);
             AudioListener.volume = 1f;
+            AndroidJavaObject.Calls.Clear();
         }
 
         /// <summary>Builds prefabs and assets: objects made inside are not in the scene (no Awake, no Update) until
