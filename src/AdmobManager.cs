@@ -63,6 +63,10 @@ public class AdmobManager : MonoBehaviour {
 			}
 
 
+			// Recomputed before the notification is registered, so it uses the current HP. Example:
+			// max 10, current 7, TIME_TO_HEAL 60, _healTimeCount 45 gives 3*60 - (60-45) = 165.
+			PlayerStats.HEAL_COMPLETE_TIME = (PlayerStats.PLAYER_MAX_HP - PlayerStats.PLAYER_CURRENT_HP) * (PlayerStats.TIME_TO_HEAL) - (PlayerStats.TIME_TO_HEAL - PlayerStats.InstancePlayerStats._healTimeCount);
+
 			//回復通知　
 			if (PlayerStats.HEAL_COMPLETE_TIME > 0)	//回復中じゃなかったら通知しない
 			{
@@ -74,11 +78,6 @@ public class AdmobManager : MonoBehaviour {
 			PlayerPrefs.Save();
 
 			Debug.Log("ポーズ時次の回復まで" + PlayerPrefs.GetInt("LastHealCount"));
-
-			// Runs after the notification is registered, so the notification uses the previous
-			// value. Example: max 10, current 7, TIME_TO_HEAL 60, _healTimeCount 45 gives 3*60 -
-			// (60-45) = 165.
-			PlayerStats.HEAL_COMPLETE_TIME = (PlayerStats.PLAYER_MAX_HP - PlayerStats.PLAYER_CURRENT_HP) * (PlayerStats.TIME_TO_HEAL) - (PlayerStats.TIME_TO_HEAL - PlayerStats.InstancePlayerStats._healTimeCount);
 
 			//アプリを終了
 			Application.Quit();

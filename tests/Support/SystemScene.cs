@@ -14,8 +14,8 @@ public static class SystemScene
     }
 
     /// <summary>A minimal HUD (PlayerStats on its canvas) over saved HP and rank, last played just now; statics as
-    /// a new process has them. (The full HUD builder is PlayerScene.BuildHud.)</summary>
-    public static PlayerStats Hud(int hp, int rank = 1)
+    /// a new process has them, the next point healed in nextHeal seconds. (The full HUD: PlayerScene.BuildHud.)</summary>
+    public static PlayerStats Hud(int hp, int rank = 1, int nextHeal = 30)
     {
         PlayerStats.PLAYER_MAX_HP = 25 + rank * 5;
         PlayerStats.TIME_TO_HEAL = 30;
@@ -23,7 +23,7 @@ public static class SystemScene
         PlayerPrefs.SetInt(DataKey.DATAKEY_INT_PLAYER_HP, hp);
         PlayerPrefs.SetInt(DataKey.DATAKEY_INT_PLAYER_RANK, rank);
         PlayerPrefs.SetInt("LastUnitTime", TimeTool.getNowUnixTime());
-        PlayerPrefs.SetInt("LastHealCount", 30);
+        PlayerPrefs.SetInt("LastHealCount", nextHeal);
         var go = new GameObject("PlayerStatsCanvas");
         go.AddComponent<Canvas>();
         var s = go.AddComponent<PlayerStats>();
