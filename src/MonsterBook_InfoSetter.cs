@@ -25,13 +25,13 @@ public class MonsterBook_InfoSetter : MonoBehaviour
 			_weakElement.text = "弱点：なし";
 			break;
 		case MonsterStats.ElementType.WATER:
-			_weakElement.text = "弱点：水";
-			break;
-		case MonsterStats.ElementType.WOOD:
 			_weakElement.text = "弱点：木";
 			break;
-		case MonsterStats.ElementType.FIRE:
+		case MonsterStats.ElementType.WOOD:
 			_weakElement.text = "弱点：火";
+			break;
+		case MonsterStats.ElementType.FIRE:
+			_weakElement.text = "弱点：水";
 			break;
 		}
 		_encountArea.text = "出現エリア ";

@@ -62,6 +62,9 @@ namespace UnityEngine
         public int layer { get; set; }
         public bool activeSelf => _activeSelf;
         public bool activeInHierarchy => _activeInHierarchy && !_destroyed;
+        /// <summary>Active for GetComponent(s)InChildren: a prefab asset's objects count by their own activeSelf, as
+        /// Unity searches a prefab (the search goes down the chain).</summary>
+        bool Searchable => _isAsset ? _activeSelf && !_destroyed : activeInHierarchy;
         public bool CompareTag(string t) => tag == t;
         public bool isStatic { get; set; }
 
@@ -137,7 +140,7 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
-            if (!includeInactive && !activeInHierarchy) return null;
+            if (!includeInactive && !Searchable) return null;
             var c = GetComponent(type);
             if (c != null) return c;
             foreach (var child in transform._children)
@@ -156,7 +159,7 @@ namespace UnityEngine
         }
         static void Collect<T>(GameObject go, bool inactive, List<T> list)
         {
-            if (!inactive && !go.activeInHierarchy) return;
+            if (!inactive && !go.Searchable) return;
             list.AddRange(go.GetComponents<T>());
             foreach (var child in go.transform._children) Collect(child.gameObject, inactive, list);
         }
