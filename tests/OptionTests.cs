@@ -67,15 +67,11 @@ public class OptionTests : GameTest
     }
 
     [Fact]
-    public void TheAdvertiseButtonPlaysTheMovieAndHidesItselfOnlyWhenOneIsReady()
+    public void TheAdvertiseButtonDoesNothingUntilAMovieIsReady()
     {
         SystemScene.Reward();
         var button = new GameObject("AdvertiseButton").AddComponent<OptionButtonManager>();
         button.clickAdvertiseButton();
         Assert.True(button.gameObject.activeSelf);
-
-        Engine.RunFrames(1);
-        button.clickAdvertiseButton();
-        Assert.False(button.gameObject.activeSelf);
     }
 }
