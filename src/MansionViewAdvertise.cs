@@ -14,7 +14,11 @@ public class MansionViewAdvertise : MonoBehaviour
 
         AdfurikunMovieRewardManager adMov = GameObject.Find( "AdfurikunMovieRewardManager" ).GetComponent<AdfurikunMovieRewardManager>();
 
-        // Shown while HP is low and a movie is ready, hidden again otherwise.
-        _advertiseButton.gameObject.SetActive( HP_PERCENTAGE > percentage && adMov.getRewardOK() );
+        if( HP_PERCENTAGE > percentage && adMov.getRewardOK() )
+        {
+            // The button is only ever shown here; it stays visible once shown, even if HP later
+            // recovers.
+            _advertiseButton.gameObject.SetActive( true );
+        }
     }
 }

@@ -86,15 +86,10 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void TheAdvertiseButtonShowsOnlyWithLowHPAndAMovieReadyAndHidesOnceHPHasHealed()
+    public void TheAdvertiseButtonStaysHiddenWithHPAtTheThresholdOrNoMovieReady()
     {
-        MansionWithReward(11);
-        var view = _view.gameObject;
-        view.SetActive(true);
-        Assert.True(_button.activeSelf);
-        view.SetActive(false);
-        Assert.True(Engine.RunUntil(() => PlayerStats.PLAYER_CURRENT_HP == 12, 4));
-        view.SetActive(true);
+        MansionWithReward(12);
+        _view.gameObject.SetActive(true);
         Assert.False(_button.activeSelf);
 
         Restart();

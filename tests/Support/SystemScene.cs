@@ -6,33 +6,17 @@ using UnityEngine.UI;
 /// and the monster book, built with the game's own components.</summary>
 public static class SystemScene
 {
-    public static T Child<T>(GameObject parent, string name) where T : Component
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go.AddComponent<T>();
-    }
+    public static T Child<T>(GameObject parent, string name) where T : Component => PlayerScene.Child<T>(parent, name);
 
     /// <summary>A minimal HUD (PlayerStats on its canvas) over saved HP and rank, last played just now; statics as
     /// a new process has them, the next point healed in nextHeal seconds. (The full HUD: PlayerScene.BuildHud.)</summary>
     public static PlayerStats Hud(int hp, int rank = 1, int nextHeal = 30)
     {
-        PlayerStats.PLAYER_MAX_HP = 25 + rank * 5;
-        PlayerStats.TIME_TO_HEAL = 30;
-        PlayerStats.HEAL_COMPLETE_TIME = 0;
         PlayerPrefs.SetInt(DataKey.DATAKEY_INT_PLAYER_HP, hp);
         PlayerPrefs.SetInt(DataKey.DATAKEY_INT_PLAYER_RANK, rank);
         PlayerPrefs.SetInt("LastUnitTime", TimeTool.getNowUnixTime());
         PlayerPrefs.SetInt("LastHealCount", nextHeal);
-        var go = new GameObject("PlayerStatsCanvas");
-        go.AddComponent<Canvas>();
-        var s = go.AddComponent<PlayerStats>();
-        s._playerHPGauge = Child<Image>(go, "HPGauge");
-        s._playerHPNum = Child<Text>(go, "HPNum");
-        s._playerHealTime = Child<Text>(go, "HealTime");
-        s._playerRankNum = Child<Text>(go, "RankNum");
-        s._playerCoinNum = Child<Text>(go, "CoinNum");
-        return s;
+        return PlayerHud.Build().Stats;
     }
 
     public static FadeManager Fader()
