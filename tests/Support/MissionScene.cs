@@ -1,0 +1,199 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>The main scene's mission, rank-up and tutorial parts: InitData, PlayerStats with its labels, the BGM and
+/// SE managers, the mission window (MissionCreator, the row prefab), the MissionClear helper object, MissionAllClear,
+/// BuildLevelUpMissionObserver, the rank-up window and GameTutorialManager with its six actors.</summary>
+public class MissionScene
+{
+    public MissionRankList Ranks;
+    public GameObject Window, AnimeParent, LastMessage, ClearObject, RankUpWindow, MissionLabel, BuildLabel;
+    public MissionTempData Temp;
+    public MissionClear Clear;
+    public MissionCloseButton Close;
+    public RankUp RankUp;
+    public Text RankText;
+    public AudioSource Bgm, Se;
+    public GameTutorialManager Tutorial;
+    public List<BaseTutorialActor> Actors = new List<BaseTutorialActor>();
+    public List<Button> MenuButtons = new List<Button>();
+    public Button BuildableClose, BuildHouse;
+    public FadeManager Fade;
+
+    public static T Ui<T>(string name, Transform parent = null) where T : Component
+    {
+        var go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent);
+        return go.AddComponent<T>();
+    }
+
+    public static T Mission<T>(BaseMissionData.MISSION_KIND kind, int max, ConstData.ROOM_KIND room = 0, int level = 0) where T : BaseMissionData
+    {
+        var m = ScriptableObject.CreateInstance<T>().Wire("_info", kind + " " + room).Wire("_missionKind", kind).Wire("_maxNum", max);
+        if (!(m is CollectMissionData)) m.Wire("_detailKind", room);
+        if (m is LevelUpMissionData) m.Wire("_targetLevel", level);
+        return m;
+    }
+
+    public static MissionRankList RankList(params BaseMissionData[][] ranks)
+    {
+        var rows = new List<MissionRankList.MissionListData>();
+        for (int i = 0; i < ranks.Length; i++)
+            rows.Add(new MissionRankList.MissionListData().Wire("_rank", i + 1).Wire("_missionList", ranks[i]));
+        return ScriptableObject.CreateInstance<MissionRankList>().Wire("_missionRankList", rows);
+    }
+
+    /// <summary>One rank group per entry, each holding that many empty BuildData assets.</summary>
+    public static BuildDataListScript BuildList(params int[] buildsPerRank)
+    {
+        var rows = new List<BuildDataListScript.BuildRankData>();
+        for (int i = 0; i < buildsPerRank.Length; i++)
+        {
+            var builds = new List<ScriptableObject>();
+            for (int j = 0; j < buildsPerRank[i]; j++) builds.Add(ScriptableObject.CreateInstance<BuildData>());
+            rows.Add(new BuildDataListScript.BuildRankData().Wire("_rank", i + 1).Wire("_buildList", builds));
+        }
+        return ScriptableObject.CreateInstance<BuildDataListScript>().Wire("_buildDataList", rows);
+    }
+
+    /// <summary>InitData, PlayerStats with its labels, BGMManager (playing) and SoundManager with the two clips.</summary>
+    public void BuildCommon()
+    {
+        new GameObject("InitData").AddComponent<InitData>();
+        var stats = new GameObject("PlayerStats");
+        stats.AddComponent<Canvas>();
+        var ps = stats.AddComponent<PlayerStats>();
+        ps._playerHPGauge = Ui<Image>("HPGauge", stats.transform);
+        ps._playerHPNum = Ui<Text>("HPNum", stats.transform);
+        ps._playerHealTime = Ui<Text>("HealTime", stats.transform);
+        ps._playerRankNum = Ui<Text>("RankNum", stats.transform);
+        ps._playerCoinNum = Ui<Text>("CoinNum", stats.transform);
+        Bgm = Ui<AudioSource>("BGMManager");
+        Bgm.clip = AudioClip.Create("bgm", 10);
+        Bgm.loop = true;
+        Bgm.Play();
+        Bgm.gameObject.AddComponent<BGMManager>().Wire("_audioSource", Bgm);
+        Se = Ui<AudioSource>("SEManager");
+        var se = Se.gameObject.AddComponent<SEManager>().Wire("_audioSource", Se)
+            .Wire("_clipList", new[] { AudioClip.Create("hanko", 1), AudioClip.Create("sound_rankup", 1) });
+        new GameObject("SoundManager").AddComponent<SoundManager>().Wire("_managerSE", se);
+        Fade = new GameObject("FadeManager").AddComponent<FadeManager>();
+    }
+
+    /// <summary>The mission parts, all built inactive: the test opens the window (SetActive) as the menu button does.
+    /// The MissionClear object is built active (its Awake runs), does its first check next frame and hides itself.</summary>
+    public static MissionScene Build(MissionRankList ranks, BuildDataListScript builds = null, MaterialBagList bag = null)
+    {
+        var s = new MissionScene { Ranks = ranks };
+        s.BuildCommon();
+        s.MissionLabel = new GameObject("MissionAttentionLabel");
+        s.BuildLabel = new GameObject("BuildAttentionLabel");
+
+        var row = Engine.Asset(() =>
+        {
+            var root = new GameObject("Mission");
+            var real = root.AddComponent<MissionRealData>();
+            var image = new GameObject("ClearImage");
+            image.transform.SetParent(root.transform);
+            image.SetActive(false);
+            var effect = image.AddComponent<EffectAnimation>().Wire("_animator", image.AddComponent<Animator>())
+                .Wire("_animeName", "Hanko").Wire("_enableStart", false).Wire("_destoryOK", false);
+            image.AddComponent<MissionClearImageAccessor>().Wire("_realData", real);
+            Ui<Text>("MissionText", root.transform);
+            Ui<Text>("MissionNumText", root.transform);
+            return root;
+        });
+
+        s.Window = new GameObject("MissionWindow");
+        s.Window.SetActive(false);
+        var parent = new GameObject("MissionParent");
+        parent.transform.SetParent(s.Window.transform);
+        s.AnimeParent = new GameObject("AnimeParent");
+        s.AnimeParent.transform.SetParent(s.Window.transform);
+        s.LastMessage = new GameObject("LastMessage");
+        s.LastMessage.transform.SetParent(s.Window.transform);
+        s.Temp = new GameObject("MissionTempData").AddComponent<MissionTempData>();
+        s.Window.AddComponent<VisibleGameObject>().Wire("_disableList", new[] { s.MissionLabel });
+        s.Window.AddComponent<MissionCreator>().Wire("_rankList", ranks).Wire("_missionPrefab", row)
+            .Wire("_missionParent", parent).Wire("_tempData", s.Temp).Wire("_lastMessage", s.LastMessage).Wire("_animeParent", s.AnimeParent);
+        var close = new GameObject("MissionCloseButton");
+        close.transform.SetParent(s.Window.transform);
+        close.AddComponent<VisibleGameObject>().Wire("_disableList", new[] { s.Window });
+        s.Close = close.AddComponent<MissionCloseButton>().Wire("_animeParent", s.AnimeParent);
+
+        s.ClearObject = new GameObject("MissionClear");
+        s.ClearObject.SetActive(false);
+        s.ClearObject.AddComponent<VisibleGameObject>().Wire("_disableList", new[] { s.ClearObject });
+        s.ClearObject.AddComponent<BuildMissionClear>();
+        s.ClearObject.AddComponent<CollectMissionClear>().Wire("_materialBag", bag);
+        s.ClearObject.AddComponent<LevelUpMissionClear>();
+        s.Clear = s.ClearObject.AddComponent<MissionClear>().Wire("_rankList", ranks).Wire("_missionWindow", s.Window)
+            .Wire("_tempData", s.Temp).Wire("_missionAttentionLabel", s.MissionLabel);
+
+        s.BuildTutorial();
+        s.RankUpWindow = new GameObject("RankUpWindow");
+        s.RankUpWindow.SetActive(false);
+        s.RankText = Ui<Text>("RankText", s.RankUpWindow.transform);
+        s.RankUp = s.RankUpWindow.AddComponent<RankUp>().Wire("_txtRank", s.RankText).Wire("_tutorialManager", s.Tutorial)
+            .Wire("_buildAttentionLabel", s.BuildLabel).Wire("_missionAttentionLabel", s.MissionLabel)
+            .Wire("_buildScriptable", builds ?? BuildList(1, 1, 0, 1));
+        new GameObject("MissionAllClear").AddComponent<MissionAllClear>().Wire("_missionClear", s.ClearObject)
+            .Wire("_missionWindow", s.Window).Wire("_rankUpWindow", s.RankUpWindow).Wire("_tempData", s.Temp);
+        s.ClearObject.SetActive(true);
+        return s;
+    }
+
+    /// <summary>GameTutorialManager with the menu buttons and the six actors [Welcome, Mission, Build, Dungeon, Return,
+    /// RankUp], each with two message objects (the Build actor with five, as its button states name steps 0..4).</summary>
+    public void BuildTutorial()
+    {
+        var menu = new GameObject("Menu");
+        foreach (var name in new[] { "MenuMissionButton", "MenuBuildButton", "MenuDungeonButton", "MenuBagButton" })
+            MenuButtons.Add(Ui<Button>(name, menu.transform));
+        BuildableClose = Ui<Button>("BuildableCloseButton");
+        BuildHouse = Ui<Button>("BuildHouseButton");
+        var go = new GameObject("GameTutorialManager");
+        go.SetActive(false);
+        AddActor<GameTutorialWelcomeActor>(2);
+        AddActor<GameTutorialMissionActor>(2);
+        AddActor<GameTutorialBuildActor>(5).Wire("_buildableCloseButton", BuildableClose).BuildHouseButton = BuildHouse;
+        AddActor<GameTutorialDungeonActor>(2);
+        AddActor<GameTutorialReturnActor>(2);
+        AddActor<GameTutorialRankUpActor>(2);
+        Tutorial = go.AddComponent<GameTutorialManager>().Wire("_menuButtonList", MenuButtons).Wire("_tutorialList", Actors);
+    }
+
+    T AddActor<T>(int messages) where T : BaseTutorialActor
+    {
+        var go = new GameObject(typeof(T).Name);
+        var list = new List<GameObject>();
+        for (int i = 0; i < messages; i++)
+        {
+            var m = new GameObject("Message" + i);
+            m.transform.SetParent(go.transform);
+            m.SetActive(false);
+            list.Add(m);
+        }
+        var actor = go.AddComponent<T>().Wire("_messageManagerList", list);
+        Actors.Add(actor);
+        return actor;
+    }
+
+    /// <summary>Taps through every message of the actor (the message buttons call nextTutorial).</summary>
+    public static void Finish(BaseTutorialActor actor)
+    {
+        while (!actor.FinishTutorial) actor.nextTutorial();
+    }
+
+    public GameObject Row(int i) => Temp.TempDataList[i];
+    public MissionSaveData.MissionData Data(int i) => Row(i).GetComponent<MissionRealData>().MissionData;
+    public string NumText(int i) => Row(i).transform.Find("MissionNumText").GetComponent<Text>().text;
+    public GameObject Stamp(int i) => Row(i).transform.Find("ClearImage")?.gameObject;
+
+    /// <summary>The stamp's clip has played out: its animation event.</summary>
+    public void EndStamps()
+    {
+        foreach (Transform t in AnimeParent.transform) t.GetComponent<EffectAnimation>().endEffectAnimation();
+    }
+}
