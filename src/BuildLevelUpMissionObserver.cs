@@ -31,7 +31,7 @@ public class BuildLevelUpMissionObserver : MonoBehaviour {
                 continue;
             }
             LevelUpMissionData levelUpMission = (LevelUpMissionData)mission;
-            int level = isClearLevelMission(levelUpMission.DetailKind,levelUpMission.TargetLevel);
+            int level = isClearLevelMission(levelUpMission.DetailKind,levelUpMission.TargetLevel,data.Num);
             if(level != -1){
                 _missionClear.gameObject.SetActive(true);
                 bool isEvolve = _missionClear.updateLevelUpClear(levelUpMission.DetailKind,level);
@@ -42,7 +42,7 @@ public class BuildLevelUpMissionObserver : MonoBehaviour {
         }
     }
     //部屋の種類を条件に目標のレベルを達成しているかの判定
-    private int isClearLevelMission(ConstData.ROOM_KIND roomKind,int level){
+    private int isClearLevelMission(ConstData.ROOM_KIND roomKind,int level,int counted){
         // Floors in save data are one-based, hence floor + 1.
         int floorCount = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_MANSION_FLOOR);
         for(int floor = 0; floor < floorCount; floor++){
@@ -54,7 +54,8 @@ public class BuildLevelUpMissionObserver : MonoBehaviour {
                     roomDatas[j].Kind == ConstData.ROOM_KIND.CELEB_HOUSE){
                     continue;
                 }
-                if(roomDatas[j].Kind == roomKind && roomDatas[j].Level >= level){
+                // Rooms already counted are passed over, so each room adds one only once.
+                if(roomDatas[j].Kind == roomKind && roomDatas[j].Level >= level && counted-- <= 0){
                     return roomDatas[j].Level;
                 }
             }

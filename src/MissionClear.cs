@@ -111,6 +111,7 @@ public class MissionClear : MonoBehaviour
     {
         MissionTempData temp = (MissionTempData)_tempData;
         var tempList = temp.TempDataList;
+        bool waitClear = false;
 
         for(int loop = 0; loop < tempList.Count; loop++)
         {
@@ -123,7 +124,8 @@ public class MissionClear : MonoBehaviour
             if (!clear && tempClear)
             {
                 missionClear(tempList[loop]);
-                return true;
+                waitClear = true;
+                continue;
             }
             else if (clear || tempClear)
             {
@@ -230,7 +232,7 @@ public class MissionClear : MonoBehaviour
                 }
             }
         }
-        return false;
+        return waitClear;
     }
 
     private void missionClear(GameObject prefab)
