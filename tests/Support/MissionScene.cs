@@ -205,4 +205,83 @@ public class MissionScene
     {
         foreach (Transform t in AnimeParent.transform) t.GetComponent<EffectAnimation>().endEffectAnimation();
     }
+
+    /// <summary>A material prefab and the material bag (with its ItemList) that holds it.</summary>
+    public static MaterialBagList MaterialBag(out GameObject material)
+    {
+        var m = material = Engine.Asset(() => new GameObject("Wood"));
+        m.AddComponent<MaterialStatus>().Wire("_name", "Wood");
+        var items = ScriptableObject.CreateInstance<ItemList>().Wire("_materialList", new[] { m });
+        return ScriptableObject.CreateInstance<MaterialBagList>().Wire("_itemList", items).Wire("_kind", BagList.ITEM_KIND.MATERIAL);
+    }
+
+    public static AchievementList.AchievementData Achievement(AchievementList.ACHIEVEMENT_KIND kind, int num, string detail = null,
+        AchievementList.PRESENT_KIND present = AchievementList.PRESENT_KIND.COIN, int presentNum = 100, GameObject presentObj = null) =>
+        new AchievementList.AchievementData().Wire("_discription", kind + " " + num + detail).Wire("_achieveKind", kind)
+            .Wire("_achieveDetailKind", detail).Wire("_achieveNum", num).Wire("_presentKind", present)
+            .Wire("_presentNum", presentNum).Wire("_presentObj", presentObj);
+}
+
+/// <summary>The achievement parts: the save creator, the clear updator with its assistant and labels, and the list
+/// window (AchievementCreator with its row prefab, emptied on close by WindowContentDelete) with the bag.</summary>
+public class AchievementScene
+{
+    public GameObject Window, Parent, Label, PresentWindow;
+    public Text PresentText;
+    public MaterialBagList Bag;
+
+    public static AchievementScene Build(AchievementList list, MaterialBagList bag)
+    {
+        var s = new AchievementScene { Bag = bag };
+        new MissionScene().BuildCommon();
+        new GameObject("AchievementSaveCreator").AddComponent<AchievementSaveCreator>().Wire("_achievementList", list);
+        s.Label = new GameObject("AttentionLabel");
+        var updator = new GameObject("AchievementClearUpdator");
+        updator.AddComponent<AchievementClearUpdator>().Wire("_achieveList", list)
+            .Wire("_astClearUpdate", updator.AddComponent<AchievementClearUpdateAssistant>()).Wire("_attentionLabelList", new[] { s.Label });
+        var sprites = new[] { Sprite.Create("Still"), Sprite.Create("Clear"), Sprite.Create("GetPresent") };
+        var row = Engine.Asset(() =>
+        {
+            var root = new GameObject("AchievementRow");
+            root.AddComponent<Image>();
+            var temp = root.AddComponent<AchievementTempData>();
+            var changer = root.AddComponent<AchieveImageChanger>().Wire("_changeImageList", sprites);
+            MissionScene.Ui<Text>("DescriptionText", root.transform);
+            MissionScene.Ui<Text>("PresentNameText", root.transform);
+            var off = new GameObject("ClearImageOff");
+            off.transform.SetParent(root.transform);
+            new GameObject("ClearImageOn").transform.SetParent(off.transform);
+            var present = MissionScene.Ui<Image>("PresentImage", root.transform);
+            var reserve = new GameObject("PresentReserveImage");
+            reserve.transform.SetParent(present.transform);
+            reserve.SetActive(false);
+            var line = MissionScene.Ui<Image>("LineImage", root.transform).gameObject.AddComponent<AchieveImageChanger>().Wire("_changeImageList", sprites);
+            var button = MissionScene.Ui<Button>("PresentButton", root.transform);
+            button.gameObject.SetActive(false);
+            button.gameObject.AddComponent<AchievementDataButton>().Wire("_tempData", temp)
+                .Wire("_changerList", new[] { changer, line }).Wire("_reservedImage", reserve);
+            return root;
+        });
+        var bagObject = new GameObject("BagHandler");
+        bagObject.AddComponent<EquipmentBagHandler>();
+        bagObject.AddComponent<MultipleBagHandler>();
+        var handler = bagObject.AddComponent<BagHandler>().Wire("_bagList", new BagList[] { null, null, null, bag });
+        s.Window = new GameObject("AchievementWindow");
+        s.Window.SetActive(false);
+        s.Parent = new GameObject("Content");
+        s.Parent.transform.SetParent(s.Window.transform);
+        s.Parent.AddComponent<WindowContentDelete>();
+        s.PresentWindow = new GameObject("PresentWindow");
+        s.PresentWindow.SetActive(false);
+        s.PresentText = MissionScene.Ui<Text>("PresentText", s.PresentWindow.transform);
+        var thumbs = new List<Sprite>();
+        foreach (var k in new[] { "Coin", "Weapon", "Armor", "Tool", "Material" }) thumbs.Add(Sprite.Create(k));
+        s.Window.AddComponent<AchievementCreator>().Wire("_achievementList", list).Wire("_prefab", row).Wire("_parent", s.Parent)
+            .Wire("_bagHandler", handler).Wire("_itemThumbnailList", thumbs).Wire("_presentWindow", s.PresentWindow).Wire("_presentText", s.PresentText);
+        return s;
+    }
+
+    public Transform Row(int i) => Parent.transform.GetChild(i);
+    public string Description(int i) => Row(i).Find("DescriptionText").GetComponent<Text>().text;
+    public AchievementDataButton Button(int i) => Row(i).Find("PresentButton").GetComponent<AchievementDataButton>();
 }
