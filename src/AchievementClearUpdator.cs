@@ -79,6 +79,7 @@ public class AchievementClearUpdator : MonoBehaviour
             if( isClear )
             {
                 sData.Clear = true;
+                AchievementSaveData.Instance.Save();
             }
         }
 

@@ -64,4 +64,34 @@ public class AchievementTests : GameTest
         Assert.Equal(3, s.Bag.getBag()[0].Num);
         Assert.Empty(Errors());
     }
+
+    [Fact]
+    public void EachKindHoldsFromItsOwnCounterAndADungeonByItsPlaceInTheList()
+    {
+        Build(MissionScene.Achievement(A.ENEMY_NUM, 10), MissionScene.Achievement(A.COMPOSITION, 5),
+            MissionScene.Achievement(A.DUNGEON, 1, "Abra"), MissionScene.Achievement(A.DUNGEON, 1, "Nuts"),
+            MissionScene.Achievement(A.DUNGEON, 1, "Nowhere"), MissionScene.Achievement(A.COIN, 101));
+        PlayerPrefs.SetInt(DataKey.DATAKEY_INT_ACHIEVE_ENEMY_NUM, 9);
+        PlayerPrefs.SetInt(DataKey.DATAKEY_INT_ACHIEVE_COMPOSITION_NUM, 5);
+        PlayerPrefs.SetInt("Dungeon4ReachedGoal", 1);
+        Engine.RunFrames(1);
+        var held = Enumerable.Range(0, 6).Select(i => AchievementSaveData.Instance.getAchievementData(i).Clear);
+        Assert.Equal(new[] { false, true, true, false, false, false }, held);
+    }
+
+    [Fact]
+    public void AClearedAchievementStaysClearAfterALaterStartWhenItsConditionNoLongerHolds()
+    {
+        Build();
+        PlayerStats.InstancePlayerStats.addCoin(900);
+        Engine.RunFrames(2);
+        PlayerStats.InstancePlayerStats.addCoin(-900);
+
+        Restart();
+        MissionScene.ForgetSaveTexts();
+        var s = Build();
+        Assert.Equal(3, AchievementSaveData.Instance.getAchievementCount());
+        Assert.True(AchievementSaveData.Instance.getAchievementData(1).Clear);
+        Assert.True(s.Label.activeSelf);
+    }
 }
