@@ -154,7 +154,7 @@ public class MissionScene
     }
 
     /// <summary>GameTutorialManager with the menu buttons and the six actors [Welcome, Mission, Build, Dungeon, Return,
-    /// RankUp], each with two message objects (the Build actor with five, as its button states name steps 0..4).</summary>
+    /// RankUp], each with two message objects (the Build actor with six, as its button states name steps 0..4 for the messages after them).</summary>
     public void BuildTutorial()
     {
         var menu = new GameObject("Menu");
@@ -166,7 +166,7 @@ public class MissionScene
         go.SetActive(false);
         AddActor<GameTutorialWelcomeActor>(2);
         AddActor<GameTutorialMissionActor>(2);
-        AddActor<GameTutorialBuildActor>(5).Wire("_buildableCloseButton", BuildableClose).BuildHouseButton = BuildHouse;
+        AddActor<GameTutorialBuildActor>(6).Wire("_buildableCloseButton", BuildableClose).BuildHouseButton = BuildHouse;
         AddActor<GameTutorialDungeonActor>(2);
         AddActor<GameTutorialReturnActor>(2);
         AddActor<GameTutorialRankUpActor>(2);
