@@ -285,3 +285,85 @@ public class AchievementScene
     public string Description(int i) => Row(i).Find("DescriptionText").GetComponent<Text>().text;
     public AchievementDataButton Button(int i) => Row(i).Find("PresentButton").GetComponent<AchievementDataButton>();
 }
+
+/// <summary>The rank-change window on the mission scene: two counter digits (ones first) with their buttons, the
+/// over check, the OK button, and a minimal mansion for it to rebuild: MansionFloorCreator with MansionRoomCreator,
+/// MansionDataKeeper, the top image as the floors' parent, and room prefabs whose level-up chain gives their max level.
+/// (MansionScene, the mansion helper's, builds the full mansion; these parts overlap it.)</summary>
+public class RankChangeScene
+{
+    public MissionScene Missions;
+    public Text Ones, Tens;
+    public RankChangeCounterButton OnesButton, TensButton;
+    public RankChangeOKButton Ok;
+    public GameObject Window, TopImage;
+
+    static GameObject Room<T>(string name, ConstData.ROOM_KIND kind, int width, GameObject next = null, bool accessor = true) where T : BaseMansionRoom
+    {
+        var room = new GameObject(name);
+        room.AddComponent<T>().Wire("_kind", kind).Wire("_width", width);
+        if (accessor) room.AddComponent<MansionLevelUpAccessor>().Wire("_levelUpRoomObject", next);
+        return room;
+    }
+
+    static BuildData Build(ConstData.ROOM_KIND kind, GameObject room) =>
+        ScriptableObject.CreateInstance<BuildData>().Wire("_detailKind", kind).Wire("_roomObject", room);
+
+    public static RankChangeScene Build(MissionRankList ranks, int buildLevel)
+    {
+        GameObject weapon1 = null, weapon2 = null, tool = null, armor = null, floor = null;
+        GameObject Empty(string n) => new GameObject(n);
+        var prefabs = Engine.Asset(() =>
+        {
+            weapon2 = Room<MansionWeaponRoom>("Weapon2", ConstData.ROOM_KIND.WEAPON, 1);
+            weapon1 = Room<MansionWeaponRoom>("Weapon1", ConstData.ROOM_KIND.WEAPON, 1, weapon2);
+            tool = Room<MansionToolRoom>("Tool1", ConstData.ROOM_KIND.TOOL, 2, accessor: false);
+            armor = Room<MansionArmorRoom>("Armor1", ConstData.ROOM_KIND.ARMOR, 1);
+            floor = Room<MansionFloor>("Floor", ConstData.ROOM_KIND.FLOOR, 0, accessor: false);
+            floor.AddComponent<Image>();
+            var list = new List<GameObject>();
+            for (int i = 0; i < 12; i++) list.Add(Empty("Part" + i));
+            return list;
+        });
+        var builds = ScriptableObject.CreateInstance<BuildDataListScript>().Wire("_buildDataList", new[] {
+            new BuildDataListScript.BuildRankData().Wire("_rank", 1).Wire("_buildList", new[] { Build(ConstData.ROOM_KIND.WEAPON, weapon1) }),
+            new BuildDataListScript.BuildRankData().Wire("_rank", 2).Wire("_buildList", new[] { Build(ConstData.ROOM_KIND.FLOOR, floor), Build(ConstData.ROOM_KIND.TOOL, tool) }),
+            new BuildDataListScript.BuildRankData().Wire("_rank", 3).Wire("_buildList", new[] { Build(ConstData.ROOM_KIND.ARMOR, armor) }) });
+        var s = new RankChangeScene { Missions = MissionScene.Build(ranks, builds) };
+
+        new GameObject("MansionDataKeeper").AddComponent<MansionDataKeeper>();
+        s.TopImage = new GameObject("TopImage");
+        new GameObject("OldFloor").transform.SetParent(s.TopImage.transform);
+        var scaler = MissionScene.Ui<CanvasScaler>("Canvas");
+        var clouds = new GameObject("Clouds");
+        clouds.SetActive(false);
+        var mansion = new GameObject("Mansion");
+        mansion.SetActive(false);
+        mansion.AddComponent<MansionRoomCreator>().Wire("_weaponRoomList", new[] { weapon1, weapon2 }).Wire("_toolRoomList", new[] { tool })
+            .Wire("_armorRoomList", new[] { armor }).Wire("_enterObjectList", prefabs);
+        var floors = mansion.AddComponent<MansionFloorCreator>().Wire("_floorObj", floor).Wire("_effectParent", prefabs[0])
+            .Wire("_oldmanParent", prefabs[1]).Wire("_cloudParent", prefabs[2]).Wire("_entranceObjList", prefabs.GetRange(0, 4))
+            .Wire("_roofTopObjList", prefabs.GetRange(4, 4)).Wire("_scaler", scaler)
+            .Wire("_buildEffCreator", new GameObject("BuildEffect").AddComponent<BuildEffectCreator>())
+            .Wire("_cloudCreator", clouds.AddComponent<GameCloudCreator>());
+        mansion.SetActive(true);
+
+        s.Window = new GameObject("RankChangeWindow");
+        var over = s.Window.AddComponent<RankChangeCounterOver>().Wire("_missionList", ranks);
+        s.Ones = MissionScene.Ui<Text>("Ones", s.Window.transform);
+        s.Tens = MissionScene.Ui<Text>("Tens", s.Window.transform);
+        s.Ones.text = "1";
+        s.Tens.text = "0";
+        over.Wire("_counterTextList", new[] { s.Ones, s.Tens });
+        s.OnesButton = s.Ones.gameObject.AddComponent<RankChangeCounterButton>().Wire("_digitText", s.Ones).Wire("_counterOver", over);
+        s.TensButton = s.Tens.gameObject.AddComponent<RankChangeCounterButton>().Wire("_digitText", s.Tens).Wire("_counterOver", over);
+        var ok = new GameObject("RankChangeOKButton");
+        ok.transform.SetParent(s.Window.transform);
+        ok.AddComponent<VisibleGameObject>().Wire("_disableList", new[] { s.Window });
+        s.Ok = ok.AddComponent<RankChangeOKButton>().Wire("_counterOver", over).Wire("_missionList", ranks).Wire("_buildList", builds)
+            .Wire("_missionCreator", s.Missions.Window.GetComponent<MissionCreator>()).Wire("_floorCreator", floors).Wire("_buildLevel", buildLevel);
+        s.Ok.TopImage = s.TopImage;
+        floors.Parent = s.TopImage;
+        return s;
+    }
+}
