@@ -182,4 +182,21 @@ public class MissionTests : GameTest
         Engine.RunFrames(2);
         Assert.False(s.RankUpWindow.activeSelf);
     }
+
+    [Fact]
+    public void ACollectMissionCountsTheHeldMaterialByNameOrTheCoinsShownCapped()
+    {
+        var bag = MissionScene.MaterialBag(out var wood);
+        bag.addMultipleItem(wood, 5, ConstData.ITEM_KIND.MATERIAL);
+        var s = MissionScene.Build(MissionScene.RankList(new BaseMissionData[] {
+            MissionScene.Mission<CollectMissionData>(K.COLLECT, 500),
+            MissionScene.Mission<CollectMissionData>(K.COLLECT, 3, material: wood) }), bag: bag);
+        Engine.RunFrames(2);
+        s.Window.SetActive(true);
+        s.ClearObject.SetActive(true);
+        Engine.RunFrames(1);
+        Assert.Equal(new[] { "100/500", "3/3" }, new[] { s.NumText(0), s.NumText(1) });
+        Assert.False(s.Data(0).TempClear);
+        Assert.True(s.Data(1).TempClear);
+    }
 }

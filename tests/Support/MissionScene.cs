@@ -37,10 +37,10 @@ public class MissionScene
         return go.AddComponent<T>();
     }
 
-    public static T Mission<T>(BaseMissionData.MISSION_KIND kind, int max, ConstData.ROOM_KIND room = 0, int level = 0) where T : BaseMissionData
+    public static T Mission<T>(BaseMissionData.MISSION_KIND kind, int max, ConstData.ROOM_KIND room = 0, int level = 0, GameObject material = null) where T : BaseMissionData
     {
         var m = ScriptableObject.CreateInstance<T>().Wire("_info", kind + " " + room).Wire("_missionKind", kind).Wire("_maxNum", max);
-        if (!(m is CollectMissionData)) m.Wire("_detailKind", room);
+        m.Wire(m is CollectMissionData ? "_material" : "_detailKind", m is CollectMissionData ? (object)material : room);
         if (m is LevelUpMissionData) m.Wire("_targetLevel", level);
         return m;
     }
