@@ -63,8 +63,7 @@ public class MissionTests : GameTest
         // The level-up: the observer finds an armour shop at level 2 among the saved rooms.
         PlayerPrefs.SetInt(DataKey.DATAKEY_INT_MANSION_FLOOR, 1);
         RoomSaveData.Instance.createRoomData(1, 1, 2, R.ARMOR, 0);
-        new GameObject("Observer").AddComponent<BuildLevelUpMissionObserver>().Wire("_tempData", s.Temp)
-            .Wire("_rankList", s.Ranks).Wire("_missionClear", s.Clear).Wire("_missionWindow", s.Window);
+        s.AddObserver();
         Engine.RunFrames(1);
         Assert.True(s.Data(1).TempClear);
         Stamp(s);
@@ -156,8 +155,7 @@ public class MissionTests : GameTest
         PlayerPrefs.SetInt(DataKey.DATAKEY_INT_MANSION_FLOOR, 1);
         RoomSaveData.Instance.createRoomData(1, 1, 3, R.ARMOR, 0);
         RoomSaveData.Instance.createRoomData(1, 2, 5, R.NORMAL_HOUSE, 0);
-        new GameObject("Observer").AddComponent<BuildLevelUpMissionObserver>().Wire("_tempData", s.Temp)
-            .Wire("_rankList", s.Ranks).Wire("_missionClear", s.Clear).Wire("_missionWindow", s.Window);
+        s.AddObserver();
         Engine.RunFrames(5);
         Assert.Equal("1/2", s.NumText(1));
         Assert.False(s.Data(1).TempClear);

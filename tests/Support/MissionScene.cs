@@ -1,10 +1,11 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using RK = ConstData.ROOM_KIND;
 
-/// <summary>The main scene's mission, rank-up and tutorial parts: InitData, PlayerStats with its labels, the BGM and
-/// SE managers, the mission window (MissionCreator, the row prefab), the MissionClear helper object, MissionAllClear,
-/// BuildLevelUpMissionObserver, the rank-up window and GameTutorialManager with its six actors.</summary>
+/// <summary>The main scene's mission, rank-up and tutorial parts: InitData, PlayerStats with its labels, the BGM, SE and
+/// fade managers, the mission window (MissionCreator, the row prefab with its ClearImage stamp), the MissionClear object,
+/// MissionAllClear, the rank-up window and GameTutorialManager with its six actors and the menu buttons.</summary>
 public class MissionScene
 {
     public MissionRankList Ranks;
@@ -30,54 +31,47 @@ public class MissionScene
                 t.GetField("_jsonText", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)?.SetValue(null, string.Empty);
     }
 
-    public static T Ui<T>(string name, Transform parent = null) where T : Component
+    public static GameObject Obj(string name, Component parent = null, bool active = true)
     {
         var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent);
-        return go.AddComponent<T>();
+        if (parent != null) go.transform.SetParent(parent.transform);
+        go.SetActive(active);
+        return go;
     }
 
-    public static T Mission<T>(BaseMissionData.MISSION_KIND kind, int max, ConstData.ROOM_KIND room = 0, int level = 0, GameObject material = null) where T : BaseMissionData
+    public static T Ui<T>(string name, Component parent = null) where T : Component => Obj(name, parent).AddComponent<T>();
+
+    public static T Mission<T>(BaseMissionData.MISSION_KIND kind, int max, RK room = 0, int level = 0, GameObject material = null) where T : BaseMissionData
     {
         var m = ScriptableObject.CreateInstance<T>().Wire("_info", kind + " " + room).Wire("_missionKind", kind).Wire("_maxNum", max);
         m.Wire(m is CollectMissionData ? "_material" : "_detailKind", m is CollectMissionData ? (object)material : room);
-        if (m is LevelUpMissionData) m.Wire("_targetLevel", level);
-        return m;
+        return m is LevelUpMissionData ? m.Wire("_targetLevel", level) : m;
     }
 
     public static MissionRankList RankList(params BaseMissionData[][] ranks)
     {
         var rows = new List<MissionRankList.MissionListData>();
-        for (int i = 0; i < ranks.Length; i++)
-            rows.Add(new MissionRankList.MissionListData().Wire("_rank", i + 1).Wire("_missionList", ranks[i]));
+        for (int i = 0; i < ranks.Length; i++) rows.Add(new MissionRankList.MissionListData().Wire("_rank", i + 1).Wire("_missionList", ranks[i]));
         return ScriptableObject.CreateInstance<MissionRankList>().Wire("_missionRankList", rows);
     }
 
-    /// <summary>One rank group per entry, each holding that many empty BuildData assets.</summary>
-    public static BuildDataListScript BuildList(params int[] buildsPerRank)
+    /// <summary>The build list asset, ranks 1, 2, ... in order.</summary>
+    public static BuildDataListScript BuildRanks(params BuildData[][] ranks)
     {
         var rows = new List<BuildDataListScript.BuildRankData>();
-        for (int i = 0; i < buildsPerRank.Length; i++)
-        {
-            var builds = new List<ScriptableObject>();
-            for (int j = 0; j < buildsPerRank[i]; j++) builds.Add(ScriptableObject.CreateInstance<BuildData>());
-            rows.Add(new BuildDataListScript.BuildRankData().Wire("_rank", i + 1).Wire("_buildList", builds));
-        }
+        for (int i = 0; i < ranks.Length; i++) rows.Add(new BuildDataListScript.BuildRankData().Wire("_rank", i + 1).Wire("_buildList", ranks[i]));
         return ScriptableObject.CreateInstance<BuildDataListScript>().Wire("_buildDataList", rows);
     }
 
-    /// <summary>InitData, PlayerStats with its labels, BGMManager (playing) and SoundManager with the two clips.</summary>
     public void BuildCommon()
     {
         new GameObject("InitData").AddComponent<InitData>();
-        var stats = new GameObject("PlayerStats");
-        stats.AddComponent<Canvas>();
-        var ps = stats.AddComponent<PlayerStats>();
-        ps._playerHPGauge = Ui<Image>("HPGauge", stats.transform);
-        ps._playerHPNum = Ui<Text>("HPNum", stats.transform);
-        ps._playerHealTime = Ui<Text>("HealTime", stats.transform);
-        ps._playerRankNum = Ui<Text>("RankNum", stats.transform);
-        ps._playerCoinNum = Ui<Text>("CoinNum", stats.transform);
+        var ps = Ui<Canvas>("PlayerStats").gameObject.AddComponent<PlayerStats>();
+        ps._playerHPGauge = Ui<Image>("HPGauge", ps);
+        ps._playerHPNum = Ui<Text>("HPNum", ps);
+        ps._playerHealTime = Ui<Text>("HealTime", ps);
+        ps._playerRankNum = Ui<Text>("RankNum", ps);
+        ps._playerCoinNum = Ui<Text>("CoinNum", ps);
         Bgm = Ui<AudioSource>("BGMManager");
         Bgm.clip = AudioClip.Create("bgm", 10);
         Bgm.loop = true;
@@ -86,27 +80,24 @@ public class MissionScene
         Se = Ui<AudioSource>("SEManager");
         var se = Se.gameObject.AddComponent<SEManager>().Wire("_audioSource", Se)
             .Wire("_clipList", new[] { AudioClip.Create("hanko", 1), AudioClip.Create("sound_rankup", 1) });
-        new GameObject("SoundManager").AddComponent<SoundManager>().Wire("_managerSE", se);
-        Fade = new GameObject("FadeManager").AddComponent<FadeManager>();
+        Ui<SoundManager>("SoundManager").Wire("_managerSE", se);
+        Fade = Ui<FadeManager>("FadeManager");
     }
 
-    /// <summary>The mission parts, all built inactive: the test opens the window (SetActive) as the menu button does.
-    /// The MissionClear object is built active (its Awake runs), does its first check next frame and hides itself.</summary>
+    /// <summary>The windows are built closed: the test opens them (SetActive) as the menu button does. The MissionClear
+    /// object is active at the start (its Awake runs), checks once a frame later and hides itself.</summary>
     public static MissionScene Build(MissionRankList ranks, BuildDataListScript builds = null, MaterialBagList bag = null)
     {
         var s = new MissionScene { Ranks = ranks };
         s.BuildCommon();
-        s.MissionLabel = new GameObject("MissionAttentionLabel");
-        s.BuildLabel = new GameObject("BuildAttentionLabel");
-
+        s.MissionLabel = Obj("MissionAttentionLabel");
+        s.BuildLabel = Obj("BuildAttentionLabel");
         var row = Engine.Asset(() =>
         {
-            var root = new GameObject("Mission");
+            var root = Obj("Mission");
             var real = root.AddComponent<MissionRealData>();
-            var image = new GameObject("ClearImage");
-            image.transform.SetParent(root.transform);
-            image.SetActive(false);
-            var effect = image.AddComponent<EffectAnimation>().Wire("_animator", image.AddComponent<Animator>())
+            var image = Obj("ClearImage", root.transform, false);
+            image.AddComponent<EffectAnimation>().Wire("_animator", image.AddComponent<Animator>())
                 .Wire("_animeName", "Hanko").Wire("_enableStart", false).Wire("_destoryOK", false);
             image.AddComponent<MissionClearImageAccessor>().Wire("_realData", real);
             Ui<Text>("MissionText", root.transform);
@@ -114,58 +105,54 @@ public class MissionScene
             return root;
         });
 
-        s.Window = new GameObject("MissionWindow");
-        s.Window.SetActive(false);
-        var parent = new GameObject("MissionParent");
-        parent.transform.SetParent(s.Window.transform);
-        s.AnimeParent = new GameObject("AnimeParent");
-        s.AnimeParent.transform.SetParent(s.Window.transform);
-        s.LastMessage = new GameObject("LastMessage");
-        s.LastMessage.transform.SetParent(s.Window.transform);
-        s.Temp = new GameObject("MissionTempData").AddComponent<MissionTempData>();
+        s.Window = Obj("MissionWindow", null, false);
+        s.AnimeParent = Obj("AnimeParent", s.Window.transform);
+        s.LastMessage = Obj("LastMessage", s.Window.transform);
+        s.Temp = Ui<MissionTempData>("MissionTempData");
         s.Window.AddComponent<VisibleGameObject>().Wire("_disableList", new[] { s.MissionLabel });
-        s.Window.AddComponent<MissionCreator>().Wire("_rankList", ranks).Wire("_missionPrefab", row)
-            .Wire("_missionParent", parent).Wire("_tempData", s.Temp).Wire("_lastMessage", s.LastMessage).Wire("_animeParent", s.AnimeParent);
-        var close = new GameObject("MissionCloseButton");
-        close.transform.SetParent(s.Window.transform);
-        close.AddComponent<VisibleGameObject>().Wire("_disableList", new[] { s.Window });
-        s.Close = close.AddComponent<MissionCloseButton>().Wire("_animeParent", s.AnimeParent);
+        s.Window.AddComponent<MissionCreator>().Wire("_rankList", ranks).Wire("_missionPrefab", row).Wire("_missionParent", Obj("MissionParent", s.Window.transform))
+            .Wire("_tempData", s.Temp).Wire("_lastMessage", s.LastMessage).Wire("_animeParent", s.AnimeParent);
+        s.Close = Ui<VisibleGameObject>("MissionCloseButton", s.Window.transform).Wire("_disableList", new[] { s.Window })
+            .gameObject.AddComponent<MissionCloseButton>().Wire("_animeParent", s.AnimeParent);
 
-        s.ClearObject = new GameObject("MissionClear");
-        s.ClearObject.SetActive(false);
-        s.ClearObject.AddComponent<VisibleGameObject>().Wire("_disableList", new[] { s.ClearObject });
-        s.ClearObject.AddComponent<BuildMissionClear>();
-        s.ClearObject.AddComponent<CollectMissionClear>().Wire("_materialBag", bag);
-        s.ClearObject.AddComponent<LevelUpMissionClear>();
-        s.Clear = s.ClearObject.AddComponent<MissionClear>().Wire("_rankList", ranks).Wire("_missionWindow", s.Window)
+        var clear = s.ClearObject = Obj("MissionClear", null, false);
+        clear.AddComponent<VisibleGameObject>().Wire("_disableList", new[] { clear });
+        clear.AddComponent<BuildMissionClear>();
+        clear.AddComponent<CollectMissionClear>().Wire("_materialBag", bag);
+        clear.AddComponent<LevelUpMissionClear>();
+        s.Clear = clear.AddComponent<MissionClear>().Wire("_rankList", ranks).Wire("_missionWindow", s.Window)
             .Wire("_tempData", s.Temp).Wire("_missionAttentionLabel", s.MissionLabel);
 
         s.BuildTutorial();
-        s.RankUpWindow = new GameObject("RankUpWindow");
-        s.RankUpWindow.SetActive(false);
+        s.RankUpWindow = Obj("RankUpWindow", null, false);
         s.RankText = Ui<Text>("RankText", s.RankUpWindow.transform);
+        var b = ScriptableObject.CreateInstance<BuildData>();
         s.RankUp = s.RankUpWindow.AddComponent<RankUp>().Wire("_txtRank", s.RankText).Wire("_tutorialManager", s.Tutorial)
             .Wire("_buildAttentionLabel", s.BuildLabel).Wire("_missionAttentionLabel", s.MissionLabel)
-            .Wire("_buildScriptable", builds ?? BuildList(1, 1, 0, 1));
-        new GameObject("MissionAllClear").AddComponent<MissionAllClear>().Wire("_missionClear", s.ClearObject)
-            .Wire("_missionWindow", s.Window).Wire("_rankUpWindow", s.RankUpWindow).Wire("_tempData", s.Temp);
-        s.ClearObject.SetActive(true);
+            .Wire("_buildScriptable", builds ?? BuildRanks(new[] { b }, new[] { b }));
+        Ui<MissionAllClear>("MissionAllClear").Wire("_missionClear", clear).Wire("_missionWindow", s.Window)
+            .Wire("_rankUpWindow", s.RankUpWindow).Wire("_tempData", s.Temp);
+        clear.SetActive(true);
         return s;
     }
 
-    /// <summary>GameTutorialManager with the menu buttons and the six actors [Welcome, Mission, Build, Dungeon, Return,
-    /// RankUp], each with two message objects (the Build actor with six, as its button states name steps 0..4 for the messages after them).</summary>
+    /// <summary>The level-up watcher the scene holds beside the mission window.</summary>
+    public void AddObserver() => Ui<BuildLevelUpMissionObserver>("Observer").Wire("_tempData", Temp).Wire("_rankList", Ranks)
+        .Wire("_missionClear", Clear).Wire("_missionWindow", Window);
+
+    /// <summary>GameTutorialManager (built inactive) with the menu buttons and the actors [Welcome, Mission, Build,
+    /// Dungeon, Return, RankUp], two messages each; the Build actor has six, its button states naming steps 0..4.</summary>
     public void BuildTutorial()
     {
-        var menu = new GameObject("Menu");
+        var menu = Obj("Menu");
         foreach (var name in new[] { "MenuMissionButton", "MenuBuildButton", "MenuDungeonButton", "MenuBagButton" })
             MenuButtons.Add(Ui<Button>(name, menu.transform));
         BuildableClose = Ui<Button>("BuildableCloseButton");
         BuildHouse = Ui<Button>("BuildHouseButton");
-        var go = new GameObject("GameTutorialManager");
-        go.SetActive(false);
+        var go = Obj("GameTutorialManager", null, false);
         AddActor<GameTutorialWelcomeActor>(2);
         AddActor<GameTutorialMissionActor>(2);
+        // BuildDataCreator hands the house button over when it lists the builds.
         AddActor<GameTutorialBuildActor>(6).Wire("_buildableCloseButton", BuildableClose).BuildHouseButton = BuildHouse;
         AddActor<GameTutorialDungeonActor>(2);
         AddActor<GameTutorialReturnActor>(2);
@@ -175,17 +162,10 @@ public class MissionScene
 
     T AddActor<T>(int messages) where T : BaseTutorialActor
     {
-        var go = new GameObject(typeof(T).Name);
+        var actor = Ui<T>(typeof(T).Name);
         var list = new List<GameObject>();
-        for (int i = 0; i < messages; i++)
-        {
-            var m = new GameObject("Message" + i);
-            m.transform.SetParent(go.transform);
-            m.SetActive(false);
-            list.Add(m);
-        }
-        var actor = go.AddComponent<T>().Wire("_messageManagerList", list);
-        Actors.Add(actor);
+        for (int i = 0; i < messages; i++) list.Add(Obj("Message" + i, actor, false));
+        Actors.Add(actor.Wire("_messageManagerList", list));
         return actor;
     }
 
@@ -198,18 +178,18 @@ public class MissionScene
     public GameObject Row(int i) => Temp.TempDataList[i];
     public MissionSaveData.MissionData Data(int i) => Row(i).GetComponent<MissionRealData>().MissionData;
     public string NumText(int i) => Row(i).transform.Find("MissionNumText").GetComponent<Text>().text;
-    public GameObject Stamp(int i) => Row(i).transform.Find("ClearImage")?.gameObject;
+    public GameObject Stamp(int i) => Row(i).transform.Find("ClearImage").gameObject;
 
-    /// <summary>The stamp's clip has played out: its animation event.</summary>
+    /// <summary>The stamps' clip has played out: its animation event.</summary>
     public void EndStamps()
     {
         foreach (Transform t in AnimeParent.transform) t.GetComponent<EffectAnimation>().endEffectAnimation();
     }
 
-    /// <summary>A material prefab and the material bag (with its ItemList) that holds it.</summary>
+    /// <summary>A material prefab and the material bag (with its ItemList) that can hold it.</summary>
     public static MaterialBagList MaterialBag(out GameObject material)
     {
-        var m = material = Engine.Asset(() => new GameObject("Wood"));
+        var m = material = Engine.Asset(() => Obj("Wood"));
         m.AddComponent<MaterialStatus>().Wire("_name", "Wood");
         var items = ScriptableObject.CreateInstance<ItemList>().Wire("_materialList", new[] { m });
         return ScriptableObject.CreateInstance<MaterialBagList>().Wire("_itemList", items).Wire("_kind", BagList.ITEM_KIND.MATERIAL);
@@ -222,8 +202,8 @@ public class MissionScene
             .Wire("_presentNum", presentNum).Wire("_presentObj", presentObj);
 }
 
-/// <summary>The achievement parts: the save creator, the clear updator with its assistant and labels, and the list
-/// window (AchievementCreator with its row prefab, emptied on close by WindowContentDelete) with the bag.</summary>
+/// <summary>The achievement parts: the save creator, the clear updator with its assistant and label, and the list window
+/// (AchievementCreator with its row prefab, its content emptied on close by WindowContentDelete) with the bag.</summary>
 public class AchievementScene
 {
     public GameObject Window, Parent, Label, PresentWindow;
@@ -234,50 +214,38 @@ public class AchievementScene
     {
         var s = new AchievementScene { Bag = bag };
         new MissionScene().BuildCommon();
-        new GameObject("AchievementSaveCreator").AddComponent<AchievementSaveCreator>().Wire("_achievementList", list);
-        s.Label = new GameObject("AttentionLabel");
-        var updator = new GameObject("AchievementClearUpdator");
-        updator.AddComponent<AchievementClearUpdator>().Wire("_achieveList", list)
-            .Wire("_astClearUpdate", updator.AddComponent<AchievementClearUpdateAssistant>()).Wire("_attentionLabelList", new[] { s.Label });
+        MissionScene.Ui<AchievementSaveCreator>("AchievementSaveCreator").Wire("_achievementList", list);
+        s.Label = MissionScene.Obj("AttentionLabel");
+        var updator = MissionScene.Ui<AchievementClearUpdateAssistant>("AchievementClearUpdator");
+        updator.gameObject.AddComponent<AchievementClearUpdator>().Wire("_achieveList", list)
+            .Wire("_astClearUpdate", updator).Wire("_attentionLabelList", new[] { s.Label });
         var sprites = new[] { Sprite.Create("Still"), Sprite.Create("Clear"), Sprite.Create("GetPresent") };
         var row = Engine.Asset(() =>
         {
-            var root = new GameObject("AchievementRow");
-            root.AddComponent<Image>();
+            var root = MissionScene.Ui<Image>("AchievementRow").gameObject;
             var temp = root.AddComponent<AchievementTempData>();
             var changer = root.AddComponent<AchieveImageChanger>().Wire("_changeImageList", sprites);
-            MissionScene.Ui<Text>("DescriptionText", root.transform);
-            MissionScene.Ui<Text>("PresentNameText", root.transform);
-            var off = new GameObject("ClearImageOff");
-            off.transform.SetParent(root.transform);
-            new GameObject("ClearImageOn").transform.SetParent(off.transform);
-            var present = MissionScene.Ui<Image>("PresentImage", root.transform);
-            var reserve = new GameObject("PresentReserveImage");
-            reserve.transform.SetParent(present.transform);
-            reserve.SetActive(false);
-            var line = MissionScene.Ui<Image>("LineImage", root.transform).gameObject.AddComponent<AchieveImageChanger>().Wire("_changeImageList", sprites);
-            var button = MissionScene.Ui<Button>("PresentButton", root.transform);
-            button.gameObject.SetActive(false);
-            button.gameObject.AddComponent<AchievementDataButton>().Wire("_tempData", temp)
-                .Wire("_changerList", new[] { changer, line }).Wire("_reservedImage", reserve);
+            MissionScene.Ui<Text>("DescriptionText", temp);
+            MissionScene.Ui<Text>("PresentNameText", temp);
+            MissionScene.Obj("ClearImageOn", MissionScene.Obj("ClearImageOff", temp).transform);
+            var reserve = MissionScene.Obj("PresentReserveImage", MissionScene.Ui<Image>("PresentImage", temp), false);
+            var line = MissionScene.Ui<Image>("LineImage", temp).gameObject.AddComponent<AchieveImageChanger>().Wire("_changeImageList", sprites);
+            var button = MissionScene.Ui<Button>("PresentButton", temp).gameObject;
+            button.AddComponent<AchievementDataButton>().Wire("_tempData", temp).Wire("_changerList", new[] { changer, line }).Wire("_reservedImage", reserve);
+            button.SetActive(false);
             return root;
         });
-        var bagObject = new GameObject("BagHandler");
-        bagObject.AddComponent<EquipmentBagHandler>();
-        bagObject.AddComponent<MultipleBagHandler>();
-        var handler = bagObject.AddComponent<BagHandler>().Wire("_bagList", new BagList[] { null, null, null, bag });
-        s.Window = new GameObject("AchievementWindow");
-        s.Window.SetActive(false);
-        s.Parent = new GameObject("Content");
-        s.Parent.transform.SetParent(s.Window.transform);
-        s.Parent.AddComponent<WindowContentDelete>();
-        s.PresentWindow = new GameObject("PresentWindow");
-        s.PresentWindow.SetActive(false);
+        var bags = MissionScene.Ui<EquipmentBagHandler>("BagHandler").gameObject;
+        bags.AddComponent<MultipleBagHandler>();
+        s.Window = MissionScene.Obj("AchievementWindow", null, false);
+        s.Parent = MissionScene.Ui<WindowContentDelete>("Content", s.Window.transform).gameObject;
+        s.PresentWindow = MissionScene.Obj("PresentWindow", null, false);
         s.PresentText = MissionScene.Ui<Text>("PresentText", s.PresentWindow.transform);
         var thumbs = new List<Sprite>();
         foreach (var k in new[] { "Coin", "Weapon", "Armor", "Tool", "Material" }) thumbs.Add(Sprite.Create(k));
         s.Window.AddComponent<AchievementCreator>().Wire("_achievementList", list).Wire("_prefab", row).Wire("_parent", s.Parent)
-            .Wire("_bagHandler", handler).Wire("_itemThumbnailList", thumbs).Wire("_presentWindow", s.PresentWindow).Wire("_presentText", s.PresentText);
+            .Wire("_bagHandler", bags.AddComponent<BagHandler>().Wire("_bagList", new BagList[] { null, null, null, bag }))
+            .Wire("_itemThumbnailList", thumbs).Wire("_presentWindow", s.PresentWindow).Wire("_presentText", s.PresentText);
         return s;
     }
 
@@ -286,10 +254,10 @@ public class AchievementScene
     public AchievementDataButton Button(int i) => Row(i).Find("PresentButton").GetComponent<AchievementDataButton>();
 }
 
-/// <summary>The rank-change window on the mission scene: two counter digits (ones first) with their buttons, the
-/// over check, the OK button, and a minimal mansion for it to rebuild: MansionFloorCreator with MansionRoomCreator,
-/// MansionDataKeeper, the top image as the floors' parent, and room prefabs whose level-up chain gives their max level.
-/// (MansionScene, the mansion helper's, builds the full mansion; these parts overlap it.)</summary>
+/// <summary>The rank-change window on the mission scene: two counter digits (ones first) with their buttons, the over
+/// check and the OK button, and a minimal mansion for it to rebuild: MansionFloorCreator with MansionRoomCreator,
+/// MansionDataKeeper, the top image as the floors' parent, room prefabs whose level-up chain gives their top level.
+/// These mansion parts overlap MansionScene (the mansion helper's).</summary>
 public class RankChangeScene
 {
     public MissionScene Missions;
@@ -298,57 +266,49 @@ public class RankChangeScene
     public RankChangeOKButton Ok;
     public GameObject Window, TopImage;
 
-    static GameObject Room<T>(string name, ConstData.ROOM_KIND kind, int width, GameObject next = null, bool accessor = true) where T : BaseMansionRoom
+    static GameObject Room<T>(string name, RK kind, int width, GameObject next = null, bool accessor = true) where T : BaseMansionRoom
     {
-        var room = new GameObject(name);
-        room.AddComponent<T>().Wire("_kind", kind).Wire("_width", width);
+        var room = MissionScene.Ui<T>(name).Wire("_kind", kind).Wire("_width", width).gameObject;
         if (accessor) room.AddComponent<MansionLevelUpAccessor>().Wire("_levelUpRoomObject", next);
         return room;
     }
 
-    static BuildData Build(ConstData.ROOM_KIND kind, GameObject room) =>
-        ScriptableObject.CreateInstance<BuildData>().Wire("_detailKind", kind).Wire("_roomObject", room);
+    static BuildData Build(RK kind, GameObject room) => ScriptableObject.CreateInstance<BuildData>().Wire("_detailKind", kind).Wire("_roomObject", room);
 
+    /// <summary>Builds: rank 1 a weapon shop (levels 1-2), rank 2 a floor and a tool shop two wide, rank 3 an armour shop.</summary>
     public static RankChangeScene Build(MissionRankList ranks, int buildLevel)
     {
         GameObject weapon1 = null, weapon2 = null, tool = null, armor = null, floor = null;
-        GameObject Empty(string n) => new GameObject(n);
-        var prefabs = Engine.Asset(() =>
+        var parts = Engine.Asset(() =>
         {
-            weapon2 = Room<MansionWeaponRoom>("Weapon2", ConstData.ROOM_KIND.WEAPON, 1);
-            weapon1 = Room<MansionWeaponRoom>("Weapon1", ConstData.ROOM_KIND.WEAPON, 1, weapon2);
-            tool = Room<MansionToolRoom>("Tool1", ConstData.ROOM_KIND.TOOL, 2, accessor: false);
-            armor = Room<MansionArmorRoom>("Armor1", ConstData.ROOM_KIND.ARMOR, 1);
-            floor = Room<MansionFloor>("Floor", ConstData.ROOM_KIND.FLOOR, 0, accessor: false);
+            weapon2 = Room<MansionWeaponRoom>("Weapon2", RK.WEAPON, 1);
+            weapon1 = Room<MansionWeaponRoom>("Weapon1", RK.WEAPON, 1, weapon2);
+            tool = Room<MansionToolRoom>("Tool1", RK.TOOL, 2, accessor: false);
+            armor = Room<MansionArmorRoom>("Armor1", RK.ARMOR, 1);
+            floor = Room<MansionFloor>("Floor", RK.FLOOR, 0, accessor: false);
             floor.AddComponent<Image>();
             var list = new List<GameObject>();
-            for (int i = 0; i < 12; i++) list.Add(Empty("Part" + i));
+            for (int i = 0; i < 12; i++) list.Add(MissionScene.Obj("Part" + i));
             return list;
         });
-        var builds = ScriptableObject.CreateInstance<BuildDataListScript>().Wire("_buildDataList", new[] {
-            new BuildDataListScript.BuildRankData().Wire("_rank", 1).Wire("_buildList", new[] { Build(ConstData.ROOM_KIND.WEAPON, weapon1) }),
-            new BuildDataListScript.BuildRankData().Wire("_rank", 2).Wire("_buildList", new[] { Build(ConstData.ROOM_KIND.FLOOR, floor), Build(ConstData.ROOM_KIND.TOOL, tool) }),
-            new BuildDataListScript.BuildRankData().Wire("_rank", 3).Wire("_buildList", new[] { Build(ConstData.ROOM_KIND.ARMOR, armor) }) });
+        var builds = MissionScene.BuildRanks(new[] { Build(RK.WEAPON, weapon1) }, new[] { Build(RK.FLOOR, floor), Build(RK.TOOL, tool) },
+            new[] { Build(RK.ARMOR, armor) });
         var s = new RankChangeScene { Missions = MissionScene.Build(ranks, builds) };
 
-        new GameObject("MansionDataKeeper").AddComponent<MansionDataKeeper>();
-        s.TopImage = new GameObject("TopImage");
-        new GameObject("OldFloor").transform.SetParent(s.TopImage.transform);
-        var scaler = MissionScene.Ui<CanvasScaler>("Canvas");
-        var clouds = new GameObject("Clouds");
-        clouds.SetActive(false);
-        var mansion = new GameObject("Mansion");
-        mansion.SetActive(false);
+        MissionScene.Ui<MansionDataKeeper>("MansionDataKeeper");
+        s.TopImage = MissionScene.Obj("TopImage");
+        MissionScene.Obj("OldFloor", s.TopImage.transform);
+        var mansion = MissionScene.Obj("Mansion", null, false);
         mansion.AddComponent<MansionRoomCreator>().Wire("_weaponRoomList", new[] { weapon1, weapon2 }).Wire("_toolRoomList", new[] { tool })
-            .Wire("_armorRoomList", new[] { armor }).Wire("_enterObjectList", prefabs);
-        var floors = mansion.AddComponent<MansionFloorCreator>().Wire("_floorObj", floor).Wire("_effectParent", prefabs[0])
-            .Wire("_oldmanParent", prefabs[1]).Wire("_cloudParent", prefabs[2]).Wire("_entranceObjList", prefabs.GetRange(0, 4))
-            .Wire("_roofTopObjList", prefabs.GetRange(4, 4)).Wire("_scaler", scaler)
-            .Wire("_buildEffCreator", new GameObject("BuildEffect").AddComponent<BuildEffectCreator>())
-            .Wire("_cloudCreator", clouds.AddComponent<GameCloudCreator>());
+            .Wire("_armorRoomList", new[] { armor }).Wire("_enterObjectList", parts);
+        var floors = mansion.AddComponent<MansionFloorCreator>().Wire("_floorObj", floor).Wire("_effectParent", parts[0])
+            .Wire("_oldmanParent", parts[1]).Wire("_cloudParent", parts[2]).Wire("_entranceObjList", parts.GetRange(0, 4))
+            .Wire("_roofTopObjList", parts.GetRange(4, 4)).Wire("_scaler", MissionScene.Ui<CanvasScaler>("Canvas"))
+            .Wire("_buildEffCreator", MissionScene.Ui<BuildEffectCreator>("BuildEffect"))
+            .Wire("_cloudCreator", MissionScene.Obj("Clouds", null, false).AddComponent<GameCloudCreator>());
         mansion.SetActive(true);
 
-        s.Window = new GameObject("RankChangeWindow");
+        s.Window = MissionScene.Obj("RankChangeWindow");
         var over = s.Window.AddComponent<RankChangeCounterOver>().Wire("_missionList", ranks);
         s.Ones = MissionScene.Ui<Text>("Ones", s.Window.transform);
         s.Tens = MissionScene.Ui<Text>("Tens", s.Window.transform);
@@ -357,11 +317,10 @@ public class RankChangeScene
         over.Wire("_counterTextList", new[] { s.Ones, s.Tens });
         s.OnesButton = s.Ones.gameObject.AddComponent<RankChangeCounterButton>().Wire("_digitText", s.Ones).Wire("_counterOver", over);
         s.TensButton = s.Tens.gameObject.AddComponent<RankChangeCounterButton>().Wire("_digitText", s.Tens).Wire("_counterOver", over);
-        var ok = new GameObject("RankChangeOKButton");
-        ok.transform.SetParent(s.Window.transform);
-        ok.AddComponent<VisibleGameObject>().Wire("_disableList", new[] { s.Window });
-        s.Ok = ok.AddComponent<RankChangeOKButton>().Wire("_counterOver", over).Wire("_missionList", ranks).Wire("_buildList", builds)
+        s.Ok = MissionScene.Ui<VisibleGameObject>("RankChangeOKButton", s.Window.transform).Wire("_disableList", new[] { s.Window })
+            .gameObject.AddComponent<RankChangeOKButton>().Wire("_counterOver", over).Wire("_missionList", ranks).Wire("_buildList", builds)
             .Wire("_missionCreator", s.Missions.Window.GetComponent<MissionCreator>()).Wire("_floorCreator", floors).Wire("_buildLevel", buildLevel);
+        // BackgroundCreator hands the top background to both at its Start.
         s.Ok.TopImage = s.TopImage;
         floors.Parent = s.TopImage;
         return s;
