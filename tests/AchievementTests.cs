@@ -7,8 +7,6 @@ using A = AchievementList.ACHIEVEMENT_KIND;
 
 public class AchievementTests : GameTest
 {
-    public AchievementTests() => MissionScene.ForgetSaveTexts();
-
     GameObject _wood;
 
     AchievementScene Build(params AchievementList.AchievementData[] entries)
@@ -88,7 +86,6 @@ public class AchievementTests : GameTest
         PlayerStats.InstancePlayerStats.addCoin(-900);
 
         Restart();
-        MissionScene.ForgetSaveTexts();
         var s = Build();
         Assert.Equal(3, AchievementSaveData.Instance.getAchievementCount());
         Assert.True(AchievementSaveData.Instance.getAchievementData(1).Clear);

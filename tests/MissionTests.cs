@@ -6,8 +6,6 @@ using R = ConstData.ROOM_KIND;
 
 public class MissionTests : GameTest
 {
-    public MissionTests() => MissionScene.ForgetSaveTexts();
-
     static MissionRankList TwoRanks(int levelUpMax = 1) => MissionScene.RankList(
         new BaseMissionData[] {
             MissionScene.Mission<BuildMissionData>(K.BUILD, 2, R.WEAPON),
@@ -129,7 +127,6 @@ public class MissionTests : GameTest
         s.Clear.updateBuildClear(R.WEAPON);
 
         Restart();
-        MissionScene.ForgetSaveTexts();
         s = Open(TwoRanks());
         Assert.Equal("1/2", s.NumText(0));
         Assert.False(s.Data(0).TempClear);

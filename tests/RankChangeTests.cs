@@ -6,8 +6,6 @@ using R = ConstData.ROOM_KIND;
 
 public class RankChangeTests : GameTest
 {
-    public RankChangeTests() => MissionScene.ForgetSaveTexts();
-
     static RankChangeScene Build() => RankChangeScene.Build(MissionScene.RankList(
         new BaseMissionData[] { MissionScene.Mission<BuildMissionData>(K.BUILD, 1, R.WEAPON) },
         new BaseMissionData[] { MissionScene.Mission<BuildMissionData>(K.BUILD, 1, R.TOOL), MissionScene.Mission<CollectMissionData>(K.COLLECT, 500) },

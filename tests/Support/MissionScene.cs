@@ -22,15 +22,6 @@ public class MissionScene
     public Button BuildableClose, BuildHouse;
     public FadeManager Fade;
 
-    /// <summary>The save classes keep their last JSON text in a static string, which GameTest's reset leaves: a new
-    /// start of the player begins with it empty.</summary>
-    public static void ForgetSaveTexts()
-    {
-        foreach (var t in typeof(BaseSaveData).Assembly.GetTypes())
-            if (t.IsSubclassOf(typeof(BaseSaveData)))
-                t.GetField("_jsonText", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)?.SetValue(null, string.Empty);
-    }
-
     public static GameObject Obj(string name, Component parent = null, bool active = true)
     {
         var go = new GameObject(name);
