@@ -85,29 +85,31 @@ namespace UnityEngine
             return p == null ? Engine.IsRegistered(this) : p.gameObject._activeInHierarchy;
         }
 
-        /// <summary>Brings activeInHierarchy up to date for this object and its children, raising the messages.</summary>
+        /// <summary>Brings activeInHierarchy up to date for this object and its children, raising the messages. As in
+        /// Unity, the whole subtree has its new state before the first Awake/OnEnable/OnDisable runs, so a parent's
+        /// OnEnable already sees its children active.</summary>
         internal void RefreshActive()
+        {
+            var changed = new List<GameObject>();
+            UpdateActive(changed);
+            foreach (var go in changed)
+                foreach (var c in go._components.ToList())
+                {
+                    if (!(c is Behaviour b)) continue;
+                    if (go._activeInHierarchy) b.Activate(); else b.Deactivate();
+                }
+        }
+
+        void UpdateActive(List<GameObject> changed)
         {
             bool now = ComputeActive();
             if (now != _activeInHierarchy)
             {
                 _activeInHierarchy = now;
-                if (now)
-                {
-                    foreach (var c in _components.ToList())
-                    {
-                        if (!_activeInHierarchy) break;
-                        if (c is Behaviour b) b.Activate();
-                    }
-                }
-                else
-                {
-                    foreach (var c in _components.ToList())
-                        if (c is Behaviour b) b.Deactivate();
-                }
+                changed.Add(this);
             }
             foreach (var child in transform._children.ToList())
-                child.gameObject.RefreshActive();
+                child.gameObject.UpdateActive(changed);
         }
 
         // ---- components ----
