@@ -18,6 +18,7 @@ public class CompositionBuyButton : MonoBehaviour {
 	}
 
 	public void clickCompositionBuyButton(){
+		if(!_tempData.ProductData)return;
 		// Checks that the bag has room for the full composition count before going ahead. If it is
 		// full, the full window is shown instead of continuing.
 		bool isOverBag = _bagHandler.isOverBag(_tempData.ProductData,_tempData.ProductKind,_compTempData.CompositionNum);

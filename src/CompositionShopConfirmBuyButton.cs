@@ -35,8 +35,12 @@ public class CompositionShopConfirmBuyButton :BaseShopConfirmOKButton {
         for(int i = 0; i < _compTempData.MaterialList.Count; i++) {
             CompositionList.MaterialData data = _compTempData.MaterialList[i];
             ConstData.ITEM_KIND kind = getDataKind(data.Material);
-            int index = _bagHandler.getMinDurableEquipmentItem(data.Material, kind);
-            _bagHandler.removeItem(data.Material, kind, data.Num, index);
+            // removeItem takes one piece of equipment a call, so equipment is removed Num times.
+            int times = (kind == ConstData.ITEM_KIND.WEAPON || kind == ConstData.ITEM_KIND.ARMOR) ? data.Num : 1;
+            for(int n = 0; n < times; n++) {
+                int index = _bagHandler.getMinDurableEquipmentItem(data.Material, kind);
+                _bagHandler.removeItem(data.Material, kind, data.Num, index);
+            }
         }
 
     }

@@ -90,7 +90,7 @@ public class ShopScene
     }
     public static GameObject Recipe(GameObject product, int rank, int cost) =>
         Engine.Asset(() => { product.AddComponent<CompositionItemStats>().Wire("_compositionRank", rank).Wire("_compositionCost", cost); return product; });
-    public static CompositionList.CompositionData Craft(GameObject product, int num, params (GameObject item, int num)[] materials) =>
+    public static CompositionList.CompositionData Makes(GameObject product, int num, params (GameObject item, int num)[] materials) =>
         ((CompositionList.CompositionData)Activator.CreateInstance(typeof(CompositionList.CompositionData), true))
             .Wire("_compositionObject", product.GetComponent<CompositionItemStats>()).Wire("_compositionNum", num)
             .Wire("_needMaterialList", materials.Select(m => new CompositionList.MaterialData(m.item, m.num)).ToList());
@@ -153,7 +153,9 @@ public class ShopScene
     }
 
     public Toggle[] Rows => Content.GetComponentsInChildren<Toggle>();
-    public string[] Listed => Rows.Select(r => string.Join(" ", r.GetComponentsInChildren<Text>().Select(t => t.text))).ToArray();
+    public string[] Listed => Rows.Select(r => string.Join(" ", r.GetComponentsInChildren<Text>().Select(t => t.text)).Trim()).ToArray();
+    public static string[] TextsOf(GameObject parent) => parent.transform.Cast<Transform>()
+        .Select(r => string.Join(" ", r.GetComponentsInChildren<Text>().Select(t => t.text))).ToArray();
 
     /// <summary>A closed confirm dialog: counter digits (entry i the 10^i digit, the first starting at 1), its
     /// ShopConfirmCounterOver, the payment sum and the OK button T that closes it.</summary>
@@ -177,6 +179,43 @@ public class ShopScene
         d.Payment.gameObject.AddComponent<ShopConfirmPaymentSum>().Wire("_counterOver", d.Counter).Wire("_tempData", Temp)
             .Wire("_okButton", d.Button).Wire("_goldText", d.Gold);
         return d;
+    }
+
+    /// <summary>The craft shop's parts: the summary panel the recipe rows fill, the buy button (with its ShopOKButton)
+    /// opening the craft dialog or the bag-full window, and the dialog that checks the materials and crafts.</summary>
+    public class Craft
+    {
+        public GameObject Summary, Full, Root, Materials;
+        public CompositionMaterialWindowCreator SummaryCreator;
+        public CompositionBuyButton Buy;
+        public CompositionShopConfirmBuyButton Button;
+        public Text Payment;
+    }
+
+    public Craft CraftParts()
+    {
+        var c = new Craft { Summary = new GameObject("Summary"), Full = Inactive("FullWindow"), Root = Inactive("CraftConfirm") };
+        var twoTexts = Row();
+        c.SummaryCreator = new GameObject("SummaryCreator").AddComponent<CompositionMaterialWindowCreator>().Wire("_tempData", TempObject)
+            .Wire("_parent", c.Summary).Wire("_prefab", twoTexts);
+        var material = Engine.Asset(() =>
+        {
+            var go = new GameObject("Material");
+            foreach (var n in new[] { "NameText", "UseText", "HaveText" }) Child<Text>(go, n);
+            return go;
+        });
+        c.Materials = Child<WindowContentDelete>(c.Root, "Materials").gameObject;
+        c.Payment = Child<Text>(c.Root, "Payment");
+        var creator = Child<CompositionMaterialDataCreator>(c.Root, "Creator").Wire("_materialPrefab", material).Wire("_materialParent", c.Materials)
+            .Wire("_paymentText", c.Payment).Wire("_goldText", Child<Text>(c.Root, "Gold")).Wire("_bagHandler", Bag).Wire("_tempData", Temp);
+        var ok = Child<MaterialCheckButton>(c.Root, "OK").Wire("_materialCreator", creator);
+        c.Button = ok.gameObject.AddComponent<CompositionShopConfirmBuyButton>().Wire("_paymentText", c.Payment).Wire("_tempData", Temp)
+            .Wire("_bagHandler", Bag).Wire("_shopKind", ConstData.SHOP_KIND.COMPOSITION);
+        var buy = OkButton(c.Root);
+        buy.gameObject.SetActive(false);
+        c.Buy = buy.gameObject.AddComponent<CompositionBuyButton>().Wire("_bagHandler", Bag).Wire("_tempData", Temp).Wire("_fullWindow", c.Full);
+        buy.gameObject.SetActive(true);
+        return c;
     }
 
     /// <summary>The up and down buttons of the dialog's digit i.</summary>
