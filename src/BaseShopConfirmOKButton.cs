@@ -68,7 +68,8 @@ public class BaseShopConfirmOKButton : MonoBehaviour
                 return true;
             }
 
-            bool bagOver = _bagHandler.isOverBag( p_temp.ProductData, p_temp.ProductKind, 1 );
+            // A repair adds nothing to the bag, so the smith skips the space check.
+            bool bagOver = _shopKind != ConstData.SHOP_KIND.SMITH && _bagHandler.isOverBag( p_temp.ProductData, p_temp.ProductKind, 1 );
             if(  bagOver )
             {
                 return false;

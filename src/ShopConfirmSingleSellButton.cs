@@ -59,8 +59,8 @@ public class ShopConfirmSingleSellButton : BaseShopConfirmOKButton
             }
 
             // Slots after the sold one shift down by one, so a later equipped index moves down
-            // too.
-            if( _pawnTemp.SelectIndex < iNum )
+            // too; 999 (nothing equipped) stays.
+            if( _pawnTemp.SelectIndex < iNum && iNum != 999 )
             {
                 PlayerPrefs.SetInt( "EquipWeaponInventoryNum", iNum - 1 );
             }
@@ -73,7 +73,7 @@ public class ShopConfirmSingleSellButton : BaseShopConfirmOKButton
                 PlayerPrefs.SetInt( "EquipArmorInventoryNum", 999 );
             }
 
-            if( _pawnTemp.SelectIndex < iNum )
+            if( _pawnTemp.SelectIndex < iNum && iNum != 999 )
             {
                 PlayerPrefs.SetInt( "EquipArmorInventoryNum", iNum - 1 );
             }

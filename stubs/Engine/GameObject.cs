@@ -86,21 +86,30 @@ namespace UnityEngine
         }
 
         /// <summary>Brings activeInHierarchy up to date for this object and its children, raising the messages. As in
-        /// Unity, the whole subtree has its new state before the first Awake/OnEnable/OnDisable runs, so a parent's
-        /// OnEnable already sees its children active.</summary>
+        /// Unity, the whole hierarchy is marked first, so a parent's Awake/OnEnable already sees its children active.</summary>
         internal void RefreshActive()
         {
             var changed = new List<GameObject>();
-            UpdateActive(changed);
+            MarkActive(changed);
             foreach (var go in changed)
-                foreach (var c in go._components.ToList())
+            {
+                if (go._activeInHierarchy)
                 {
-                    if (!(c is Behaviour b)) continue;
-                    if (go._activeInHierarchy) b.Activate(); else b.Deactivate();
+                    foreach (var c in go._components.ToList())
+                    {
+                        if (!go._activeInHierarchy) break;
+                        if (c is Behaviour b) b.Activate();
+                    }
                 }
+                else
+                {
+                    foreach (var c in go._components.ToList())
+                        if (c is Behaviour b) b.Deactivate();
+                }
+            }
         }
 
-        void UpdateActive(List<GameObject> changed)
+        void MarkActive(List<GameObject> changed)
         {
             bool now = ComputeActive();
             if (now != _activeInHierarchy)
@@ -109,7 +118,7 @@ namespace UnityEngine
                 changed.Add(this);
             }
             foreach (var child in transform._children.ToList())
-                child.gameObject.UpdateActive(changed);
+                child.gameObject.MarkActive(changed);
         }
 
         // ---- components ----

@@ -31,6 +31,7 @@ public class ShopScene
 
     public ShopScene(int coins, List<GameObject> weapons = null, List<GameObject> armors = null, List<GameObject> tools = null, List<GameObject> materials = null)
     {
+        FreshStatics();
         PlayerPrefs.SetInt(DataKey.DATAKEY_INT_PLAYER_COIN, coins);
         var hud = Inactive("PlayerStats");
         hud.AddComponent<Canvas>();
@@ -58,6 +59,21 @@ public class ShopScene
         Temp = TempObject.AddComponent<ProductTempData>();
         Durable = TempObject.AddComponent<DurableProductTempData>();
         TempObject.AddComponent<CompositionProductTempData>();
+    }
+
+    /// <summary>PlayerStats' and the save classes' statics as a new process has them (the save classes' cached JSON
+    /// text would carry over from an earlier run); the same as PlayerScene.FreshStatics in the player-stats work.</summary>
+    public static void FreshStatics()
+    {
+        foreach (var t in typeof(PlayerStats).Assembly.GetTypes())
+            if ((t == typeof(PlayerStats) || t.IsSubclassOf(typeof(BaseSaveData))) && t.TypeInitializer != null)
+            {
+                var rerun = new System.Reflection.Emit.DynamicMethod("cctor", null, null, t, true);
+                var il = rerun.GetILGenerator();
+                il.Emit(System.Reflection.Emit.OpCodes.Call, t.TypeInitializer);
+                il.Emit(System.Reflection.Emit.OpCodes.Ret);
+                rerun.Invoke(null, null);
+            }
     }
 
     // ---- item prefabs ----
