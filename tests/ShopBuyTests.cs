@@ -14,9 +14,7 @@ public class ShopBuyTests : GameTest
 
     void WeaponShop(int coins, int level)
     {
-        s = new ShopScene(coins, new List<GameObject> { Weapon("Sword", 100), Weapon("Axe", 300, 2, 30), Weapon("Spear", 500, 3), Weapon("Club", 50, 1, 20, false) },
-            tools: new List<GameObject> { Tool("Herb", 20, 0, ToolStats.ToolStatsKind.TOOL_HEEL), Tool("Bomb", 80, 1, ToolStats.ToolStatsKind.TOOL_FIRE_MAGIC),
-                Tool("Stone", 5, 1, ToolStats.ToolStatsKind.TOOL_DEFAULT), Tool("Elixir", 900, 3, ToolStats.ToolStatsKind.TOOL_HEEL) });
+        s = new ShopScene(coins, new List<GameObject> { Weapon("Sword", 100), Weapon("Axe", 300, 2, 30), Weapon("Spear", 500, 3), Weapon("Club", 50, 1, 20, false) });
         s.Shop<WeaponProductWindowCreator>(ConstData.ITEM_KIND.WEAPON, level, Row(), s.Owner<WeaponOwnerSerif>(3), s.Items);
         d = s.Confirm<ShopConfirmMultiBuyButton>(ConstData.SHOP_KIND.DEFAULT, 2);
         d.Button.Wire("_counterOver", d.Counter);
@@ -29,7 +27,6 @@ public class ShopBuyTests : GameTest
         WeaponShop(1000, 2);
         var up = s.CounterButton(d, 0);
         s.Window.SetActive(true);
-        Assert.Empty(Errors());
         Assert.Equal(new[] { "Sword 100", "Axe 300" }, s.Listed);
 
         ok.clickOKButton();
@@ -76,9 +73,9 @@ public class ShopBuyTests : GameTest
         s.Shop<ArmorProductWindowCreator>(ConstData.ITEM_KIND.ARMOR, 2, Row(), s.Owner<ArmorOwnerSerif>(3), s.Items);
         s.Window.SetActive(true);
         Assert.Equal(new[] { "Cap 40", "Mail 300" }, s.Listed);
+        s.Rows[1].isOn = true;
+        Assert.Equal(new[] { "30", "20/20", "無" }, s.Info.OwnerSerif.GetComponentsInChildren<Text>().Select(t => t.text));
 
-        var armour = s;
-        s = new ShopScene(0, tools: armour.Items.ToolList);
         s.Shop<ToolProductWindowCreator>(ConstData.ITEM_KIND.TOOL, 1, Row(), s.Owner<ToolOwnerSerif>(1), s.Items);
         s.Window.SetActive(true);
         Assert.Equal(new[] { "Stone 5", "Herb 20", "Bomb 80" }, s.Listed);

@@ -169,7 +169,7 @@ public class ShopPawnSmithTests : GameTest
         Assert.True(smith.Root.activeSelf);
         Assert.Equal(12, Weapons[0].Durable);
 
-        s.Coins.text = "100";
+        PlayerStats.InstancePlayerStats.addCoin(50);
         smith.Button.clickSmithButton();
         Assert.Equal(30, Weapons[0].Durable);
         Assert.Equal("10", s.Coins.text);
