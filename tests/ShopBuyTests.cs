@@ -58,7 +58,6 @@ public class ShopBuyTests : GameTest
         Assert.Empty(Errors());
 
         Restart();
-        FreshStatics();
         Assert.Equal(100, PlayerPrefs.GetInt(DataKey.DATAKEY_INT_PLAYER_COIN));
         Assert.Equal(3, EquipmentSaveData.Instance.getEquipmentCount());
         Assert.Equal(30, EquipmentSaveData.Instance.getEquipmentData(2).Durable);

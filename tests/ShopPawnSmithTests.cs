@@ -100,7 +100,6 @@ public class ShopPawnSmithTests : GameTest
         Assert.Empty(Errors());
 
         Restart();
-        FreshStatics();
         Assert.Equal(1110, PlayerPrefs.GetInt(DataKey.DATAKEY_INT_PLAYER_COIN));
         Assert.Equal(2, EquipmentSaveData.Instance.getEquipmentCount());
         Assert.Equal(2, ToolItemSaveData.Instance.searchMultipleDatas(1, ConstData.ITEM_KIND.TOOL).Num);
@@ -150,7 +149,6 @@ public class ShopPawnSmithTests : GameTest
         Assert.Empty(Errors());
 
         Restart();
-        FreshStatics();
         Assert.Equal(30, EquipmentSaveData.Instance.getEquipmentData(1).Durable);
     }
 

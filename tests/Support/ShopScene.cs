@@ -31,18 +31,9 @@ public class ShopScene
 
     public ShopScene(int coins, List<GameObject> weapons = null, List<GameObject> armors = null, List<GameObject> tools = null, List<GameObject> materials = null)
     {
-        FreshStatics();
         PlayerPrefs.SetInt(DataKey.DATAKEY_INT_PLAYER_COIN, coins);
-        var hud = Inactive("PlayerStats");
-        hud.AddComponent<Canvas>();
-        var stats = hud.AddComponent<PlayerStats>();
-        stats._playerHPGauge = Child<Image>(hud, "HP");
-        stats._playerHPNum = Child<Text>(hud, "HPNum");
-        stats._playerHealTime = Child<Text>(hud, "HealTime");
-        stats._playerRankNum = Child<Text>(hud, "Rank");
-        Coins = stats._playerCoinNum = Child<Text>(hud, "Coin");
+        Coins = PlayerHud.Build().Coin;
         Coins.text = coins.ToString();
-        hud.SetActive(true);
 
         Items = ScriptableObject.CreateInstance<ItemList>().Wire("_weaponList", weapons ?? new List<GameObject>())
             .Wire("_armorList", armors ?? new List<GameObject>()).Wire("_toolList", tools ?? new List<GameObject>())
@@ -59,21 +50,6 @@ public class ShopScene
         Temp = TempObject.AddComponent<ProductTempData>();
         Durable = TempObject.AddComponent<DurableProductTempData>();
         TempObject.AddComponent<CompositionProductTempData>();
-    }
-
-    /// <summary>PlayerStats' and the save classes' statics as a new process has them (the save classes' cached JSON
-    /// text would carry over from an earlier run); the same as PlayerScene.FreshStatics in the player-stats work.</summary>
-    public static void FreshStatics()
-    {
-        foreach (var t in typeof(PlayerStats).Assembly.GetTypes())
-            if ((t == typeof(PlayerStats) || t.IsSubclassOf(typeof(BaseSaveData))) && t.TypeInitializer != null)
-            {
-                var rerun = new System.Reflection.Emit.DynamicMethod("cctor", null, null, t, true);
-                var il = rerun.GetILGenerator();
-                il.Emit(System.Reflection.Emit.OpCodes.Call, t.TypeInitializer);
-                il.Emit(System.Reflection.Emit.OpCodes.Ret);
-                rerun.Invoke(null, null);
-            }
     }
 
     // ---- item prefabs ----
@@ -256,10 +232,5 @@ public class ShopScene
         return go;
     }
 
-    public static T Child<T>(GameObject parent, string name) where T : Component
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go.GetComponent<T>() ?? go.AddComponent<T>();
-    }
+    public static T Child<T>(GameObject parent, string name) where T : Component => PlayerScene.Child<T>(parent, name);
 }
