@@ -86,8 +86,8 @@ public class MansionFloorCreator : MonoBehaviour {
 
 		int entranceLevel = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_MANSION_ENTRANCE_LEVEL);
 
-		// The cloud, effect and oldman parents each reparent _parent under a new object, so the
-		// order here sets how they nest. Running this again wraps _parent once more.
+		// The cloud, effect and oldman holders are made children of _parent; they are put first and
+		// last among its children once the floors exist.
 		createCloudParent();//雲親の生成処理
 		createBuildEffectParent();//エフェクト親の生成処理
 		createBuildOldmanParent();//兄貴親の作成処理
@@ -245,17 +245,17 @@ public class MansionFloorCreator : MonoBehaviour {
 	/// </summary>
 	private void createBuildEffectParent(){
 		_efParentObj = Instantiate(_effectParent,_parent.transform) as GameObject;
-		_parent.transform.SetParent(_efParentObj.transform);
+		_efParentObj.transform.SetParent(_parent.transform);
 		_buildEffCreator.EffectParent = _efParentObj;
 	}
 	private void createBuildOldmanParent(){
 		_oldmanParentObj = Instantiate(_oldmanParent,_parent.transform) as GameObject;
-		_parent.transform.SetParent(_oldmanParentObj.transform);
+		_oldmanParentObj.transform.SetParent(_parent.transform);
 		_buildEffCreator.OldmanParent = _oldmanParentObj;
 	}
 	private void createCloudParent(){
 		_cloudParentObj = Instantiate(_cloudParent,_parent.transform) as GameObject;
-		_parent.transform.SetParent(_cloudParentObj.transform);
+		_cloudParentObj.transform.SetParent(_parent.transform);
 		_cloudCreator.Parent = _cloudParentObj;
 	}
 }
