@@ -47,9 +47,10 @@ public class MenuMoneyCollectButton : MonoBehaviour
     /// </summary>
     public void moneyCollect()
     {
-        // Every house is called, including ones with no rent ready.
+        // Every standing house is called, including ones with no rent ready; destroyed ones are skipped.
         for (int loop = 0; loop < _houseList.Count; loop++)
         {
+            if(!_houseList[loop]) continue;
             _houseList[loop].moneyCollect();
         }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -53,13 +54,13 @@ public class MansionScene
     public GameObject House1, House2, Weapon1, BigHouse1, FloorPrefab;
     public BuildData HouseBuild, FloorBuild;
 
-    /// <summary>The game's statics as a new process has them (GameTest.Restart drops only reference singletons;
-    /// the save classes' cached JSON text and PlayerStats' numbers would carry over).</summary>
+    /// <summary>The save classes' cached JSON text as a new process has it: GameTest.Restart drops only the
+    /// reference singletons, and the static string would hand the last test's saves to the next one.</summary>
     public static void FreshStatics()
     {
-        foreach (var t in typeof(PlayerStats).Assembly.GetTypes())
-            if (!t.ContainsGenericParameters && t.Namespace == null)
-                try { t.TypeInitializer?.Invoke(null, null); } catch (System.Reflection.TargetInvocationException) { }
+        foreach (var t in typeof(BaseSaveData).Assembly.GetTypes())
+            if (typeof(BaseSaveData).IsAssignableFrom(t))
+                t.GetField("_jsonText", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, string.Empty);
     }
 
     public static MansionScene Build(int floors = 1)
