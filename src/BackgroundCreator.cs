@@ -50,11 +50,11 @@ public class BackgroundCreator : MonoBehaviour
     /// </summary>
     public void addBackground()
     {
-        // Child count includes the top panel, so this adds one middle panel only while the total
-        // is below the needed count.
-        if( _parent.transform.childCount < calcBackgroundNum() )
+        // Child count includes the top panel, so one is taken off to compare the middle panels with
+        // the needed count; the new one goes before the top panel, which stays last as in Start.
+        if( _parent.transform.childCount - 1 < calcBackgroundNum() )
         {
-            createBackground(_backgroundList[1]);
+            createBackground(_backgroundList[1]).transform.SetAsFirstSibling();
         }
     }
 

@@ -150,6 +150,7 @@ public class MansionTests : GameTest
         var label = house.transform.Find("CoinLabel").gameObject;
         Assert.True(house.RentEnable && label.activeSelf);
 
+        s.MissionLabel.SetActive(false);
         int before = Now;
         house.enterRoom();
         Assert.Equal("1010", s.CoinText.text);

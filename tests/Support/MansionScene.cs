@@ -173,10 +173,20 @@ public class MansionScene
         s.MissionWindow = Rect("MissionWindow", T, Vector2.one);
         s.MissionWindow.SetActive(false);
         var missionGo = new GameObject("MissionClear");
-        missionGo.SetActive(false);
+        missionGo.SetActive(false); // active once wired
         missionGo.AddComponent<VisibleGameObject>().Wire("_visibleList", new[] { s.MissionLabel });
-        s.Mission = missionGo.AddComponent<MissionClear>().Wire("_tempData", missionGo.AddComponent<MissionTempData>())
+        missionGo.AddComponent<BuildMissionClear>();
+        var missionRow = Rect("MissionRow", T, Vector2.one); // one mission of rank 1: build a house
+        missionRow.AddComponent<MissionRealData>().MissionData = new MissionSaveData.MissionData(1, 0, 1, 0, false);
+        UI<Text>("MissionNumText", missionRow.transform);
+        Rect("ClearImage", missionRow.transform, Vector2.one).SetActive(false);
+        var buildHouse = ScriptableObject.CreateInstance<BuildMissionData>().Wire("_missionKind", BaseMissionData.MISSION_KIND.BUILD)
+            .Wire("_maxNum", 1).Wire("_detailKind", KIND.NORMAL_HOUSE);
+        s.Mission = missionGo.AddComponent<MissionClear>().Wire("_tempData", missionGo.AddComponent<MissionTempData>().Wire("_tempDataList", new[] { missionRow }))
+            .Wire("_rankList", ScriptableObject.CreateInstance<MissionRankList>().Wire("_missionRankList",
+                new[] { new MissionRankList.MissionListData().Wire("_rank", 1).Wire("_missionList", new ScriptableObject[] { buildHouse }) }))
             .Wire("_missionWindow", s.MissionWindow).Wire("_missionAttentionLabel", s.MissionLabel);
+        missionGo.SetActive(true);
 
         // rent: coin animation, timer, menu collect
         s.CoinLayer = Rect("CoinLayer", T, Vector2.one);
@@ -229,13 +239,13 @@ public class MansionScene
         s.BuildComplete.SetActive(false);
         s.BuildComplete.AddComponent<VisibleGameObject>().Wire("_disableList", new[] { s.BuildComplete });
         s.BuildCompleteOK = s.BuildComplete.AddComponent<BuildCompleteOKButton>().Wire("_missionWindow", s.MissionWindow);
-        s.RoomButtons = Rect("BuildInMenu", T, Vector2.one);
-        s.RoomButtons.SetActive(false);
+        s.RoomButtons = Rect("BuildInMenu", T, Vector2.one); // active at load (Awake), hidden until a room is chosen
         s.RoomButtons.AddComponent<VisibleGameObject>().Wire("_disableList", new[] { s.RoomButtons });
         s.BuildYes = s.RoomButtons.AddComponent<BuildConfirmYesButton>().Wire("_tempData", s.BuildTemp).Wire("_missionClear", s.Mission)
             .Wire("_buildComplete", s.BuildComplete).Wire("_buildCompOKButton", s.BuildCompleteOK).Wire("_touchArea", s.BuildArea)
             .Wire("_bagHandler", s.Bag).Wire("_backgroundCreator", s.Background);
         s.BuildMenu = s.RoomButtons.AddComponent<BuildInMenuButton>().Wire("_touchArea", s.BuildArea);
+        s.RoomButtons.SetActive(false);
         s.FloorButtons = Rect("FloorYesButton", T, Vector2.one); // a floor is not placed: its yes button calls the confirm itself
         s.FloorButtons.SetActive(false);
 
