@@ -198,15 +198,15 @@ public class MansionTests : GameTest
         var s = MansionScene.Build();
         PlayerPrefs.SetInt(DataKey.DATAKEY_INT_CREATE_RENT_TIME, Now + 600);
         MansionScene.SaveRoom(1, 1, KIND.NORMAL_HOUSE, updateTime: Now);
-        MansionScene.SaveRoom(1, 2, KIND.NORMAL_HOUSE, updateTime: Now + 2);
+        MansionScene.SaveRoom(1, 2, KIND.NORMAL_HOUSE, updateTime: Now + 5);
         Engine.RunFrames(3);
         var due = s.RoomAt<MansionHouseRoom>(1, 1);
         var waiting = s.RoomAt<MansionHouseRoom>(1, 2);
         Assert.True(due.RentEnable && due.transform.Find("CoinLabel").gameObject.activeSelf);
         Assert.False(waiting.RentEnable || waiting.transform.Find("CoinLabel").gameObject.activeSelf);
         waiting.enterRoom();
-        Assert.True(s.TimeText.text == "00:02" || s.TimeText.text == "00:01", s.TimeText.text);
-        Engine.RunSeconds(3.5f);
+        Assert.True(s.TimeText.text == "00:05" || s.TimeText.text == "00:04", s.TimeText.text);
+        Engine.RunSeconds(6.5f);
         Assert.Equal("00:00", s.TimeText.text);
     }
 
