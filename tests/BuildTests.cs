@@ -76,7 +76,7 @@ public class BuildTests : GameTest
         Assert.False(s.BuildComplete.activeSelf);
         Assert.Empty(Errors());
 
-        Restart(); MansionScene.FreshStatics();
+        Restart();
         var saved = RoomSaveData.Instance.searchRoomData(1, 4);
         Assert.Equal((KIND.NORMAL_HOUSE, 1), (saved.Kind, saved.Level));
         Assert.True(BuildSaveData.Instance.searchBuildData(1, 0).Build);
@@ -150,7 +150,7 @@ public class BuildTests : GameTest
         Assert.Contains("tonkachi2", s.Se.Played.Select(c => c.name));
         Assert.Empty(Errors());
 
-        Restart(); MansionScene.FreshStatics();
+        Restart();
         s = MansionScene.Build(PlayerPrefs.GetInt(DataKey.DATAKEY_INT_MANSION_FLOOR));
         Engine.RunFrames(3);
         Assert.Equal(2, s.Content.transform.childCount);
@@ -187,7 +187,7 @@ public class BuildTests : GameTest
         Assert.True(s.LevelMax.activeSelf);
         Assert.Empty(Errors());
 
-        Restart(); MansionScene.FreshStatics();
+        Restart();
         Assert.Equal(2, RoomSaveData.Instance.searchRoomData(1, 2).Level);
     }
 
@@ -233,7 +233,7 @@ public class BuildTests : GameTest
         Assert.False(s.MoveArea.gameObject.activeSelf);
         Assert.Empty(Errors());
 
-        Restart(); MansionScene.FreshStatics();
+        Restart();
         Assert.Null(RoomSaveData.Instance.searchRoomData(1, 4));
         Assert.Equal(KIND.NORMAL_HOUSE, RoomSaveData.Instance.searchRoomData(2, 2).Kind);
     }

@@ -76,15 +76,12 @@ public class MansionTests : GameTest
         var first = cloudParent.GetChild(0).gameObject;
         float x = first.transform.localPosition.x;
         Engine.FrameTime = 0.5f; // long drifts, run in coarse frames
-        try
-        {
-            Engine.RunSeconds(15);
-            Assert.Equal(2, cloudParent.childCount);
-            Assert.NotEqual(x, first.transform.localPosition.x);
-            Engine.RunSeconds(260);
-            Assert.True(first == null);
-        }
-        finally { Engine.FrameTime = 1f / 60f; }
+        Engine.RunSeconds(15);
+        Assert.Equal(2, cloudParent.childCount);
+        Assert.NotEqual(x, first.transform.localPosition.x);
+        Engine.RunSeconds(260);
+        Assert.True(first == null);
+        Engine.FrameTime = 1f / 60f;
 
         // the houses' animation has started, and the scroll pushes the content so the roof panel is out of sight
         Assert.Equal("HouseAnime", house.GetComponent<Animator>().currentState);
@@ -169,7 +166,7 @@ public class MansionTests : GameTest
         Assert.False(house.RentEnable);
 
         Assert.Empty(Errors());
-        Restart(); MansionScene.FreshStatics(); // what a later start reads
+        Restart(); // what a later start reads
         Assert.InRange(RoomSaveData.Instance.searchRoomData(1, 3).UpdateTime, before + 600, Now + 600);
     }
 
@@ -257,7 +254,7 @@ public class MansionTests : GameTest
         Assert.Equal(30, PlayerPrefs.GetInt(DataKey.DATAKEY_INT_PLAYER_HP));
         Assert.Equal(2, s.ToolBag.getBag()[0].Num);
         Assert.Empty(Errors());
-        Restart(); MansionScene.FreshStatics();
+        Restart();
         Assert.Equal(2, ToolItemSaveData.Instance.getToolData(0).Num);
     }
 

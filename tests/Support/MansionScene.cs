@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -46,18 +45,8 @@ public class MansionScene
     public Image OkMark;
     public Image[] ErrorMarks;
 
-    /// <summary>The save classes' cached JSON text as a new process has it: GameTest.Restart drops only the
-    /// reference singletons, and the static string would hand the last test's saves to the next one.</summary>
-    public static void FreshStatics()
-    {
-        foreach (var t in typeof(BaseSaveData).Assembly.GetTypes())
-            if (typeof(BaseSaveData).IsAssignableFrom(t))
-                t.GetField("_jsonText", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, string.Empty);
-    }
-
     public static MansionScene Build(int floors = 1)
     {
-        FreshStatics();
         new GameObject("InitData").AddComponent<InitData>();
         PlayerPrefs.SetInt(DataKey.DATAKEY_INT_MANSION_FLOOR, floors);
         PlayerPrefs.SetInt(DataKey.DATAKEY_INT_TUTORIAL_BASE, 99);
@@ -82,14 +71,7 @@ public class MansionScene
             .Wire("_clipList", new[] { AudioClip.Create("tonkachi", 1), AudioClip.Create("tonkachi2", 1) });
         new GameObject("SoundManager").AddComponent<SoundManager>().Wire("_managerSE", se);
         var player = Sound(s.Se, "click");
-        var hud = new GameObject("PlayerStatsCanvas");
-        hud.AddComponent<Canvas>();
-        var stats = hud.AddComponent<PlayerStats>();
-        stats._playerHPGauge = UI<Image>("HPGauge", hud.transform);
-        stats._playerHPNum = UI<Text>("HPNum", hud.transform);
-        stats._playerHealTime = UI<Text>("HealTime", hud.transform);
-        stats._playerRankNum = UI<Text>("RankNum", hud.transform);
-        stats._playerCoinNum = s.CoinText = UI<Text>("CoinNum", hud.transform);
+        s.CoinText = PlayerHud.Build().Coin;
 
         // items and bags
         s.Potion = Item<HealToolStats>("Potion", ConstData.ITEM_KIND.TOOL);
