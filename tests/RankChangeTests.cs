@@ -37,9 +37,7 @@ public class RankChangeTests : GameTest
         Assert.Null(GameObject.Find("OldFloor"));
         Assert.NotNull(MansionDataKeeper.Instance.getMansion("MansionFloor2"));
         Assert.NotNull(GameObject.Find("Weapon2(Clone)"));
-        // MansionFloorCreator (the mansion's part) parents the top image under the cloud/effect/oldman parents it
-        // has just made inside it; the engine refuses that and logs it. Left to the mansion's issue.
-        Assert.DoesNotContain(Errors(), e => !e.Contains("Cannot set the parent of TopImage"));
+        Assert.Empty(Errors());
     }
 
     [Fact]

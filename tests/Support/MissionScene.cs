@@ -57,12 +57,7 @@ public class MissionScene
     public void BuildCommon()
     {
         new GameObject("InitData").AddComponent<InitData>();
-        var ps = Ui<Canvas>("PlayerStats").gameObject.AddComponent<PlayerStats>();
-        ps._playerHPGauge = Ui<Image>("HPGauge", ps);
-        ps._playerHPNum = Ui<Text>("HPNum", ps);
-        ps._playerHealTime = Ui<Text>("HealTime", ps);
-        ps._playerRankNum = Ui<Text>("RankNum", ps);
-        ps._playerCoinNum = Ui<Text>("CoinNum", ps);
+        PlayerHud.Build();
         Bgm = Ui<AudioSource>("BGMManager");
         Bgm.clip = AudioClip.Create("bgm", 10);
         Bgm.loop = true;
