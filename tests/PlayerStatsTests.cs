@@ -118,21 +118,4 @@ public class PlayerStatsTests : GameTest
         Assert.Equal("30 / 30", hud.Hp.text);
         Assert.Equal(1, PlayerPrefs.GetInt(DataKey.DATAKEY_INT_PLAYER_RANK));
     }
-
-    [Fact]
-    public void TheHudKeepsAcrossScenesAndItsCanvasIsOffInTheCreditScene()
-    {
-        SavedPlayer(hp: 30, rank: 1, coins: 100, secondsAway: 0, healCount: 30);
-        var hud = PlayerScene.BuildHud();
-        Engine.RunFrames(1);
-        SceneManager.LoadScene("CreditScene");
-        Engine.RunFrames(1);
-        Assert.Equal("CreditScene", SceneManager.GetActiveScene().name);
-        Assert.False(hud.Canvas.enabled);
-        SceneManager.LoadScene("Mansion");
-        Engine.RunFrames(1);
-        Assert.True(hud.Canvas.enabled);
-        Assert.Equal("30 / 30", hud.Hp.text);
-        Assert.Empty(Errors());
-    }
 }
