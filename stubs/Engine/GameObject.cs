@@ -135,14 +135,17 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
-        public Component GetComponentInChildren(Type type, bool includeInactive)
+        public Component GetComponentInChildren(Type type, bool includeInactive) => FindInChildren(type, includeInactive, true);
+        // The object asked is searched whatever its state or its parents' (the game reads a Text under an object
+        // it has just hidden, and searches prefab assets); below it, objects switched off are skipped.
+        Component FindInChildren(Type type, bool includeInactive, bool asked)
         {
-            if (!includeInactive && !activeInHierarchy) return null;
+            if (!includeInactive && !asked && !_activeSelf) return null;
             var c = GetComponent(type);
             if (c != null) return c;
             foreach (var child in transform._children)
             {
-                var r = child.gameObject.GetComponentInChildren(type, includeInactive);
+                var r = child.gameObject.FindInChildren(type, includeInactive, false);
                 if (r != null) return r;
             }
             return null;

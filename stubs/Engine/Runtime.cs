@@ -140,7 +140,7 @@ namespace UnityEngine
 
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => _store.Ints.TryGetValue(key, out var v) ? v : defaultValue;
-        public static void SetInt(string key, int value) { Remove(key); _store.Ints[key] = value; Write(); }
+        public static void SetInt(string key, int value) { if (_store.Ints.TryGetValue(key, out var held) && held == value) return; Remove(key); _store.Ints[key] = value; Write(); }
         public static float GetFloat(string key, float defaultValue = 0f) => _store.Floats.TryGetValue(key, out var v) ? v : defaultValue;
         public static void SetFloat(string key, float value) { Remove(key); _store.Floats[key] = value; Write(); }
         public static string GetString(string key, string defaultValue = "") => _store.Strings.TryGetValue(key, out var v) ? v : defaultValue;
