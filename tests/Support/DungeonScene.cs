@@ -246,4 +246,23 @@ public class DungeonScene
 
     /// <summary>Runs until the player can choose again (the choice buttons or the battle buttons are up).</summary>
     public bool RunUntilChoice(float max = 30f) => Engine.RunUntil(() => Ui.Find("ChooseUI").gameObject.activeSelf || Ui.Find("BattleUI").gameObject.activeSelf, max);
+
+    /// <summary>The dungeon select screen: one dungeon's AreaRankSetting and the selecter with its start buttons
+    /// (each with a SceneFader and a "RankShortage" child holding a Text), the notice and the tutorial arrows.</summary>
+    public static (AreaRankSetting area, DungeonAreaSelecter selecter, Button[] buttons) Select(params int[] ranks)
+    {
+        new GameObject("FadeManager", typeof(FadeManager));
+        var buttons = ranks.Select((r, i) =>
+        {
+            var b = Node(null, "Start" + i, typeof(Image), typeof(Button), typeof(SceneFader));
+            Node(b.transform, "RankShortage/Text", typeof(Text));
+            return b.GetComponent<Button>();
+        }).ToArray();
+        var selecter = Node(null, "Selecter").AddComponent<DungeonAreaSelecter>()
+            .Wire("_dungeonTitle", Node(null, "Title", typeof(Image)).GetComponent<Image>())
+            .Wire("_dungeonTitleImage", new[] { Sprite.Create("Dungeon1"), Sprite.Create("Dungeon2") })
+            .Wire("_startButtons", buttons).Wire("_disableSprite", Sprite.Create("disable")).Wire("_closeSprite", Sprite.Create("close"));
+        var area = Node(null, "Dungeon1Button").AddComponent<AreaRankSetting>().Wire("_mySelecter", selecter).Wire("DungeonNum", 1).Wire("RankSetting", ranks);
+        return (area, selecter, buttons);
+    }
 }
