@@ -799,19 +799,29 @@ public class DungeonCtrl : MonoBehaviour {
 		}else{
 			Debug.Log("商人からものを買った");
 			//お金減らしてアイテム追加
-			PlayerStats.InstancePlayerStats.addCoin(-PedlarItem.GetComponent<BaseItemStats>().Cost*70/100);
+			bool isFull = false;
 			// The bag is chosen in order: armor, durable weapon, material, and anything else goes
 			// to the tool bag.
 			if(PedlarItem.GetComponent<ArmorStats>()){
+				isFull = !_myInventory._armorBag.isAddItem(PedlarItem,1);
 				_myInventory._armorBag.addDurableItem(PedlarItem,PedlarItem.GetComponent<ArmorStats>().MaxDurable,ConstData.ITEM_KIND.ARMOR,true);
 			}else if(PedlarItem.GetComponent<WeaponStats>() && !PedlarItem.GetComponent<AttackToolStats>()){
+				isFull = !_myInventory._weaponBag.isAddItem(PedlarItem,1);
 				_myInventory._weaponBag.addDurableItem(PedlarItem,PedlarItem.GetComponent<WeaponStats>().MaxDurable,ConstData.ITEM_KIND.WEAPON,true);
 			}else if(PedlarItem.GetComponent<MaterialStatus>()){
+				isFull = !_myInventory._materialBag.isAddItem(PedlarItem,1);
 				_myInventory._materialBag.addMultipleItem(PedlarItem,1,ConstData.ITEM_KIND.MATERIAL,true);
 			}else{
+				isFull = !_myInventory._toolBag.isAddItem(PedlarItem,1);
 				_myInventory._toolBag.addMultipleItem(PedlarItem,1,ConstData.ITEM_KIND.TOOL,true);
 			}
-			_messageText.text = "『"+PedlarItem.GetComponent<BaseItemStats>().Name+"』 を 手に入れた";
+			// A full bag refuses the item, and then no coins are taken.
+			if(isFull){
+				_messageText.text = "しかしこれはもう持てない・・・";
+			}else{
+				PlayerStats.InstancePlayerStats.addCoin(-PedlarItem.GetComponent<BaseItemStats>().Cost*70/100);
+				_messageText.text = "『"+PedlarItem.GetComponent<BaseItemStats>().Name+"』 を 手に入れた";
+			}
 			PedlarItem = null;
 			BGMManager.InstanceBGMManager.PlayBGM(_dungeonBGM,0.5f,false);
 			//もう一回選択
@@ -837,8 +847,8 @@ public class DungeonCtrl : MonoBehaviour {
 		// item class needs its own case here or it is silently ignored.
 		switch(Item.GetComponent<BaseItemStats>().GetType().ToString()){
 			case "WeaponStats":
-				// Weapons and armor are refused once 99 are held. Stackable items are added first
-				// and then flagged full when the stack count is 99 or more.
+				// Weapons and armor are refused once 99 are held. Stackable items are flagged full
+				// when the stack cannot take one more, before the add (which then refuses it).
 				if(_myInventory._weaponList.Count >= 99){
 					Debug.Log(Item.name + "を入手しようとしたが満杯");
 					isFull = true;
@@ -863,52 +873,52 @@ public class DungeonCtrl : MonoBehaviour {
 			break;
 			
 			case "AttackToolStats":
+					isFull = !_myInventory._toolBag.isAddItem(Item,1);
 					Debug.Log(Item.name + "を入手");
 					_myInventory._toolBag.addMultipleItem(Item,1,ConstData.ITEM_KIND.TOOL,true);
 					GetItemImage = Resources.Load<Sprite>("Get_Tool");
-					if(_myInventory._toolList[_myInventory._toolBag.searchBagListIndex(Item)].Num >= 99){
+					if(isFull){
 						Debug.Log(Item.name + "を入手しようとしたが満杯");
-						isFull = true;
 					}
 			break;
 
 			case "HealToolStats":
+					isFull = !_myInventory._toolBag.isAddItem(Item,1);
 					Debug.Log(Item.name + "を入手");
 					_myInventory._toolBag.addMultipleItem(Item,1,ConstData.ITEM_KIND.TOOL,true);
 					GetItemImage = Resources.Load<Sprite>("Get_Tool");
-					if(_myInventory._toolList[_myInventory._toolBag.searchBagListIndex(Item)].Num >= 99){
+					if(isFull){
 						Debug.Log(Item.name + "を入手しようとしたが満杯");
-						isFull = true;
 					}
 			break;
 
 			case "MaterialStatus":
+					isFull = !_myInventory._materialBag.isAddItem(Item,1);
 					Debug.Log(Item.name + "を入手");
 					_myInventory._materialBag.addMultipleItem(Item,1,ConstData.ITEM_KIND.MATERIAL,true);
 					GetItemImage = Resources.Load<Sprite>("Get_Tool");
-					if(_myInventory._materialList[_myInventory._materialBag.searchBagListIndex(Item)].Num >= 99){
+					if(isFull){
 						Debug.Log(Item.name + "を入手しようとしたが満杯");
-						isFull = true;
 					}
 			break;
 
 			case "EscapeTool":
+					isFull = !_myInventory._toolBag.isAddItem(Item,1);
 					Debug.Log(Item.name + "を入手");
 					_myInventory._toolBag.addMultipleItem(Item,1,ConstData.ITEM_KIND.TOOL,true);
 					GetItemImage = Resources.Load<Sprite>("Get_Tool");
-					if(_myInventory._toolList[_myInventory._toolBag.searchBagListIndex(Item)].Num >= 99){
+					if(isFull){
 						Debug.Log(Item.name + "を入手しようとしたが満杯");
-						isFull = true;
 					}
 			break;
 
 			case "RepairItem":
+					isFull = !_myInventory._toolBag.isAddItem(Item,1);
 					Debug.Log(Item.name + "を入手");
 					_myInventory._toolBag.addMultipleItem(Item,1,ConstData.ITEM_KIND.TOOL,true);
 					GetItemImage = Resources.Load<Sprite>("Get_Tool");
-					if(_myInventory._toolList[_myInventory._toolBag.searchBagListIndex(Item)].Num >= 99){
+					if(isFull){
 						Debug.Log(Item.name + "を入手しようとしたが満杯");
-						isFull = true;
 					}
 			break;
 		}

@@ -73,6 +73,9 @@ public class DungeonScene
     public static DungeonScene Build(int rank = 5, int coins = 100, int hp = 30, int startArea = 1, int waves = 3)
     {
         var s = new DungeonScene();
+        // The save classes cache their file's text in a static string GameTest does not clear: a start reads the file.
+        foreach (var t in new[] { typeof(ToolItemSaveData), typeof(EquipmentSaveData) })
+            t.GetField("_jsonText", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, string.Empty);
         PlayerPrefs.SetInt(DataKey.DATAKEY_INT_PLAYER_RANK, rank);
         PlayerPrefs.SetInt(DataKey.DATAKEY_INT_PLAYER_COIN, coins);
         PlayerPrefs.SetInt(DataKey.DATAKEY_INT_PLAYER_HP, hp);
@@ -167,9 +170,10 @@ public class DungeonScene
             .Wire("_serviceWeapon", s.Sword);
 
         // The dungeon UI DungeonCtrl finds by path.
+        Node(s.Ui, "BattleUI", typeof(RectTransform));
         Node(s.Ui, "MessageWindow/Text", typeof(Text));
         Node(s.Ui, "MessageWindow/Frame", typeof(Image));
-        foreach (var n in new[] { "BattleUI", "DungeonAreaBG", "ChooseUI/GoNext", "ChooseUI/BackHome", "ChooseUI/EquipButton", "ChooseUI/ToolButton", "ChooseUI/Button_Yes", "ChooseUI/Button_No",
+        foreach (var n in new[] { "DungeonAreaBG", "ChooseUI/GoNext", "ChooseUI/BackHome", "ChooseUI/EquipButton", "ChooseUI/ToolButton", "ChooseUI/Button_Yes", "ChooseUI/Button_No",
                                   "PedlarConfirm/Button_Yes", "PedlarConfirm/Button_No", "ToolConfirm/Button_Yes" })
             Node(s.Ui, n);
         foreach (var n in new[] { "PedlarConfirm/MessageWindow/Text", "PedlarConfirm/ItemName", "PedlarConfirm/ItemInfo", "PedlarConfirm/ItemInfo_Stats", "PedlarConfirm/ItemInfo_Durable",
