@@ -29,10 +29,10 @@ public class EnviromentCtrl : MonoBehaviour {
         _myDungeonCtrl = FindObjectOfType<DungeonCtrl>();
         //判定前に一度消してそのあとエリアと確率の条件をクリアしているときのみレンダラーを入れる
         _myImage.enabled = false;
-        // Shown when the roll is at least _activateRate. A rate of 30 shows about 70% of the time.
+        // Shown when the roll is at most _activateRate. A rate of 30 shows about 30% of the time.
         float SelectValue = UnityEngine.Random.value * 100;
         // _currentAreaNum is 0-based. _activateArea 3 shows from area index 2 onward.
-        if ((SelectValue >= _activateRate) && (_myDungeonCtrl._currentAreaNum + 1 >= _activateArea)) {
+        if ((SelectValue <= _activateRate) && (_myDungeonCtrl._currentAreaNum + 1 >= _activateArea)) {
             _myImage.enabled = true;
         }
     }

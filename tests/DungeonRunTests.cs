@@ -48,4 +48,57 @@ public class DungeonRunTests : GameTest
         Assert.Equal(1, ad.ShowCount);
         Assert.Empty(Errors());
     }
+
+    [Fact]
+    public void AGateFoundWithTheRankShortIsSavedOpenAndALaterRunWithTheRankPassesIt()
+    {
+        var d = DungeonScene.Build(rank: 2, startArea: 4);
+        d.Give(d.Sword);
+        Engine.RunFrames(1);
+        Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "MansionScene"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Dungeon1_1"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Dungeon1_1_Clear"));
+
+        Restart();
+        d = DungeonScene.Build(rank: 3, startArea: 4);
+        Engine.RunFrames(1);
+        Assert.True(d.RunUntilChoice());
+        Assert.Equal(1, PlayerPrefs.GetInt("Dungeon1_1_Clear"));
+        Assert.Equal("エリア 4", d.Find("AreaNumBG/Text").GetComponent<Text>().text);
+        Assert.Empty(Errors());
+    }
+
+    [Fact]
+    public void TheGoalGivesItsTreasureOnlyOnTheFirstArrival()
+    {
+        for (int run = 0; run < 2; run++)
+        {
+            var d = DungeonScene.Build(startArea: 9, waves: 2);
+            if (run == 0) d.Give(d.Sword);
+            Engine.RunFrames(1);
+            Assert.True(d.RunUntilChoice());
+            d.Ctrl.GoToNextWave_Button();
+            Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "MansionScene"));
+            Assert.Empty(Errors());
+            Restart();
+            Assert.Equal(1, PlayerPrefs.GetInt("Dungeon1ReachedGoal"));
+            Assert.Equal(2, EquipmentSaveData.Instance.getEquipmentCount());
+        }
+    }
+
+    [Theory]
+    [InlineData(100, 1, 20)] // a rate of 100 always shows
+    [InlineData(0, 1, 0)]    // a rate of 0 never shows
+    [InlineData(100, 2, 0)]  // not before its area
+    public void SceneryShowsAtItsRateFromItsArea(float rate, int area, int shown)
+    {
+        var d = DungeonScene.Build();
+        var tile = Object.Instantiate(d.Ctrl._dungeonBackGroundSet[0].GetComponent<DungeonEnviromentSet>().EnviromentPattern[0]);
+        var env = tile.GetComponent<EnviromentCtrl>();
+        env._activateRate = rate;
+        env._activateArea = area;
+        int count = 0;
+        for (int i = 0; i < 20; i++) { env.Setting(); if (tile.GetComponent<Image>().enabled) count++; }
+        Assert.Equal(shown, count);
+    }
 }
