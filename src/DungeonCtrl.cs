@@ -1244,14 +1244,13 @@ public class DungeonCtrl : MonoBehaviour {
 					}
 			_playerHPGauge.fillAmount = (float)HeroStats._HP / (float)HeroStats._MaxHP;
 			_playerHPNum.text = HeroStats._HP.ToString() + " / " + HeroStats._MaxHP.ToString();
-			CheckFrameColorWithHP();
 			PlayerStats.PLAYER_CURRENT_HP = HeroStats._HP;
+			CheckFrameColorWithHP();
 
 			yield return null;
 			yield return new WaitForAnimation(HeroAnimator,0);
-			// After a self-hit the monster's turn is skipped. WithdrawDungeon ends the run only if
-			// HP has reached 0.
-			WithdrawDungeon();
+			// After a self-hit the monster's turn follows, as after a paralyzed turn. A self-hit that
+			// brings HP to 0 ends the run through AfterHeroAction's WithdrawDungeon.
 		}else{
 			_heroLastParalyzedNum = 1;
 			if(IsToolAttack){
@@ -1319,7 +1318,7 @@ public class DungeonCtrl : MonoBehaviour {
 				_messageText.text += Environment.NewLine + MonsterStats._name + " は まひ した！";
 			}
 			if(MonsterStats._isConfusion && !LastMonsterConfusion){
-				Instantiate(Resources.Load("ParalyzeEffect"),MonsterStats.transform.position,Quaternion.identity);
+				Instantiate(Resources.Load("ConfusionEffect"),MonsterStats.transform.position,Quaternion.identity);
 				_messageText.text += Environment.NewLine + MonsterStats._name + " は こんらん した！";
 				_monsterConfusionCount = 4;
 			}

@@ -22,10 +22,10 @@ public class BattleTests : GameTest
         return d;
     }
 
-    static bool Turn(DungeonScene d)
+    static bool Turn(DungeonScene d, bool attack = true)
     {
         var es = Object.FindObjectOfType<EventSystem>();
-        d.Ctrl.Attack_Hero();
+        if (attack) d.Ctrl.Attack_Hero();
         return Engine.RunUntil(() => es == null || es.enabled);
     }
 
@@ -83,5 +83,73 @@ public class BattleTests : GameTest
         Assert.Equal(999, PlayerPrefs.GetInt("EquipArmorInventoryNum"));
         Restart();
         Assert.Equal(0, EquipmentSaveData.Instance.getEquipmentCount());
+    }
+
+    [Fact]
+    public void TheElementTableDoublesStrongAndHalvesWeakHits()
+    {
+        var d = DungeonScene.Build();
+        var e = new[] { DungeonCtrl.ElementType.Normal, DungeonCtrl.ElementType.Fire, DungeonCtrl.ElementType.Water, DungeonCtrl.ElementType.Wood };
+        var rates = e.SelectMany(a => e.Select(b => d.Ctrl.CalElementRate(a, b)));
+        Assert.Equal(new[] { 1, 1, 1, 1, 1, 1, .5f, 2, 1, 2, 1, .5f, 1, .5f, 2, 1 }, rates);
+    }
+
+    [Theory]
+    [InlineData(MonsterStats.ElementType.WOOD, 30, 42, "こうかてきめん")]
+    [InlineData(MonsterStats.ElementType.WATER, 8, 11, "ききめはイマイチ")]
+    public void AnElementalWeaponHitsByTheTable(MonsterStats.ElementType defence, int min, int max, string word)
+    {
+        var d = Fight(monsterHp: 999);
+        d.Inventory._weaponList[0].ItemObject.GetComponent<WeaponStats>()._elementType = WeaponStats.ElementType.FIRE;
+        var monster = d.Ctrl._currentMonster.GetComponent<MonsterStats>();
+        monster._elementType_Defence = defence;
+        d.Ctrl.Attack_Hero();
+        Assert.InRange(999 - monster._HP, min, max);
+        Assert.Contains(word, d.Message.text);
+    }
+
+    [Fact]
+    public void PoisonConfusionAndParalysisTakeHoldOnBothSides()
+    {
+        var d = Fight(monsterHp: 999);
+        var sword = d.Inventory._weaponList[0].ItemObject.GetComponent<WeaponStats>();
+        sword._isPoisonAttack = sword._isConfusionAttack = true;
+        sword._poisonEffectRate = sword._confusionEffectRate = 100;
+        var monster = d.Ctrl._currentMonster.GetComponent<MonsterStats>();
+        var bite = monster._actionList[0];
+        bite._isPoisonAttack = bite._isParalyzeAttack = true;
+        bite._poisonEffectRate = bite._paralyzeEffectRate = 100;
+        d.Ctrl.Attack_Hero();
+        int hit = monster._HP;
+        Assert.True(monster._isPoison && monster._isConfusion);
+        Assert.NotNull(GameObject.Find("ConfusionEffect(Clone)"));
+        Assert.Null(GameObject.Find("ParalyzeEffect(Clone)"));
+        Assert.True(Turn(d, false));
+        Assert.InRange(hit - monster._HP - (d.Hero._isPoison ? 0 : 62), 1, 99); // poison, and a confused self-hit of max HP / 16 instead of the bite // poison 5, or a confused self-hit of 3 instead of biting
+        Assert.True(d.Hero._isPoison && d.Hero._isParalyzed);
+        Assert.True(d.Hero.transform.Find("ConditonFrame/Poison").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void AConfusedHeroHittingHimselfShowsTheNewHpAndDyingSoLosesHalfTheCoinsOnce()
+    {
+        var d = Fight(hp: 25, coins: 100, monsterHp: 999, power: 1);
+        var bite = d.Ctrl._currentMonster.GetComponent<MonsterStats>()._actionList[0];
+        bite._isConfusionAttack = true;
+        bite._confusionEffectRate = 100;
+        var es = Object.FindObjectOfType<EventSystem>();
+        int selfHits = 0;
+        for (int turn = 0; turn < 30 && selfHits < 2; turn++)
+        {
+            d.Ctrl.Attack_Hero();
+            Engine.RunUntil(() => es.enabled || d.Message.text.Contains("自分をこうげき"));
+            if (d.Message.text.Contains("自分をこうげき") && ++selfHits == 1)
+                Assert.Equal(Color.red, d.Find("MessageWindow/Frame").GetComponent<Image>().color); // HP under 30 % after the hit
+            Engine.RunUntil(() => es.enabled);
+            if (selfHits == 1) d.Hero._HP = 12; // the next self-hit (at least 15) kills, the bites (1) can't first
+        }
+        Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "MansionScene"));
+        Assert.Equal(2, selfHits);
+        Assert.Equal(50, PlayerPrefs.GetInt(DataKey.DATAKEY_INT_PLAYER_COIN));
     }
 }
