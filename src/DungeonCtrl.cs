@@ -1384,9 +1384,8 @@ public class DungeonCtrl : MonoBehaviour {
 		EffectAnim = Effect.transform.GetComponentInChildren<Animator>();
 		HeroBattleStats HeroStats = _currentHero.GetComponent<HeroBattleStats>();
 		if(HealPoint > 0){
-			// The amount healed is the missing HP up to the player's max. HealPoint only decides
-			// whether this branch runs, not how much is restored.
-			int Point = PlayerStats.PLAYER_MAX_HP - HeroStats._HP;
+			// The amount healed is HealPoint, up to the HP missing from the player's max.
+			int Point = Mathf.Min(HealPoint,PlayerStats.PLAYER_MAX_HP - HeroStats._HP);
 			_messageText.text = "勇者のHPが "+ Point + " かいふくした！";
 			HeroStats._HP += Point;
 			PlayerStats.PLAYER_CURRENT_HP = HeroStats._HP;
