@@ -111,6 +111,8 @@ public class HeroBattleStats : MonoBehaviour
 		//素手になる
 		else
 		{
+			PlayerPrefs.SetInt("EquipWeaponInventoryNum", 999);
+			_equipWeaponInventoryNum = 999;
 			_equipWeapon = Resources.Load ("Weapon00") as GameObject;
 
 			//ウインドウを更新
@@ -223,6 +225,8 @@ public class HeroBattleStats : MonoBehaviour
 		//素手になる
 		else
 		{
+			PlayerPrefs.SetInt("EquipArmorInventoryNum", 999);
+			_equipArmorInventoryNum = 999;
 			_equipArmor = Resources.Load ("Armor00") as GameObject;
 
 			//ウインドウを更新

@@ -165,7 +165,6 @@ public class PlayerInventory : MonoBehaviour
 			ItemButton._performanceNum = _weaponList[i].ItemObject.GetComponent<WeaponStats>()._power;
 			ItemButton._durableNum = _weaponList[i].Durable;
 			ItemButton._isWeapon = true;
-			// Only weapons set an element; armour buttons keep the prefab value.
 			ItemButton._elementNum = (int)_weaponList[i].ItemObject.GetComponent<WeaponStats>()._elementType;
 		}
 	}
@@ -188,6 +187,7 @@ public class PlayerInventory : MonoBehaviour
 			ItemButton._performanceNum = _armorList[i].ItemObject.GetComponent<ArmorStats>()._defence;
 			ItemButton._durableNum = _armorList[i].Durable;
 			ItemButton._isWeapon = false;
+			ItemButton._elementNum = (int)_armorList[i].ItemObject.GetComponent<ArmorStats>()._elementType;
 		}
 	}
 	#endregion
