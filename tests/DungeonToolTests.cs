@@ -41,7 +41,7 @@ public class DungeonToolTests : GameTest
             .Where(t => t.Index == new[] { "Herb", "Bomb", "Smoke", "Whetstone" }.ToList().IndexOf(tool)).Sum(t => t.Num);
 
     [Fact]
-    public void TheToolWindowListsTheBagAndAHerbHealsItsPointsAndLeavesTheBag()
+    public void TheToolWindowListsTheBagAndAHerbHealsItsPointsCuresAndLeavesTheBag()
     {
         var d = Fight(hp: 20);
         d.Ctrl.SetToolWindow(true);
@@ -51,8 +51,11 @@ public class DungeonToolTests : GameTest
         Assert.Equal("2コ", rows[0].transform.Find("ItemNum").GetComponent<Text>().text);
         d.Ctrl.SetBattleUI();
 
+        d.Herb.GetComponent<HealToolStats>()._isPoisonVaccine = true;
+        d.Hero._isPoison = true;
         Use(d, "Herb");
         Assert.Equal(30 - 1, d.Hero._HP);   // 10 healed, then the monster's bite of 1
+        Assert.False(d.Hero._isPoison);
         Assert.Equal(1, Saved("Herb"));
         Assert.Empty(Errors());
     }
