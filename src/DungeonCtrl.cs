@@ -799,19 +799,29 @@ public class DungeonCtrl : MonoBehaviour {
 		}else{
 			Debug.Log("商人からものを買った");
 			//お金減らしてアイテム追加
-			PlayerStats.InstancePlayerStats.addCoin(-PedlarItem.GetComponent<BaseItemStats>().Cost*70/100);
+			bool isFull = false;
 			// The bag is chosen in order: armor, durable weapon, material, and anything else goes
 			// to the tool bag.
 			if(PedlarItem.GetComponent<ArmorStats>()){
+				isFull = !_myInventory._armorBag.isAddItem(PedlarItem,1);
 				_myInventory._armorBag.addDurableItem(PedlarItem,PedlarItem.GetComponent<ArmorStats>().MaxDurable,ConstData.ITEM_KIND.ARMOR,true);
 			}else if(PedlarItem.GetComponent<WeaponStats>() && !PedlarItem.GetComponent<AttackToolStats>()){
+				isFull = !_myInventory._weaponBag.isAddItem(PedlarItem,1);
 				_myInventory._weaponBag.addDurableItem(PedlarItem,PedlarItem.GetComponent<WeaponStats>().MaxDurable,ConstData.ITEM_KIND.WEAPON,true);
 			}else if(PedlarItem.GetComponent<MaterialStatus>()){
+				isFull = !_myInventory._materialBag.isAddItem(PedlarItem,1);
 				_myInventory._materialBag.addMultipleItem(PedlarItem,1,ConstData.ITEM_KIND.MATERIAL,true);
 			}else{
+				isFull = !_myInventory._toolBag.isAddItem(PedlarItem,1);
 				_myInventory._toolBag.addMultipleItem(PedlarItem,1,ConstData.ITEM_KIND.TOOL,true);
 			}
-			_messageText.text = "『"+PedlarItem.GetComponent<BaseItemStats>().Name+"』 を 手に入れた";
+			// A full bag refuses the item, and then no coins are taken.
+			if(isFull){
+				_messageText.text = "しかしこれはもう持てない・・・";
+			}else{
+				PlayerStats.InstancePlayerStats.addCoin(-PedlarItem.GetComponent<BaseItemStats>().Cost*70/100);
+				_messageText.text = "『"+PedlarItem.GetComponent<BaseItemStats>().Name+"』 を 手に入れた";
+			}
 			PedlarItem = null;
 			BGMManager.InstanceBGMManager.PlayBGM(_dungeonBGM,0.5f,false);
 			//もう一回選択
@@ -837,8 +847,8 @@ public class DungeonCtrl : MonoBehaviour {
 		// item class needs its own case here or it is silently ignored.
 		switch(Item.GetComponent<BaseItemStats>().GetType().ToString()){
 			case "WeaponStats":
-				// Weapons and armor are refused once 99 are held. Stackable items are added first
-				// and then flagged full when the stack count is 99 or more.
+				// Weapons and armor are refused once 99 are held. Stackable items are flagged full
+				// when the stack cannot take one more, before the add (which then refuses it).
 				if(_myInventory._weaponList.Count >= 99){
 					Debug.Log(Item.name + "を入手しようとしたが満杯");
 					isFull = true;
@@ -863,52 +873,52 @@ public class DungeonCtrl : MonoBehaviour {
 			break;
 			
 			case "AttackToolStats":
+					isFull = !_myInventory._toolBag.isAddItem(Item,1);
 					Debug.Log(Item.name + "を入手");
 					_myInventory._toolBag.addMultipleItem(Item,1,ConstData.ITEM_KIND.TOOL,true);
 					GetItemImage = Resources.Load<Sprite>("Get_Tool");
-					if(_myInventory._toolList[_myInventory._toolBag.searchBagListIndex(Item)].Num >= 99){
+					if(isFull){
 						Debug.Log(Item.name + "を入手しようとしたが満杯");
-						isFull = true;
 					}
 			break;
 
 			case "HealToolStats":
+					isFull = !_myInventory._toolBag.isAddItem(Item,1);
 					Debug.Log(Item.name + "を入手");
 					_myInventory._toolBag.addMultipleItem(Item,1,ConstData.ITEM_KIND.TOOL,true);
 					GetItemImage = Resources.Load<Sprite>("Get_Tool");
-					if(_myInventory._toolList[_myInventory._toolBag.searchBagListIndex(Item)].Num >= 99){
+					if(isFull){
 						Debug.Log(Item.name + "を入手しようとしたが満杯");
-						isFull = true;
 					}
 			break;
 
 			case "MaterialStatus":
+					isFull = !_myInventory._materialBag.isAddItem(Item,1);
 					Debug.Log(Item.name + "を入手");
 					_myInventory._materialBag.addMultipleItem(Item,1,ConstData.ITEM_KIND.MATERIAL,true);
 					GetItemImage = Resources.Load<Sprite>("Get_Tool");
-					if(_myInventory._materialList[_myInventory._materialBag.searchBagListIndex(Item)].Num >= 99){
+					if(isFull){
 						Debug.Log(Item.name + "を入手しようとしたが満杯");
-						isFull = true;
 					}
 			break;
 
 			case "EscapeTool":
+					isFull = !_myInventory._toolBag.isAddItem(Item,1);
 					Debug.Log(Item.name + "を入手");
 					_myInventory._toolBag.addMultipleItem(Item,1,ConstData.ITEM_KIND.TOOL,true);
 					GetItemImage = Resources.Load<Sprite>("Get_Tool");
-					if(_myInventory._toolList[_myInventory._toolBag.searchBagListIndex(Item)].Num >= 99){
+					if(isFull){
 						Debug.Log(Item.name + "を入手しようとしたが満杯");
-						isFull = true;
 					}
 			break;
 
 			case "RepairItem":
+					isFull = !_myInventory._toolBag.isAddItem(Item,1);
 					Debug.Log(Item.name + "を入手");
 					_myInventory._toolBag.addMultipleItem(Item,1,ConstData.ITEM_KIND.TOOL,true);
 					GetItemImage = Resources.Load<Sprite>("Get_Tool");
-					if(_myInventory._toolList[_myInventory._toolBag.searchBagListIndex(Item)].Num >= 99){
+					if(isFull){
 						Debug.Log(Item.name + "を入手しようとしたが満杯");
-						isFull = true;
 					}
 			break;
 		}
@@ -1234,14 +1244,13 @@ public class DungeonCtrl : MonoBehaviour {
 					}
 			_playerHPGauge.fillAmount = (float)HeroStats._HP / (float)HeroStats._MaxHP;
 			_playerHPNum.text = HeroStats._HP.ToString() + " / " + HeroStats._MaxHP.ToString();
-			CheckFrameColorWithHP();
 			PlayerStats.PLAYER_CURRENT_HP = HeroStats._HP;
+			CheckFrameColorWithHP();
 
 			yield return null;
 			yield return new WaitForAnimation(HeroAnimator,0);
-			// After a self-hit the monster's turn is skipped. WithdrawDungeon ends the run only if
-			// HP has reached 0.
-			WithdrawDungeon();
+			// After a self-hit the monster's turn follows, as after a paralyzed turn. A self-hit that
+			// brings HP to 0 ends the run through AfterHeroAction's WithdrawDungeon.
 		}else{
 			_heroLastParalyzedNum = 1;
 			if(IsToolAttack){
@@ -1309,7 +1318,7 @@ public class DungeonCtrl : MonoBehaviour {
 				_messageText.text += Environment.NewLine + MonsterStats._name + " は まひ した！";
 			}
 			if(MonsterStats._isConfusion && !LastMonsterConfusion){
-				Instantiate(Resources.Load("ParalyzeEffect"),MonsterStats.transform.position,Quaternion.identity);
+				Instantiate(Resources.Load("ConfusionEffect"),MonsterStats.transform.position,Quaternion.identity);
 				_messageText.text += Environment.NewLine + MonsterStats._name + " は こんらん した！";
 				_monsterConfusionCount = 4;
 			}
@@ -1375,9 +1384,8 @@ public class DungeonCtrl : MonoBehaviour {
 		EffectAnim = Effect.transform.GetComponentInChildren<Animator>();
 		HeroBattleStats HeroStats = _currentHero.GetComponent<HeroBattleStats>();
 		if(HealPoint > 0){
-			// The amount healed is the missing HP up to the player's max. HealPoint only decides
-			// whether this branch runs, not how much is restored.
-			int Point = PlayerStats.PLAYER_MAX_HP - HeroStats._HP;
+			// The amount healed is HealPoint, up to the HP missing from the player's max.
+			int Point = Mathf.Min(HealPoint,PlayerStats.PLAYER_MAX_HP - HeroStats._HP);
 			_messageText.text = "勇者のHPが "+ Point + " かいふくした！";
 			HeroStats._HP += Point;
 			PlayerStats.PLAYER_CURRENT_HP = HeroStats._HP;
