@@ -73,9 +73,6 @@ public class DungeonScene
     public static DungeonScene Build(int rank = 5, int coins = 100, int hp = 30, int startArea = 1, int waves = 3)
     {
         var s = new DungeonScene();
-        // The save classes cache their file's text in a static string GameTest does not clear: a start reads the file.
-        foreach (var t in new[] { typeof(ToolItemSaveData), typeof(EquipmentSaveData) })
-            t.GetField("_jsonText", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, string.Empty);
         PlayerPrefs.SetInt(DataKey.DATAKEY_INT_PLAYER_RANK, rank);
         PlayerPrefs.SetInt(DataKey.DATAKEY_INT_PLAYER_COIN, coins);
         PlayerPrefs.SetInt(DataKey.DATAKEY_INT_PLAYER_HP, hp);
@@ -138,10 +135,7 @@ public class DungeonScene
         var bgm = new GameObject("BGMManager", typeof(AudioSource));
         bgm.AddComponent<BGMManager>().Wire("_audioSource", bgm.GetComponent<AudioSource>());
         new GameObject("AdmobManager", typeof(AdmobManager));
-        var hud = Node(null, "PlayerStats", typeof(Canvas));
-        s.Stats = hud.AddComponent<PlayerStats>().Wire("_playerHPGauge", Node(hud.transform, "HP", typeof(Image)).GetComponent<Image>());
-        foreach (var f in new[] { "_playerHPNum", "_playerHealTime", "_playerRankNum", "_playerCoinNum" })
-            s.Stats.Wire(f, Node(hud.transform, f, typeof(Text)).GetComponent<Text>());
+        s.Stats = PlayerHud.Build().Stats;
 
         // The bag windows: content three levels under the window holding the tab buttons.
         var ui = Node(null, "Canvas_UI", typeof(Canvas));
