@@ -29,11 +29,9 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; private set; } = new Texture2D(1, 1);
         public Rect rect { get; private set; } = new Rect(0, 0, 1, 1);
         /// <summary>A blank sprite: the art is not part of the scripts.</summary>
         public static Sprite Create(string name) => new Sprite { name = name };
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect };
     }
 
     public sealed class AudioClip : Object
@@ -65,12 +63,6 @@ namespace UnityEngine
             if (type == typeof(AudioClip)) return AudioClip.Create(path, 1f);
             if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(1, 1) { name = path };
             return null;
-        }
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            var list = new List<T>();
-            foreach (var kv in _assets) if (kv.Key.StartsWith(path) && kv.Value is T t) list.Add(t);
-            return list.ToArray();
         }
     }
 }

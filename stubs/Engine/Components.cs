@@ -10,12 +10,7 @@ namespace UnityEngine
     {
         static Camera _main;
         [SerializeField] Rect m_Rect = new Rect(0, 0, 1, 1);
-        [SerializeField] float m_OrthographicSize = 5f;
-        [SerializeField] Color m_BackgroundColor = Color.black;
         public Rect rect { get => m_Rect; set => m_Rect = value; }
-        public float orthographicSize { get => m_OrthographicSize; set => m_OrthographicSize = value; }
-        public Color backgroundColor { get => m_BackgroundColor; set => m_BackgroundColor = value; }
-        public float aspect => Screen.height == 0 ? 1 : (float)Screen.width / Screen.height;
         /// <summary>The first active camera tagged MainCamera.</summary>
         public static Camera main
         {
@@ -28,37 +23,26 @@ namespace UnityEngine
         }
         internal static void ResetMain() => _main = null;
         public Vector3 WorldToScreenPoint(Vector3 p) => p;
-        public Vector3 ScreenToWorldPoint(Vector3 p) => p;
     }
-
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
     public sealed class Canvas : Behaviour
     {
         [SerializeField] Camera m_WorldCamera;
-        [SerializeField] RenderMode m_RenderMode;
-        [SerializeField] int m_SortingOrder;
         public Camera worldCamera { get => m_WorldCamera; set => m_WorldCamera = value; }
-        public RenderMode renderMode { get => m_RenderMode; set => m_RenderMode = value; }
-        public int sortingOrder { get => m_SortingOrder; set => m_SortingOrder = value; }
     }
 
     public class Renderer : Component
     {
         [SerializeField] bool m_Enabled = true;
-        [SerializeField] int m_SortingOrder;
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-        public int sortingOrder { get => m_SortingOrder; set => m_SortingOrder = value; }
     }
 
     public sealed class SpriteRenderer : Renderer
     {
         [SerializeField] Sprite m_Sprite;
         [SerializeField] Color m_Color = Color.white;
-        [SerializeField] bool m_FlipX;
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
         public Color color { get => m_Color; set => m_Color = value; }
-        public bool flipX { get => m_FlipX; set => m_FlipX = value; }
     }
 
     public sealed class ParticleSystem : Component
@@ -79,7 +63,6 @@ namespace UnityEngine
         [SerializeField] AudioClip m_Clip;
         [SerializeField] float m_Volume = 1f;
         [SerializeField] bool m_Loop;
-        [SerializeField] bool m_Mute;
         [SerializeField] bool m_PlayOnAwake = true;
         float _startedAt;
         bool _playing, _paused;
@@ -90,8 +73,6 @@ namespace UnityEngine
         public AudioClip clip { get => m_Clip; set => m_Clip = value; }
         public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
         public bool loop { get => m_Loop; set => m_Loop = value; }
-        public bool mute { get => m_Mute; set => m_Mute = value; }
-        public bool playOnAwake { get => m_PlayOnAwake; set => m_PlayOnAwake = value; }
         public float time
         {
             get { if (!_playing) return 0; var t = (_paused ? _pausedAt : Time.time) - _startedAt; return m_Clip == null ? 0 : (m_Loop ? t % m_Clip.length : Math.Min(t, m_Clip.length)); }
@@ -101,7 +82,6 @@ namespace UnityEngine
 
         void Awake() { if (m_PlayOnAwake && m_Clip != null) Play(); }
         public void Play() { _playing = true; _paused = false; _startedAt = Time.time; if (m_Clip != null) Played.Add(m_Clip); }
-        public void PlayDelayed(float delay) { Play(); _startedAt += delay; }
         public void Stop() { _playing = false; _paused = false; }
         public void Pause() { if (_playing && !_paused) { _paused = true; _pausedAt = Time.time; } }
         public void UnPause() { if (_paused) { _paused = false; _startedAt += Time.time - _pausedAt; } }
@@ -115,10 +95,8 @@ namespace UnityEngine
         internal float _normalizedTime;
         internal float _length;
         public int fullPathHash => _hash;
-        public int shortNameHash => _hash;
         public float normalizedTime => _normalizedTime;
         public float length => _length;
-        public bool IsName(string name) => Animator.StringToHash(name) == _hash;
     }
 
     public sealed class Animator : Behaviour
@@ -149,10 +127,6 @@ namespace UnityEngine
             PlayedStates.Add(stateName);
             _startedAt = Time.time - (float.IsNegativeInfinity(normalizedTime) ? 0 : normalizedTime * m_StateLength);
         }
-        public void SetTrigger(string name) => Play(name);
-        public void SetBool(string name, bool value) { if (value) Play(name); }
-        public void SetInteger(string name, int value) { }
-        public void SetFloat(string name, float value) { }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo
         {
             _hash = StringToHash(_state),
@@ -168,6 +142,5 @@ namespace UnityEngine
     public static class AudioListener
     {
         public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 }

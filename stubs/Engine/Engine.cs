@@ -31,7 +31,7 @@ namespace UnityEngine
         public static readonly List<string> Log = new List<string>();
         public static bool EchoLog;
 
-        class Invocation { public MonoBehaviour Target; public string Method; public float At; public float Repeat; }
+        class Invocation { public MonoBehaviour Target; public string Method; public float At; }
 
         /// <summary>Begins a run from an empty world: every object, queue, timer, registered prefab and scene is
         /// dropped, and the saved data is read again from dataPath (or the default folder).</summary>
@@ -204,12 +204,8 @@ namespace UnityEngine
         }
 
         // ---- invoke ----
-        internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat) =>
-            _invokes.Add(new Invocation { Target = target, Method = method, At = Time.time + delay, Repeat = repeat });
-        internal static void CancelInvoke(MonoBehaviour target, string method) =>
-            _invokes.RemoveAll(i => i.Target == (object)target && (method == null || i.Method == method));
-        internal static bool IsInvoking(MonoBehaviour target, string method) =>
-            _invokes.Any(i => i.Target == (object)target && i.Method == method);
+        internal static void AddInvoke(MonoBehaviour target, string method, float delay) =>
+            _invokes.Add(new Invocation { Target = target, Method = method, At = Time.time + delay });
 
         static void RunInvokes()
         {
@@ -217,7 +213,7 @@ namespace UnityEngine
             {
                 if (inv.Target._destroyed) { _invokes.Remove(inv); continue; }
                 if (Time.time < inv.At) continue;
-                if (inv.Repeat > 0) inv.At += inv.Repeat; else _invokes.Remove(inv);
+                _invokes.Remove(inv);
                 Message(inv.Target, inv.Method);
             }
         }

@@ -66,7 +66,6 @@ namespace UnityEngine
         /// Unity searches a prefab (the search goes down the chain).</summary>
         bool Searchable => _isAsset ? _activeSelf && !_destroyed : activeInHierarchy;
         public bool CompareTag(string t) => tag == t;
-        public bool isStatic { get; set; }
 
         public override string name
         {
@@ -133,9 +132,6 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             Serializer.FillDefaults(c);
             AttachRaw(c);
-            foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var rt in new[] { req.m_Type0, req.m_Type1 })
-                    if (rt != null && GetComponent(rt) == null) AddComponent(rt);
             if (_activeInHierarchy && c is Behaviour b) b.Activate();
             return c;
         }
@@ -144,7 +140,6 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(string type) => _components.FirstOrDefault(c => !c._destroyed && c.GetType().Name == type);
         public T[] GetComponents<T>() => _components.Where(c => !c._destroyed).OfType<T>().ToArray();
-        public Component[] GetComponents(Type type) => _components.Where(c => !c._destroyed && type.IsInstanceOfType(c)).ToArray();
 
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
@@ -176,15 +171,6 @@ namespace UnityEngine
             if (!inactive && !go.Searchable) return;
             list.AddRange(go.GetComponents<T>());
             foreach (var child in go.transform._children) Collect(child.gameObject, inactive, list);
-        }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent(typeof(T));
-                if (c != null) return (T)(object)c;
-            }
-            return default(T);
         }
 
         // ---- messages ----
@@ -225,16 +211,5 @@ namespace UnityEngine
             }
             return Engine.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) => Engine.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.SceneObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
-    }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public Type m_Type0, m_Type1;
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 }

@@ -12,14 +12,8 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime => deltaTime;
-        public static float unscaledTime => time;
-        public static float timeScale { get; set; } = 1f;
-        public static float realtimeSinceStartup => time;
-        public static float timeSinceLevelLoad => time;
-        public static int frameCount { get; private set; }
-        internal static void Reset() { time = 0; deltaTime = 0; frameCount = 0; timeScale = 1f; }
-        internal static void Advance(float dt) { deltaTime = dt; time += dt; frameCount++; }
+        internal static void Reset() { time = 0; deltaTime = 0; }
+        internal static void Advance(float dt) { deltaTime = dt; time += dt; }
     }
 
     public static class Debug
@@ -31,25 +25,14 @@ namespace UnityEngine
             if (Engine.EchoLog) Console.WriteLine(line);
         }
         public static void Log(object message) => Write("", message);
-        public static void Log(object message, Object context) => Write("", message);
-        public static void LogWarning(object message) => Write("Warning: ", message);
-        public static void LogWarning(object message, Object context) => Write("Warning: ", message);
         public static void LogError(object message) => Write("Error: ", message);
-        public static void LogError(object message, Object context) => Write("Error: ", message);
         public static void LogException(Exception exception) => Write("Exception: ", exception);
-        public static void LogFormat(string format, params object[] args) => Write("", string.Format(format, args));
-        public static void Assert(bool condition) { if (!condition) Write("Error: ", "Assertion failed"); }
     }
-
-    public enum RuntimePlatform { WindowsEditor, OSXEditor, IPhonePlayer, Android, LinuxPlayer }
 
     public static class Application
     {
         public static string persistentDataPath { get; private set; }
         public static int targetFrameRate { get; set; } = -1;
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
         /// <summary>URLs the game asked to open, in order.</summary>
         public static readonly List<string> OpenedURLs = new List<string>();
         public static bool QuitRequested { get; private set; }
@@ -74,7 +57,6 @@ namespace UnityEngine
         public static int width { get; set; }
         public static int height { get; set; }
         public static ScreenOrientation orientation { get; set; }
-        public static int sleepTimeout { get; set; }
         internal static void Reset() { width = 640; height = 1136; orientation = ScreenOrientation.Unknown; }
     }
 
@@ -94,19 +76,14 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> _keysDown = new HashSet<KeyCode>(), _keysHeld = new HashSet<KeyCode>();
 
         public static bool GetMouseButton(int b) => _held.Contains(b);
-        public static bool GetMouseButtonDown(int b) => _down.Contains(b);
         public static bool GetMouseButtonUp(int b) => _up.Contains(b);
         public static bool GetKeyDown(KeyCode k) => _keysDown.Contains(k);
-        public static bool GetKey(KeyCode k) => _keysHeld.Contains(k);
         public static bool anyKey => _held.Count > 0 || _keysHeld.Count > 0;
-        public static bool anyKeyDown => _down.Count > 0 || _keysDown.Count > 0;
-        public static int touchCount => _held.Count > 0 ? 1 : 0;
 
         // host side
         public static void PressMouse(int button, Vector3 at) { mousePosition = at; _held.Add(button); _down.Add(button); }
         public static void ReleaseMouse(int button) { _held.Remove(button); _up.Add(button); }
         public static void PressKey(KeyCode k) { _keysDown.Add(k); _keysHeld.Add(k); }
-        public static void ReleaseKey(KeyCode k) => _keysHeld.Remove(k);
         internal static void EndFrame() { _down.Clear(); _up.Clear(); _keysDown.Clear(); }
         internal static void Reset() { _held.Clear(); EndFrame(); _keysHeld.Clear(); mousePosition = Vector3.zero; }
     }
@@ -115,7 +92,6 @@ namespace UnityEngine
     {
         static System.Random _rng = new System.Random(0);
         public static void InitState(int seed) => _rng = new System.Random(seed);
-        public static int seed { set => InitState(value); }
         public static float value => (float)(_rng.Next(0, 16777217) / 16777216.0);
         public static int Range(int min, int max) => max <= min ? min : _rng.Next(min, max);
         public static float Range(float min, float max) => min + (max - min) * value;
@@ -126,8 +102,6 @@ namespace UnityEngine
         class Store
         {
             public Dictionary<string, int> Ints = new Dictionary<string, int>();
-            public Dictionary<string, float> Floats = new Dictionary<string, float>();
-            public Dictionary<string, string> Strings = new Dictionary<string, string>();
         }
         static Store _store = new Store();
         static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
@@ -140,21 +114,11 @@ namespace UnityEngine
 
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => _store.Ints.TryGetValue(key, out var v) ? v : defaultValue;
-        public static void SetInt(string key, int value) { if (_store.Ints.TryGetValue(key, out var held) && held == value) return; Remove(key); _store.Ints[key] = value; Write(); }
-        public static float GetFloat(string key, float defaultValue = 0f) => _store.Floats.TryGetValue(key, out var v) ? v : defaultValue;
-        public static void SetFloat(string key, float value) { Remove(key); _store.Floats[key] = value; Write(); }
-        public static string GetString(string key, string defaultValue = "") => _store.Strings.TryGetValue(key, out var v) ? v : defaultValue;
-        public static void SetString(string key, string value) { Remove(key); _store.Strings[key] = value; Write(); }
-        public static bool HasKey(string key) => _store.Ints.ContainsKey(key) || _store.Floats.ContainsKey(key) || _store.Strings.ContainsKey(key);
-        public static void DeleteKey(string key) { Remove(key); Write(); }
+        public static void SetInt(string key, int value) { if (_store.Ints.TryGetValue(key, out var held) && held == value) return; _store.Ints[key] = value; Write(); }
         public static void DeleteAll() { _store = new Store(); Write(); }
         public static void Save() => Write();
-        static void Remove(string key) { _store.Ints.Remove(key); _store.Floats.Remove(key); _store.Strings.Remove(key); }
         /// <summary>Every key now held, for a host that reads what was saved.</summary>
-        public static IEnumerable<string> Keys
-        {
-            get { foreach (var k in _store.Ints.Keys) yield return k; foreach (var k in _store.Floats.Keys) yield return k; foreach (var k in _store.Strings.Keys) yield return k; }
-        }
+        public static IEnumerable<string> Keys => _store.Ints.Keys;
     }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Class)]
@@ -163,22 +127,9 @@ namespace UnityEngine
     public abstract class PropertyAttribute : Attribute { }
     public sealed class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
     public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
-    public sealed class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
     public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-    public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int min, int max) { } }
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } public int order { get; set; } }
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-    [AttributeUsage(AttributeTargets.Method)]
-    public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
 
     public interface ISerializationCallbackReceiver
     {

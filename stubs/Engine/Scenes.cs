@@ -9,29 +9,22 @@ namespace UnityEngine.SceneManagement
     {
         internal string _name;
         public string name => _name;
-        public bool IsValid() => _name != null;
-        public bool isLoaded => _name != null;
     }
-
-    public enum LoadSceneMode { Single, Additive }
 
     public static class SceneManager
     {
         static Scene _active;
         public static event UnityAction<Scene, Scene> activeSceneChanged;
-        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
-        internal static void Reset() { _active = new Scene { _name = "" }; activeSceneChanged = null; sceneLoaded = null; }
+        internal static void Reset() { _active = new Scene { _name = "" }; activeSceneChanged = null; }
         internal static void SetActive(string name) => _active = new Scene { _name = name };
         internal static void RaiseChanged(Scene old, Scene now)
         {
-            sceneLoaded?.Invoke(now, LoadSceneMode.Single);
             activeSceneChanged?.Invoke(old, now);
         }
 
         public static Scene GetActiveScene() => _active;
         public static void LoadScene(string sceneName) => Engine.RequestScene(sceneName);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => Engine.RequestScene(sceneName);
         /// <summary>Host side: the first scene, built by the host, is named without a load.</summary>
         public static void SetActiveSceneName(string name) => SetActive(name);
     }

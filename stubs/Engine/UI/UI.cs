@@ -19,47 +19,27 @@ namespace UnityEngine.UI
         public virtual Color color { get => m_Color; set => m_Color = value; }
         public bool raycastTarget { get => m_RaycastTarget; set => m_RaycastTarget = value; }
         public RectTransform rectTransform => (RectTransform)transform;
-        public Canvas canvas => GetComponentInParent<Canvas>();
-        public virtual void SetAllDirty() { }
-        public virtual void SetVerticesDirty() { OnPopulateMesh(new VertexHelper()); }
         protected virtual void OnPopulateMesh(VertexHelper vh) => vh.Clear();
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => color = new Color(color.r, color.g, color.b, alpha);
     }
 
     public abstract class MaskableGraphic : Graphic { }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         [SerializeField] Sprite m_Sprite;
         [SerializeField] float m_FillAmount = 1f;
-        [SerializeField] Type m_Type;
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
-        public Sprite overrideSprite { get => m_Sprite; set => m_Sprite = value; }
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
-        public Type type { get => m_Type; set => m_Type = value; }
         public void SetNativeSize()
         {
             if (m_Sprite != null) rectTransform.sizeDelta = new Vector2(m_Sprite.rect.width, m_Sprite.rect.height);
         }
     }
 
-    public class RawImage : MaskableGraphic
-    {
-        [SerializeField] Texture m_Texture;
-        public Texture texture { get => m_Texture; set => m_Texture = value; }
-    }
-
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-
     public class Text : MaskableGraphic
     {
         [SerializeField] string m_Text = "";
-        [SerializeField] int m_FontSize = 14;
-        [SerializeField] TextAnchor m_Alignment;
         public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
-        public int fontSize { get => m_FontSize; set => m_FontSize = value; }
-        public TextAnchor alignment { get => m_Alignment; set => m_Alignment = value; }
     }
 
     public struct SpriteState
@@ -83,7 +63,6 @@ namespace UnityEngine.UI
             set { m_DisabledSprite = value.disabledSprite; m_PressedSprite = value.pressedSprite; m_HighlightedSprite = value.highlightedSprite; }
         }
         public bool IsInteractable() => m_Interactable && isActiveAndEnabled;
-        public virtual void Select() => EventSystem.current?.SetSelectedGameObject(gameObject);
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -137,37 +116,20 @@ namespace UnityEngine.UI
         internal void Unregister(Toggle t) => _toggles.Remove(t);
         internal bool IsOnlyOn(Toggle t) => _toggles.TrueForAll(o => o == t || !o.isOn);
         internal void NotifyToggleOn(Toggle on) { foreach (var t in _toggles.ToArray()) if (t != on) t.isOn = false; }
-        public bool AnyTogglesOn() => _toggles.Exists(t => t.isOn);
-        public void SetAllTogglesOff() { bool was = m_AllowSwitchOff; m_AllowSwitchOff = true; foreach (var t in _toggles.ToArray()) t.isOn = false; m_AllowSwitchOff = was; }
-        public IEnumerable<Toggle> ActiveToggles() => _toggles.FindAll(t => t.isOn);
     }
 
     public class ScrollRect : UIBehaviour
     {
         [SerializeField] RectTransform m_Content;
         [SerializeField] float m_VerticalNormalizedPosition = 1f;
-        [SerializeField] float m_HorizontalNormalizedPosition;
-        [SerializeField] bool m_Vertical = true, m_Horizontal = true;
         public RectTransform content { get => m_Content; set => m_Content = value; }
         public float verticalNormalizedPosition { get => m_VerticalNormalizedPosition; set => m_VerticalNormalizedPosition = Mathf.Clamp01(value); }
-        public float horizontalNormalizedPosition { get => m_HorizontalNormalizedPosition; set => m_HorizontalNormalizedPosition = Mathf.Clamp01(value); }
-        public bool vertical { get => m_Vertical; set => m_Vertical = value; }
-        public bool horizontal { get => m_Horizontal; set => m_Horizontal = value; }
-        public Vector2 normalizedPosition { get => new Vector2(m_HorizontalNormalizedPosition, m_VerticalNormalizedPosition); set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; } }
-        public Vector2 velocity { get; set; }
-        public void StopMovement() => velocity = Vector2.zero;
     }
 
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
         [SerializeField] Vector2 m_ReferenceResolution = new Vector2(800, 600);
-        [SerializeField] ScaleMode m_UiScaleMode;
-        [SerializeField] float m_MatchWidthOrHeight;
         public Vector2 referenceResolution { get => m_ReferenceResolution; set => m_ReferenceResolution = value; }
-        public ScaleMode uiScaleMode { get => m_UiScaleMode; set => m_UiScaleMode = value; }
-        public float matchWidthOrHeight { get => m_MatchWidthOrHeight; set => m_MatchWidthOrHeight = value; }
     }
 
-    public class GraphicRaycaster : UIBehaviour { }
 }
