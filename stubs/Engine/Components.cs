@@ -50,7 +50,6 @@ namespace UnityEngine
         [SerializeField] float m_Duration = 1f;
         float _startedAt = float.NegativeInfinity;
         bool _playing;
-        public float duration { get => m_Duration; set => m_Duration = value; }
         public void Play() { _playing = true; _startedAt = Time.time; }
         public void Stop() => _playing = false;
         public bool isPlaying => _playing && Time.time - _startedAt < m_Duration;
@@ -109,8 +108,6 @@ namespace UnityEngine
         /// <summary>Every state played, in order.</summary>
         public readonly List<string> PlayedStates = new List<string>();
 
-        /// <summary>Seconds each state takes to reach normalizedTime 1 (host side).</summary>
-        public float stateLength { get => m_StateLength; set => m_StateLength = value; }
         public float speed { get => m_Speed; set => m_Speed = value; }
         public bool applyRootMotion { get => m_ApplyRootMotion; set => m_ApplyRootMotion = value; }
         public string currentState => _state;

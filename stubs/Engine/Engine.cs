@@ -29,7 +29,6 @@ namespace UnityEngine
         internal static bool CreatingAssets;
         /// <summary>Every message Debug.Log, LogWarning and LogError printed this run, in order.</summary>
         public static readonly List<string> Log = new List<string>();
-        public static bool EchoLog;
 
         class Invocation { public MonoBehaviour Target; public string Method; public float At; }
 

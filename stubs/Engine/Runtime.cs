@@ -20,9 +20,7 @@ namespace UnityEngine
     {
         static void Write(string kind, object message)
         {
-            var line = kind + message;
-            Engine.Log.Add(line);
-            if (Engine.EchoLog) Console.WriteLine(line);
+            Engine.Log.Add(kind + message);
         }
         public static void Log(object message) => Write("", message);
         public static void LogError(object message) => Write("Error: ", message);

@@ -13,8 +13,6 @@ public class AdfurikunMovieRewardUtility : MonoBehaviour
     [SerializeField] private float _movieSeconds = 1f;
     private GameObject _source;
     private bool _initialized, _ready;
-    /// <summary>How many movies were played to the end.</summary>
-    public int PlayedCount { get; private set; }
 
     public void initializeMovieReward()
     {
@@ -43,7 +41,6 @@ public class AdfurikunMovieRewardUtility : MonoBehaviour
     {
         report(ADF_MovieStatus.START);
         yield return new WaitForSeconds(_movieSeconds);
-        PlayedCount++;
         report(ADF_MovieStatus.FINISH);
         report(ADF_MovieStatus.CLOSE);
         yield return prepare();
