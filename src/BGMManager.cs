@@ -47,7 +47,7 @@ public class BGMManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// イントロを一度流してから、ループ部分をループ再生する
+	/// イントロを一度流してから、ループ部分をループ再生する。イントロの間に別の曲が頼まれたらループには移らない
 	/// </summary>
 	public void StartBGMWithIntro( AudioClip intro, AudioClip loop )
 	{
@@ -101,8 +101,15 @@ public class BGMManager : MonoBehaviour
 
 	private IEnumerator introThenLoop( AudioClip intro, AudioClip loop )
 	{
-		yield return PlayJingle(intro);
-		play(loop, true);
+		play(intro, false);
+		while( _audioSource.isPlaying && _audioSource.clip == intro )
+		{
+			yield return null;
+		}
+		if( _audioSource.clip == intro )
+		{
+			play(loop, true);
+		}
 	}
 
 	private void play( AudioClip clip, bool loop )

@@ -56,6 +56,17 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void AWinBeforeTheBattleIntroEndsComesBackToTheChoicesAndTheDungeonMusic()
+    {
+        var d = Fight(monsterHp: 1);
+        float start = Time.time;
+        Assert.True(Turn(d));
+        Assert.True(Time.time - start < 3);
+        Assert.True(d.Find("ChooseUI").activeSelf);
+        Assert.Equal("bgm", Object.FindObjectOfType<BGMManager>().GetComponent<AudioSource>().clip.name);
+    }
+
+    [Fact]
     public void ALossHalvesTheCoinsSetsHpToZeroAndGoesHomeWithTheInterstitial()
     {
         var d = Fight(hp: 5, coins: 101, monsterHp: 999, power: 40);

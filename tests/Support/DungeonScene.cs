@@ -220,7 +220,7 @@ public class DungeonScene
         s.Ctrl = dungeon.AddComponent<DungeonCtrl>()
             .Wire("_uiCanvas", ui.GetComponent<Canvas>()).Wire("_dungeonName", Sprite.Create("Cave")).Wire("_dungeonNum", '1')
             .Wire("_dungeonJingleWin", AudioClip.Create("win", 0.5f)).Wire("_dungeonJingleLose", AudioClip.Create("lose", 0.5f))
-            .Wire("_dungeonBattleIntro", AudioClip.Create("intro", 0.5f)).Wire("_dungeonBGM", AudioClip.Create("bgm", 10f))
+            .Wire("_dungeonBattleIntro", AudioClip.Create("intro", 3f)).Wire("_dungeonBattleBGM", AudioClip.Create("battle", 10f)).Wire("_dungeonBGM", AudioClip.Create("bgm", 10f))
             .Wire("_treasureDX", s.Goal).Wire("_requiredRankToWarp", new[] { 3, 6 }).Wire("_recommendedRank", Enumerable.Range(1, 10).ToArray())
             .Wire("_area_WaveSetting", Enumerable.Repeat(waves, 9).ToArray()).Wire("_dungeonBackGroundSet", sets)
             .Wire("_encountSelecter", s.Selecter).Wire("_monsterSetting", s.Monsters).Wire("_treasureBoxSetting", s.Treasures)
