@@ -45,6 +45,7 @@ public class PushCtrl : MonoBehaviour {
 	
 	public void registerNotifications()
 	{
+		UniLocalNotification.Initialize();
 	}
 
 	public void SetNotification( string message, int delayTime, int badgeNumber = 1 )

@@ -22,6 +22,8 @@ public class NotificationTests : GameTest
     {
         Start(20);
         Assert.Equal("RegisterNotifications", Calls().Single().Method);
+        new GameObject("PushManager").AddComponent<PushManager>().registerPushCtrl();
+        Assert.Equal(new[] { "RegisterNotifications", "RegisterNotifications" }, Calls().Select(c => c.Method));
 
         Engine.Pause(true);
         int due = (PlayerStats.PLAYER_MAX_HP - PlayerStats.PLAYER_CURRENT_HP) * PlayerStats.TIME_TO_HEAL - (PlayerStats.TIME_TO_HEAL - _hud._healTimeCount);
