@@ -89,8 +89,8 @@ public class BagHandler : MonoBehaviour
         }
     }
 
-    // アイテムを削除
-    public void removeItem(GameObject item, ConstData.ITEM_KIND kind, int num, int durable = -1)
+    // アイテムを削除(装備は削除した鞄の位置を返す。それ以外は-1)
+    public int removeItem(GameObject item, ConstData.ITEM_KIND kind, int num, int durable = -1)
     {
         //装備
         if (kind == ConstData.ITEM_KIND.WEAPON ||
@@ -98,10 +98,10 @@ public class BagHandler : MonoBehaviour
         {
             // num is not passed, so one piece is removed. It is matched on exact durability, and
             // since durability never goes below 0, the default -1 finds no entry.
-            _hdlEqup.removeEquipmentItem(_bagList[(int)kind], item,durable, kind);
+            var bagIndex = _hdlEqup.removeEquipmentItem(_bagList[(int)kind], item,durable, kind);
             //セーブ
             EquipmentSaveData.Instance.Save();
-
+            return bagIndex;
         }//複数
         else if (kind == ConstData.ITEM_KIND.TOOL ||
             kind == ConstData.ITEM_KIND.MATERIAL)
@@ -110,6 +110,13 @@ public class BagHandler : MonoBehaviour
             //セーブ
             ToolItemSaveData.Instance.Save();
         }
+        return -1;
+    }
+
+    // 鞄の位置を指定して装備アイテムを削除
+    public void removeDurableItem(int bagIndex, ConstData.ITEM_KIND kind)
+    {
+        (_bagList[(int)kind] as EquipmentBagList).removeDurableItemInBagIndex(bagIndex, kind);
     }
 
     // 現在耐久力を更新

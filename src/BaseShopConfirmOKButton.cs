@@ -97,4 +97,40 @@ public class BaseShopConfirmOKButton : MonoBehaviour
 
         PlayerStats.InstancePlayerStats.addCoin( pay );
     }
+
+    /// <summary>
+    /// Keeps the saved equip slot in line with the bag after the slot removeIndex is removed.
+    /// </summary>
+    protected void changeEquipInventory( ConstData.ITEM_KIND kind, int removeIndex )
+    {
+        if( kind == ConstData.ITEM_KIND.WEAPON )
+        {
+            int iNum = PlayerPrefs.GetInt( "EquipWeaponInventoryNum" );
+            if( removeIndex == iNum )
+            {
+                // 999 marks the equipped item as sold or used up and nothing as equipped.
+                PlayerPrefs.SetInt( "EquipWeaponInventoryNum", 999 );
+            }
+
+            // Slots after the sold one shift down by one, so a later equipped index moves down
+            // too; 999 (nothing equipped) stays.
+            if( removeIndex < iNum && iNum != 999 )
+            {
+                PlayerPrefs.SetInt( "EquipWeaponInventoryNum", iNum - 1 );
+            }
+        }
+        else if( kind == ConstData.ITEM_KIND.ARMOR )
+        {
+            int iNum = PlayerPrefs.GetInt( "EquipArmorInventoryNum" );
+            if( removeIndex == iNum )
+            {
+                PlayerPrefs.SetInt( "EquipArmorInventoryNum", 999 );
+            }
+
+            if( removeIndex < iNum && iNum != 999 )
+            {
+                PlayerPrefs.SetInt( "EquipArmorInventoryNum", iNum - 1 );
+            }
+        }
+    }
 }

@@ -29,7 +29,8 @@ public class CompositionShopConfirmBuyButton :BaseShopConfirmOKButton {
     }
 
     /// <summary>
-    /// For each material, removes the lowest-durability copy first when the material is equipment.
+    /// For each material, removes the lowest-durability copy first when the material is equipment,
+    /// keeping the saved equip slot on the piece worn.
     /// </summary>
     private void updateMaterial() {
         for(int i = 0; i < _compTempData.MaterialList.Count; i++) {
@@ -39,7 +40,7 @@ public class CompositionShopConfirmBuyButton :BaseShopConfirmOKButton {
             int times = (kind == ConstData.ITEM_KIND.WEAPON || kind == ConstData.ITEM_KIND.ARMOR) ? data.Num : 1;
             for(int n = 0; n < times; n++) {
                 int index = _bagHandler.getMinDurableEquipmentItem(data.Material, kind);
-                _bagHandler.removeItem(data.Material, kind, data.Num, index);
+                changeEquipInventory(kind, _bagHandler.removeItem(data.Material, kind, data.Num, index));
             }
         }
 

@@ -24,14 +24,15 @@ public class EquipmentBagHandler : MonoBehaviour
             equpList.addDurableItem(item, durable, kind, true);
         }
     }
-    //装備を削除する
-    public void removeEquipmentItem(BagList list , GameObject item, int durable, ConstData.ITEM_KIND kind)
+    //装備を削除する(削除した鞄の位置を返す)
+    public int removeEquipmentItem(BagList list , GameObject item, int durable, ConstData.ITEM_KIND kind)
     {
         var equpList = list as EquipmentBagList;
 
         //削除する耐久力アイテムのインデックスを調べる
         var bagIndex = equpList.searchDurableItemIndex(item, durable);
         equpList.removeDurableItem(bagIndex,kind);
+        return bagIndex;
     }
 
     //耐久力を更新

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 
 /// <summary>
-/// Confirm for selling one piece of equipment, removed by its durability.
+/// Confirm for selling one piece of equipment, removed at its row in the bag.
 /// </summary>
 public class ShopConfirmSingleSellButton : BaseShopConfirmOKButton
 {
@@ -26,57 +26,27 @@ public class ShopConfirmSingleSellButton : BaseShopConfirmOKButton
         {
             durable = _pawnTemp.Durable;
             // Runs before removal so the saved equip slot index still refers to the old bag order.
-            changeEquipInventory();
+            if( _windowInfo )
+            {
+                changeEquipInventory( _windowInfo.ItemKind, _pawnTemp.SelectIndex );
+            }
         }
 
         updatePayment( false );
 
-        _bagHandler.removeItem( _tempData.ProductData, _tempData.ProductKind, 1, durable );
+        // A piece of equipment is removed at its chosen row, not the first one of its durability.
+        if( _pawnTemp && _pawnTemp.SelectIndex >= 0 )
+        {
+            _bagHandler.removeDurableItem( _pawnTemp.SelectIndex, _tempData.ProductKind );
+        }
+        else
+        {
+            _bagHandler.removeItem( _tempData.ProductData, _tempData.ProductKind, 1, durable );
+        }
         
         _tabList[(int)_tempData.ProductKind].Select = false;
         _tabList[(int)_tempData.ProductKind].changeProductKindTab( true );
         
         _visible.changeVisible();
-    }
-
-    /// <summary>
-    /// Keeps the saved equip slot in line with the bag after a sold slot is removed.
-    /// </summary>
-    private void changeEquipInventory()
-    {
-        if( !_windowInfo )
-        {
-            return;
-        }
-
-        if( _windowInfo.ItemKind == ConstData.ITEM_KIND.WEAPON )
-        {
-            int iNum = PlayerPrefs.GetInt( "EquipWeaponInventoryNum" );
-            if( _pawnTemp.SelectIndex == iNum )
-            {
-                // 999 marks the equipped item as sold and nothing as equipped.
-                PlayerPrefs.SetInt( "EquipWeaponInventoryNum", 999 );
-            }
-
-            // Slots after the sold one shift down by one, so a later equipped index moves down
-            // too; 999 (nothing equipped) stays.
-            if( _pawnTemp.SelectIndex < iNum && iNum != 999 )
-            {
-                PlayerPrefs.SetInt( "EquipWeaponInventoryNum", iNum - 1 );
-            }
-        }
-        else if( _windowInfo.ItemKind == ConstData.ITEM_KIND.ARMOR )
-        {
-            int iNum = PlayerPrefs.GetInt( "EquipArmorInventoryNum" );
-            if( _pawnTemp.SelectIndex == iNum )
-            {
-                PlayerPrefs.SetInt( "EquipArmorInventoryNum", 999 );
-            }
-
-            if( _pawnTemp.SelectIndex < iNum && iNum != 999 )
-            {
-                PlayerPrefs.SetInt( "EquipArmorInventoryNum", iNum - 1 );
-            }
-        }
     }
 }

@@ -75,6 +75,7 @@ public class ShopCraftTests : GameTest
         s.Bag.addItem(sword, ConstData.ITEM_KIND.WEAPON, 3);
         s.Bag.updateDurableItem(0, ConstData.ITEM_KIND.WEAPON, 0, 5);
         s.Bag.updateDurableItem(2, ConstData.ITEM_KIND.WEAPON, 0, 12);
+        PlayerPrefs.SetInt("EquipWeaponInventoryNum", 1);
         s.Window.SetActive(true);
         s.Rows[0].isOn = true;
         c.Buy.clickCompositionBuyButton();
@@ -82,6 +83,7 @@ public class ShopCraftTests : GameTest
 
         var bag = ((EquipmentBagList)s.Bags[0]).getBag();
         Assert.Equal(new[] { "Sword 20", "Blade 20" }, bag.ConvertAll(i => i.ItemObject.name + " " + i.Durable));
+        Assert.Equal(0, PlayerPrefs.GetInt("EquipWeaponInventoryNum"));
         Assert.Equal(2, EquipmentSaveData.Instance.getEquipmentCount());
         Assert.Empty(Errors());
     }

@@ -109,9 +109,12 @@ public class ShopPawnSmithTests : GameTest
     public void TheSavedEquippedSlotFollowsItsPieceAndStaysEmptyWhenNothingIsEquipped()
     {
         Pawn(Weapon("A", 10), Weapon("B", 10), Weapon("C", 10), Weapon("D", 10));
-        foreach (var w in s.Items.WeaponList) s.Bag.addItem(w, ConstData.ITEM_KIND.WEAPON, 1);
+        foreach (var w in s.Items.WeaponList.Append(s.Items.WeaponList[0])) s.Bag.addItem(w, ConstData.ITEM_KIND.WEAPON, 1);
         PlayerPrefs.SetInt("EquipWeaponInventoryNum", 2);
         s.Window.SetActive(true);
+        SellPiece(4);   // the second A: the row chosen goes, not the first A
+        Assert.Equal(new[] { "A", "B", "C", "D" }, Weapons.Select(i => i.ItemObject.name));
+        Assert.Equal(2, Equipped);
         SellPiece(3);
         Assert.Equal(2, Equipped);
         SellPiece(0);
