@@ -63,9 +63,8 @@ public class CompositionProductWindowCreator :BaseProductWindowCreator {
                 }
 
                 CompositionItemStats baseData = compList[j].CompositionObject;
-                // Accessing the component before the null check would throw for an unassigned
-                // entry; the null CompositionObject case is not guarded.
-                ToolStats data = compList[j].CompositionObject.gameObject.GetComponent<ToolStats>();
+                // An unassigned or destroyed CompositionObject is skipped by the check below.
+                ToolStats data = baseData ? baseData.gameObject.GetComponent<ToolStats>() : null;
 
                 if(!baseData || !data)
                     continue;

@@ -33,8 +33,8 @@ public class EffectAnimation : MonoBehaviour
 
 
     /// <summary>
-    /// Without a start delay the animation plays at once. With a delay it waits first. _once then
-    /// blocks replays until OnDisable.
+    /// Without a start delay the animation plays at once. With a delay it waits first. With
+    /// _onceAnimation set, _once then blocks replays until OnDisable.
     /// </summary>
     void OnEnable()
     {
@@ -61,8 +61,10 @@ public class EffectAnimation : MonoBehaviour
     {
         yield return new WaitForSeconds(_startSpaceTime);
         _animator.Play(_animeName);
-        // This path sets _once even when _onceAnimation is false.
-        _once = true;
+        if ( _onceAnimation )
+        {
+            _once = true;
+        }
         _startAnimation = true;
     }
 

@@ -224,11 +224,10 @@ public class EquipItemButton : MonoBehaviour {
 
         myRect.verticalNormalizedPosition = 1.0f;
 
-        // Returning null here only pauses for a frame. The code below still runs even when the
-        // item is already in view.
+        // An item already in view leaves the list at the top.
         if (_parentScrollRect.rect.height >= _myHeight * _indexNum)
         {
-            yield return null;
+            yield break;
         }
 
         //真ん中らへんの要素を選択したとき

@@ -164,6 +164,7 @@ public class HeroBattleStats : MonoBehaviour
 
 				//素手の武器を攻撃力に採用
 				_power = _equipWeapon.GetComponent<WeaponStats>()._power;
+				_weaponEffect = _equipWeapon.GetComponent<WeaponStats>()._weaponEffect;
 
 				//ウインドウを更新
 				_myDungeonCtrl._weaponWindow.transform.Find("Text").GetComponent<Text>().text = _equipWeapon.GetComponent<BaseItemStats>().Name;
@@ -269,6 +270,7 @@ public class HeroBattleStats : MonoBehaviour
 
 				//素手の防具を防御力に採用
 				_defence = _equipArmor.GetComponent<ArmorStats>()._defence;
+				_elementType_Defence = (ElementType)System.Enum.ToObject(typeof(ElementType), (int)_equipArmor.GetComponent<ArmorStats>()._elementType);
 
 				//ウインドウを更新
 				_myDungeonCtrl._armorWindow.transform.Find("Text").GetComponent<Text>().text = _equipArmor.GetComponent<BaseItemStats>().Name;

@@ -126,8 +126,8 @@ public class PlayerStats : MonoBehaviour
     void TimeHeal(bool IsStartSetting)
     {
         // Restarts from the saved HP so that offline healing is added to the value saved by the
-        // per-frame write, not to the in-memory value.
-        PLAYER_CURRENT_HP = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_PLAYER_HP);
+        // per-frame write; with nothing saved yet, the value Awake loaded stays.
+        PLAYER_CURRENT_HP = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_PLAYER_HP, PLAYER_CURRENT_HP);
         //回復数
         int _healCount = TimeTool.getTimeProgress() / TIME_TO_HEAL;
         //経過時間を消費した後の、次の回復までの時間

@@ -152,7 +152,7 @@ public class RankChangeOKButton : MonoBehaviour
 		MansionLevelUpAccessor room = roomObj.GetComponent<MansionLevelUpAccessor>();
 		if(room == null)
 		{
-			return 1;
+			return level;
 		}
 		if(room.LevelUpRoomObject == null)
 		{

@@ -10,8 +10,7 @@ public class RankUpRollLightEffect : MonoBehaviour
 
     public void endRollLightEffect()
     {
-        // An all-zero quaternion is assigned here.
-        _rect.rotation = new Quaternion(0, 0, 0, 0);
+        _rect.rotation = Quaternion.identity;
     }
 
     private void LateUpdate()

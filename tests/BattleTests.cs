@@ -83,6 +83,8 @@ public class BattleTests : GameTest
     public void GearAtItsLastUseBreaksAndLeavesTheBag()
     {
         var d = Fight(monsterHp: 999);
+        d.Shield.GetComponent<ArmorStats>()._elementType = ArmorStats.ElementType.FIRE;
+        d.Hero.GetArmorStats(0);
         d.Inventory._weaponBag.updateDurableItem(0, 10, 1, ConstData.ITEM_KIND.WEAPON);
         d.Inventory._armorBag.updateDurableItem(0, 10, 1, ConstData.ITEM_KIND.ARMOR);
         Assert.True(Turn(d));
@@ -92,6 +94,7 @@ public class BattleTests : GameTest
         Assert.Equal("Weapon00", d.Hero._equipWeapon.name);
         Assert.Equal(999, PlayerPrefs.GetInt("EquipWeaponInventoryNum"));
         Assert.Equal(999, PlayerPrefs.GetInt("EquipArmorInventoryNum"));
+        Assert.Equal(HeroBattleStats.ElementType.Normal, d.Hero._elementType_Defence);
         Restart();
         Assert.Equal(0, EquipmentSaveData.Instance.getEquipmentCount());
     }

@@ -38,6 +38,8 @@ public class BuildTests : GameTest
         var s = Start(1, 1000, 5, 1, (1, 1, KIND.WEAPON));
         s.BuildCreator.gameObject.SetActive(true);
         Assert.Equal(new[] { "家", "2階" }, s.BuildRows.transform.Cast<Transform>().Select(r => r.Find("BuildText").GetComponent<Text>().text));
+        s.BuildList.SetActive(false); s.BuildList.SetActive(true); Engine.RunFrames(1);
+        Assert.Equal(2, s.BuildRows.transform.childCount);   // a reopened list shows each row once
         Pick(s, 0);
         Assert.True(s.MaterialWindow.activeSelf && s.RoomButtons.activeSelf);
         Assert.False(s.BuildList.activeSelf || s.FloorButtons.activeSelf);

@@ -95,9 +95,9 @@ public class ShopCraftTests : GameTest
         var bomb = Recipe(Tool("Bomb", 80, 1, ToolStats.ToolStatsKind.TOOL_FIRE_MAGIC), 1, 10);
         var herb = Recipe(Tool("Herb", 5, 1, ToolStats.ToolStatsKind.TOOL_DEFAULT), 1, 10);
         CraftShop(1000, ConstData.ITEM_KIND.TOOL, new List<GameObject> { potion, bomb, herb },
-            Makes(bomb, 1, (iron, 1)), Makes(potion, 5, (iron, 1)), Makes(herb, 1, (iron, 1)));
+            Makes(bomb, 1, (iron, 1)), Makes(potion, 5, (iron, 1)), Makes(herb, 1, (iron, 1)).Wire("_compositionObject", null), Makes(herb, 1, (iron, 1)));
         s.Bag.addItem(potion, ConstData.ITEM_KIND.TOOL, 95);
-        s.Window.SetActive(true);
+        s.Window.SetActive(true);   // the recipe left unassigned is skipped
         Assert.Equal(new[] { "Herb", "Potion5個", "Bomb" }, s.Listed);
 
         c.Buy.clickCompositionBuyButton();

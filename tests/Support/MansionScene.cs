@@ -217,6 +217,7 @@ public class MansionScene
         // the build list and the materials panel
         s.BuildList = Rect("BuildList", T, 1);
         s.BuildRows = Rect("BuildRows", s.BuildList.transform, 1);
+        s.BuildRows.AddComponent<WindowContentDelete>();
         s.MaterialWindow = Off(Rect("MaterialWindow", T, 1));
         s.MaterialRows = Rect("MaterialRows", s.MaterialWindow.transform, 1);
         s.MaterialRows.AddComponent<WindowContentDelete>();
