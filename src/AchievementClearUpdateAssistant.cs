@@ -8,9 +8,9 @@ public class AchievementClearUpdateAssistant : MonoBehaviour
     /// </summary>
     public bool searchAchieveRank( AchievementList.AchievementData alData )
     {
-        int r = PlayerPrefs.GetInt( DataKey.DATAKEY_INT_PLAYER_RANK );
+        int rank = PlayerPrefs.GetInt( DataKey.DATAKEY_INT_PLAYER_RANK );
 
-        if( alData.AchieveNum <= r )
+        if( alData.AchieveNum <= rank )
         {
             return true;
         }
@@ -20,9 +20,9 @@ public class AchievementClearUpdateAssistant : MonoBehaviour
 
     public bool searchAchieveEnemyNum( AchievementList.AchievementData alData )
     {
-        int e = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_ACHIEVE_ENEMY_NUM);
+        int enemyNum = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_ACHIEVE_ENEMY_NUM);
 
-        if( alData.AchieveNum <= e )
+        if( alData.AchieveNum <= enemyNum )
         {
             return true;
         }
@@ -60,9 +60,9 @@ public class AchievementClearUpdateAssistant : MonoBehaviour
 
     public bool searchAchieveCoin( AchievementList.AchievementData alData )
     {
-        int c = PlayerPrefs.GetInt( DataKey.DATAKEY_INT_PLAYER_COIN );
+        int coin = PlayerPrefs.GetInt( DataKey.DATAKEY_INT_PLAYER_COIN );
 
-        if( alData.AchieveNum <= c )
+        if( alData.AchieveNum <= coin )
         {
             return true;
         }
@@ -72,9 +72,9 @@ public class AchievementClearUpdateAssistant : MonoBehaviour
 
     public bool searchAchieveComposition( AchievementList.AchievementData alData )
     {
-        int c = PlayerPrefs.GetInt( DataKey.DATAKEY_INT_ACHIEVE_COMPOSITION_NUM );
+        int compositionNum = PlayerPrefs.GetInt( DataKey.DATAKEY_INT_ACHIEVE_COMPOSITION_NUM );
 
-        if( alData.AchieveNum <= c )
+        if( alData.AchieveNum <= compositionNum )
         {
             return true;
         }
