@@ -29,7 +29,7 @@ public class AchievementClearUpdator : MonoBehaviour
         // hold entries in the same order and count.
         int listSize = AchievementSaveData.Instance.getAchievementCount();
 
-        bool completeClearCount = false;
+        bool hasUnclaimedClear = false;
 
         for( int count = 0 ; count < listSize ; count++ )
         {
@@ -42,7 +42,7 @@ public class AchievementClearUpdator : MonoBehaviour
                 // earlier frames.
                 if( !sData.GetPresent )
                 {
-                    completeClearCount = true;
+                    hasUnclaimedClear = true;
                 }
                 continue;
             }
@@ -85,7 +85,7 @@ public class AchievementClearUpdator : MonoBehaviour
 
         foreach( var attention in _attentionLabelList )
         {
-            attention.SetActive( completeClearCount );
+            attention.SetActive( hasUnclaimedClear );
         }
     }
 }
