@@ -56,8 +56,8 @@ public class AdmobManager : MonoBehaviour {
 		{
 
 			// The back key is ignored while a DungeonCtrl exists in the scene.
-			DungeonCtrl the = FindObjectOfType<DungeonCtrl>();
-			if (the != null)
+			DungeonCtrl dungeonCtrl = FindObjectOfType<DungeonCtrl>();
+			if (dungeonCtrl != null)
 			{
 				return;
 			}
