@@ -38,9 +38,9 @@ public class BackgroundScroll : MonoBehaviour
         if( changePosY + ( nowFloor * imageSizeY ) > liveViewY )
         {
             // Total height of all panels except the top one.
-            float korretu = (_content.transform.childCount - 1) * _displayScale.getDisplayBaseSize().y * gdScaleY;
+            float panelsHeight = (_content.transform.childCount - 1) * _displayScale.getDisplayBaseSize().y * gdScaleY;
 
-            updatePosY = korretu - ( changePosY + ( nowFloor * imageSizeY ) - liveViewY );
+            updatePosY = panelsHeight - ( changePosY + ( nowFloor * imageSizeY ) - liveViewY );
         }
 
         Vector2 presentPosition = (Vector2)_content.transform.localPosition;
