@@ -74,9 +74,9 @@ public class BagConfirmText : MonoBehaviour
             }
             else if( pro.ProductKind == ConstData.ITEM_KIND.ARMOR )
             {
-                ArmorStats   as_ = obj.GetComponent<ArmorStats>();
-                value = as_._defence;
-                name  = changeElementName( as_._elementType.ToString() );
+                ArmorStats   arm = obj.GetComponent<ArmorStats>();
+                value = arm._defence;
+                name  = changeElementName( arm._elementType.ToString() );
             }
         }
         else if( _time == KIND_TIME.NEW )
@@ -93,9 +93,9 @@ public class BagConfirmText : MonoBehaviour
             }
             else if( pro.ProductKind == ConstData.ITEM_KIND.ARMOR )
             {
-                ArmorStats   as_ = obj.GetComponent<ArmorStats>();
-                value = as_._defence;
-                name  = changeElementName( as_._elementType.ToString() );
+                ArmorStats   arm = obj.GetComponent<ArmorStats>();
+                value = arm._defence;
+                name  = changeElementName( arm._elementType.ToString() );
             }
         }
 
