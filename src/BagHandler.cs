@@ -23,9 +23,9 @@ public class BagHandler : MonoBehaviour
     //追加できるか?
     public bool isOverBag(GameObject item, ConstData.ITEM_KIND kind, int num)
     {
-        var isOver = _bagList[(int)kind].isAddItem(item, num);
+        var canAdd = _bagList[(int)kind].isAddItem(item, num);
 
-        return !isOver;
+        return !canAdd;
     }
 
     //現在の個数を返す
