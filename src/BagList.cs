@@ -134,9 +134,9 @@ public abstract class EquipmentBagList : BagList
     {
         // The cap counts entries, not names. With 98 entries, adding 2 makes 100 > 99 and is
         // refused; adding 1 is allowed.
-        var s = _list.Count;
+        var count = _list.Count;
 
-        if (MAX_EQUIPMENT_NUM < s + num)
+        if (MAX_EQUIPMENT_NUM < count + num)
         {
             return false;
         }
@@ -391,16 +391,16 @@ public abstract class MultipleItemBagList : BagList
 
         var existIndex = isExistItem(index);
 
-        var n = 0;
+        var heldNum = 0;
         //存在しているならその分の数をプラスして保たれた値を取得
         if (existIndex != -1)
         {
-            n = _list[existIndex].Num;
+            heldNum = _list[existIndex].Num;
         }
 
         // Held count plus the new count must stay within 99. With 90 held, adding 10 is refused
         // and adding 9 is allowed. A null or unknown item is refused.
-        if (MAX_MULTIPLE_NUM < n + num)
+        if (MAX_MULTIPLE_NUM < heldNum + num)
         {
             return false;
         }
