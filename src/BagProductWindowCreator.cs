@@ -124,7 +124,7 @@ public class BagProductWindowCreator : BaseProductWindowCreator
 		GameObject prefab = _productInfo.Product;
 		ToggleGroup group = parent.GetComponent<ToggleGroup>();
 
-		GameObject product = Instantiate(prefab, parent.transform) as GameObject;
+		GameObject product = Instantiate(prefab, parent.transform);
 		Text[] texts = product.GetComponentsInChildren<Text>();
 		// The prefab is expected to have at least two Text children, in the order name, then count
 		// or durability.
