@@ -44,18 +44,18 @@ public class BaseShopConfirmOKButton : MonoBehaviour
 
         if( counterOver )
         {
-            int c_num = 0;
+            int counterResult = 0;
             if( _shopKind != ConstData.SHOP_KIND.PAWN )
             {
-                c_num = counterOver.isOverBag( p_temp.ProductKind );
+                counterResult = counterOver.isOverBag( p_temp.ProductKind );
             }
             else
             {
-                c_num = counterOver.isEnoughItem( p_temp.ProductKind );
+                counterResult = counterOver.isEnoughItem( p_temp.ProductKind );
             }
 
             // 1 means over the limit or too few items, and 2 means a count of zero; both block.
-            if( c_num >= 1 )
+            if( counterResult >= 1 )
             {
                 return false;
             }
@@ -105,8 +105,8 @@ public class BaseShopConfirmOKButton : MonoBehaviour
     {
         if( kind == ConstData.ITEM_KIND.WEAPON )
         {
-            int iNum = PlayerPrefs.GetInt( "EquipWeaponInventoryNum" );
-            if( removeIndex == iNum )
+            int equipIndex = PlayerPrefs.GetInt( "EquipWeaponInventoryNum" );
+            if( removeIndex == equipIndex )
             {
                 // 999 marks the equipped item as sold or used up and nothing as equipped.
                 PlayerPrefs.SetInt( "EquipWeaponInventoryNum", 999 );
@@ -114,22 +114,22 @@ public class BaseShopConfirmOKButton : MonoBehaviour
 
             // Slots after the sold one shift down by one, so a later equipped index moves down
             // too; 999 (nothing equipped) stays.
-            if( removeIndex < iNum && iNum != 999 )
+            if( removeIndex < equipIndex && equipIndex != 999 )
             {
-                PlayerPrefs.SetInt( "EquipWeaponInventoryNum", iNum - 1 );
+                PlayerPrefs.SetInt( "EquipWeaponInventoryNum", equipIndex - 1 );
             }
         }
         else if( kind == ConstData.ITEM_KIND.ARMOR )
         {
-            int iNum = PlayerPrefs.GetInt( "EquipArmorInventoryNum" );
-            if( removeIndex == iNum )
+            int equipIndex = PlayerPrefs.GetInt( "EquipArmorInventoryNum" );
+            if( removeIndex == equipIndex )
             {
                 PlayerPrefs.SetInt( "EquipArmorInventoryNum", 999 );
             }
 
-            if( removeIndex < iNum && iNum != 999 )
+            if( removeIndex < equipIndex && equipIndex != 999 )
             {
-                PlayerPrefs.SetInt( "EquipArmorInventoryNum", iNum - 1 );
+                PlayerPrefs.SetInt( "EquipArmorInventoryNum", equipIndex - 1 );
             }
         }
     }
