@@ -49,8 +49,8 @@ public abstract class BaseMaterialDataCreator : MonoBehaviour
 		_paymentText.text = money.ToString();
 		// Compares against the coin count saved in PlayerPrefs; the payment and gold texts turn
 		// red when it is below the price.
-		int player = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_PLAYER_COIN);
-		if(player < money)
+		int playerCoin = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_PLAYER_COIN);
+		if(playerCoin < money)
 		{
 			_paymentText.color = Color.red;
 			_goldText.color = Color.red;
