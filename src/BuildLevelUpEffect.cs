@@ -14,15 +14,15 @@ public class BuildLevelUpEffect : MonoBehaviour {
         StartCoroutine(startBuildEffectCoroutine(room));
     }
     private IEnumerator startBuildEffectCoroutine(BaseMansionRoom room){
-        int result = 0;
+        int finishedCount = 0;
         Debug.Log("エフェクトスタート:");
         // Both animations report through the callback, so the wait ends when the counter reaches
         // 2.
-        room.StartCoroutine(room.createBuildEffectAnimation((int r) => { result++; },3f,2f,false));
-        room.StartCoroutine(room.createBuildOldmanAnimation((int r) => { result++; },3f,false));
+        room.StartCoroutine(room.createBuildEffectAnimation((int r) => { finishedCount++; },3f,2f,false));
+        room.StartCoroutine(room.createBuildOldmanAnimation((int r) => { finishedCount++; },3f,false));
         SoundManager.Instance.ManagerSE.playSoundEffect("tonkachi");
         Debug.Log("エフェクト待つ:");
-        yield return new WaitUntil(() => result >= 2);
+        yield return new WaitUntil(() => finishedCount >= 2);
         Debug.Log("エフェクト終了:");
         _completeWindow.SetActive(true);
         // BGM is resumed here because the level-up paused it before starting this effect.

@@ -34,10 +34,10 @@ public class BuildTouchRoomAccessor : MonoBehaviour
 	// 建設開始
 	public void startBuildAnimation(BuildConfirmYesButton yesButton, GameObject room = null)
 	{
-		// result counts finished animations; the coroutine waits until it reaches 3. A new build
+		// finishedCount counts finished animations; the coroutine waits until it reaches 3. A new build
 		// runs two animations, so it starts at 1; a remodel adds a third floor animation and
 		// starts at 0.
-		int result = 1;
+		int finishedCount = 1;
 		if(room != null)
 		{
 			_roomPrefab = room;
@@ -50,17 +50,17 @@ public class BuildTouchRoomAccessor : MonoBehaviour
 			_roomPrefab.transform.localPosition = pos;
 
 			// リフォーム時は勝手に加算されるので
-			result = 0;
+			finishedCount = 0;
 		}
 		// The menu guard stays active until the coroutine ends, blocking other menu input
 		// meanwhile.
 		_menuGuard.SetActive(true);
 		_animation = true; 
-		StartCoroutine(startBuildAnimationCoroutine(yesButton, result));
+		StartCoroutine(startBuildAnimationCoroutine(yesButton, finishedCount));
 	}
 
 
-	private IEnumerator startBuildAnimationCoroutine(BuildConfirmYesButton yesButton,int result)
+	private IEnumerator startBuildAnimationCoroutine(BuildConfirmYesButton yesButton,int finishedCount)
 	{
 
 		bool move = false;
@@ -68,7 +68,7 @@ public class BuildTouchRoomAccessor : MonoBehaviour
 		string soundName = "tonkachi" ;
 		// Remodel runs for 6 seconds with movement and a different sound; a new build runs 3
 		// seconds.
-		if(result<=0)
+		if(finishedCount<=0)
 		{
 			sec = 6f;
 			move = true;
@@ -85,25 +85,25 @@ public class BuildTouchRoomAccessor : MonoBehaviour
 			BaseMansionRoom room = _roomPrefab.GetComponent<BaseMansionRoom>();
 			Debug.Log("コルーチンスタート:");
 
-			if(result<=0)
+			if(finishedCount<=0)
 			{
 				MansionFloor floor = room.GetComponent<MansionFloor>();
 				floor.StartCoroutine(floor.createBuildAnimation(
 				r => {
-					result++;
+					finishedCount++;
 				},sec));
 			}
 			
 			room.StartCoroutine(room.createBuildEffectAnimation(
 			r => 
 			{
-				result++;
+				finishedCount++;
 			}, sec , 2.5f, move));
 
 			room.StartCoroutine(room.createBuildOldmanAnimation(
 			r => 
 			{
-				result++;
+				finishedCount++;
 			}, sec, move));
 
 			SoundManager.Instance.ManagerSE.playSoundEffect(soundName);
@@ -111,7 +111,7 @@ public class BuildTouchRoomAccessor : MonoBehaviour
 
 
 			yield return new WaitUntil(()=>{
-				return result >= 3;
+				return finishedCount >= 3;
 			});
 
 
