@@ -24,10 +24,10 @@ public class BuildTouchArea : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Clears the floor and room touch state and the candidate room; with destory false the room
+	/// Clears the floor and room touch state and the candidate room; with destroy false the room
 	/// object stays in the scene but is no longer tracked here or in the accessor.
 	/// </summary>
-	public void deleteData(bool destory)
+	public void deleteData(bool destroy)
 	{
 		if(_dFloor) {_dFloor.deleteFloorInfo();}
 		if(_dRoom) {_dRoom.deleteRoomInfo();}
@@ -44,7 +44,7 @@ public class BuildTouchArea : MonoBehaviour {
 			}
 		}
 
-		if(destory && _roomPrefab)
+		if(destroy && _roomPrefab)
 		{
 			GameObject.DestroyObject(_roomPrefab);
 		}
@@ -72,8 +72,8 @@ public class BuildTouchArea : MonoBehaviour {
 		}
 
 		// クリック判定
-		Vector2 iMousePos = Input.mousePosition;
-		GameObject hitFloor = _dFloor.getClickFloor(_camera, iMousePos);
+		Vector2 mousePos = Input.mousePosition;
+		GameObject hitFloor = _dFloor.getClickFloor(_camera, mousePos);
 		if(!hitFloor)
 		{
 			return;// まだ
@@ -95,7 +95,7 @@ public class BuildTouchArea : MonoBehaviour {
 		_roomPrefab.transform.parent = hitFloor.transform;
 
 		// 部屋位置特定
-		Vector2 roomPrefabpos = _dRoom.calcRoomPosition(_camera, hitFloor, iMousePos, getRoomWidth());
+		Vector2 roomPrefabpos = _dRoom.calcRoomPosition(_camera, hitFloor, mousePos, getRoomWidth());
 
 		// 設定
 		_roomPrefab.transform.localPosition = roomPrefabpos;
@@ -169,9 +169,9 @@ public class BuildTouchArea : MonoBehaviour {
 	private bool layeredRoom(GameObject prefab, int floor, int number)
 	{
 		BaseMansionRoom checkRoom = prefab.GetComponent<BaseMansionRoom>();
-		int cRWd = checkRoom.Width;
-		int cRNm = number;
-		int cRNmEnd = cRNm + cRWd - 1;
+		int checkWidth = checkRoom.Width;
+		int checkStart = number;
+		int checkEnd = checkStart + checkWidth - 1;
 
 		foreach(Transform tr in _dFloor.getFloorTransform(floor))
 		{
@@ -189,14 +189,14 @@ public class BuildTouchArea : MonoBehaviour {
 			}
 
 			// 部屋の被った要素
-			int baseRNm = baseRoom.Number - 1;
-			int baseWd = baseRoom.Width;
-			int baseNm = baseRNm;
-			int baseNmEnd = baseNm + baseWd - 1;
+			int baseNumber = baseRoom.Number - 1;
+			int baseWidth = baseRoom.Width;
+			int baseStart = baseNumber;
+			int baseEnd = baseStart + baseWidth - 1;
 
 			// Ranges that do not intersect are skipped; any one intersection is enough to report
 			// an overlap.
-			if(cRNm> baseNmEnd || cRNmEnd< baseNm)
+			if(checkStart> baseEnd || checkEnd< baseStart)
 			{
 				continue;
 			}
