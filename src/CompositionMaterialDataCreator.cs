@@ -46,12 +46,12 @@ public class CompositionMaterialDataCreator :BaseMaterialDataCreator {
             ConstData.ITEM_KIND kind = getDataKind(md.Material);
             int bagNum = _bagHandler.getBagItemNum(md.Material, kind);
 
-            GameObject data = GameObject.Instantiate(_materialPrefab, _materialParent.transform);
-            Vector2 vec = data.transform.localPosition;
+            GameObject materialRow = GameObject.Instantiate(_materialPrefab, _materialParent.transform);
+            Vector2 vec = materialRow.transform.localPosition;
             vec.y -= i * 40f;
-            data.transform.localPosition = vec;
+            materialRow.transform.localPosition = vec;
             // The &= keeps evaluating later rows after a shortage so all of them are shown.
-            result &= setInfoToPrefab(data, name, needNum, bagNum);
+            result &= setInfoToPrefab(materialRow, name, needNum, bagNum);
         }
 
         return result;

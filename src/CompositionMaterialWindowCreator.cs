@@ -23,20 +23,20 @@ public class CompositionMaterialWindowCreator :MonoBehaviour {
         CompositionProductTempData tempData = _tempData.GetComponent<CompositionProductTempData>();
         ProductTempData pTempData = _tempData.GetComponent<ProductTempData>();
 
-        GameObject obj = GameObject.Instantiate(_prefab, _parent.transform);
-        Text[] texts = obj.GetComponentsInChildren<Text>();
+        GameObject costRow = GameObject.Instantiate(_prefab, _parent.transform);
+        Text[] costTexts = costRow.GetComponentsInChildren<Text>();
         // The prefab is expected to hold at least two Text children: label first, value second.
-        texts[0].text = "金額";
-        texts[1].text = pTempData.ProductValue.ToString() + "G";
-        obj.transform.SetParent(_parent.transform);
+        costTexts[0].text = "金額";
+        costTexts[1].text = pTempData.ProductValue.ToString() + "G";
+        costRow.transform.SetParent(_parent.transform);
 
         for(int i = 0; i<tempData.MaterialList.Count; i++) {
             BaseItemStats baseItemStats = tempData.MaterialList[i].Material.GetComponent<BaseItemStats>();
-            GameObject obj2 = GameObject.Instantiate(_prefab, _parent.transform);
-            Text[] texts2 = obj2.GetComponentsInChildren<Text>();
-            texts2[0].text = baseItemStats.Name;
-            texts2[1].text = tempData.MaterialList[i].Num.ToString() + "コ";
-            obj2.transform.SetParent(_parent.transform);
+            GameObject materialRow = GameObject.Instantiate(_prefab, _parent.transform);
+            Text[] materialTexts = materialRow.GetComponentsInChildren<Text>();
+            materialTexts[0].text = baseItemStats.Name;
+            materialTexts[1].text = tempData.MaterialList[i].Num.ToString() + "コ";
+            materialRow.transform.SetParent(_parent.transform);
         }
     }
 
