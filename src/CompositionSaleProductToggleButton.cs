@@ -55,13 +55,13 @@ public class CompositionSaleProductToggleButton :MonoBehaviour {
             //商品画像、金額の情報を格納
             _tempData.MaterialList = _materialList;
             _tempData.CompositionNum = _compositionNum;
-            ProductTempData producTempData = _tempData.GetComponent<ProductTempData>();
+            ProductTempData productTempData = _tempData.GetComponent<ProductTempData>();
             CompositionItemStats data = _saleProduct.ProductData.GetComponent<CompositionItemStats>();
 
-            if(producTempData && data) {
+            if(productTempData && data) {
                 // Cost comes from the crafting cost, replacing whatever price the base selection
                 // stored.
-                producTempData.ProductValue = data.CompositionCost;
+                productTempData.ProductValue = data.CompositionCost;
             }
 
             _materialCreator.createMaterial(_saleProduct.ProductKind);
