@@ -53,7 +53,7 @@ public class BuildEffectCreator : MonoBehaviour
 	/// </summary>
 	private GameObject createBuildEffect(GameObject room, Vector2 pos, int index, GameObject parent)
 	{
-		GameObject effect = GameObject.Instantiate(_effectPrefabList[index], room.transform) as GameObject;
+		GameObject effect = GameObject.Instantiate(_effectPrefabList[index], room.transform);
 		effect.transform.SetParent(room.transform);
 		effect.transform.localPosition = pos;
 		effect.transform.SetParent(parent.transform);

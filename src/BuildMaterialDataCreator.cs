@@ -52,7 +52,7 @@ public class BuildMaterialDataCreator : BaseMaterialDataCreator
 			int haveNum = _bagHandler.getBagItemNum(data.Material, kind);
 
 			// 生成
-			GameObject materialPrefab = GameObject.Instantiate(_materialPrefab, _materialParent.transform) as GameObject;
+			GameObject materialPrefab = GameObject.Instantiate(_materialPrefab, _materialParent.transform);
 			Vector2 pos = materialPrefab.transform.localPosition;
 			// Material rows are spaced 40 units apart downward.
 			pos.y = pos.y - i * 40;
