@@ -62,7 +62,7 @@ public class BuildDataCreator : MonoBehaviour
 				// Prefabs without MansionHouseRoom keep a time span of 0.
 				if(house) timeSpace = house.UpdateTimeSpace;
 
-				GameObject buildPrefab = GameObject.Instantiate(_buildPrefab, _buildParent.transform) as GameObject;
+				GameObject buildPrefab = GameObject.Instantiate(_buildPrefab, _buildParent.transform);
 				buildPrefab.transform.SetParent(_buildParent.transform);
 
 				setTutorialData(buildPrefab);
@@ -120,7 +120,7 @@ public class BuildDataCreator : MonoBehaviour
 		int tutorial = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_TUTORIAL_BASE);
 		// While the saved tutorial step is 2 or lower, every row is wired to advance the tutorial,
 		// and the last row created stays as the tutorial's button.
-		if(tutorial <= 2)
+		if(tutorial <= (int)ConstData.TUTORIAL_BASE.BUILD)
 		{
 			Button button = prefab.GetComponent<Button>();
 			_tutorialBuild.BuildHouseButton = button;
