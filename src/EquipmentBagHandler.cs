@@ -58,13 +58,13 @@ public class EquipmentBagHandler : MonoBehaviour
 
         var target = item.GetComponent<BaseShopItemStats>();
 
-        var barList = equpList.getBag();
+        var bagList = equpList.getBag();
 
         var num = 0;
 
-        for (int i = 0; i < barList.Count; i++)
+        for (int i = 0; i < bagList.Count; i++)
         {
-            var checkItem = barList[i].ItemObject.GetComponent<BaseShopItemStats>();
+            var checkItem = bagList[i].ItemObject.GetComponent<BaseShopItemStats>();
 
             if (!checkItem)
             {
@@ -89,31 +89,31 @@ public class EquipmentBagHandler : MonoBehaviour
 
         var target = item.GetComponent<BaseShopItemStats>();
 
-        var barList = equpList.getBag();
+        var bagList = equpList.getBag();
 
-        var num = -1;
+        var minDurable = -1;
 
-        for (int i = 0; i < barList.Count; i++)
+        for (int i = 0; i < bagList.Count; i++)
         {
-            var checkItem = barList[i].ItemObject.GetComponent<BaseShopItemStats>();
+            var checkItem = bagList[i].ItemObject.GetComponent<BaseShopItemStats>();
 
             if (!checkItem)
             {
                 continue;
             }
-            var checkDurable = barList[i].Durable;
+            var checkDurable = bagList[i].Durable;
 
             if (checkItem.Name == target.Name)
             {
                 //一番小さい耐久力を残す
-                if (num > checkDurable || num == -1)
+                if (minDurable > checkDurable || minDurable == -1)
                 {
-                    num = checkDurable;
+                    minDurable = checkDurable;
                 }
             }
         }
 
-        return num;
+        return minDurable;
     }
 
     //装備品の耐久力を返す
