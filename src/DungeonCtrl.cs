@@ -278,7 +278,7 @@ public class DungeonCtrl : MonoBehaviour {
 
 		// _currentSetNum keeps the last value set by the checks above. Before area 4 it is its
 		// default of 0.
-		_currentDungeonBG = Instantiate(_dungeonBackGroundSet[_currentSetNum]) as GameObject;
+		_currentDungeonBG = Instantiate(_dungeonBackGroundSet[_currentSetNum]);
 		EnvironmentObjectPattern = _currentDungeonBG.GetComponent<DungeonEnviromentSet>().EnviromentPattern;
 		GroundObject = _currentDungeonBG.transform.Find("Canvas_Ground/GroundObject").GetComponent<RectTransform>();
 		EnvironmentObject = _currentDungeonBG.transform.Find("Canvas_Environment/EnvironmentObject").GetComponent<RectTransform>();
@@ -332,7 +332,7 @@ public class DungeonCtrl : MonoBehaviour {
 		HeroStats._isPoison = _heroCurrentPoizon;
 		HeroStats._isParalyzed = _heroCurrentParalyze;
 
-		_currentDungeonBG = Instantiate(_dungeonBackGroundSet[_currentSetNum]) as GameObject;
+		_currentDungeonBG = Instantiate(_dungeonBackGroundSet[_currentSetNum]);
 		EnvironmentObjectPattern = _currentDungeonBG.GetComponent<DungeonEnviromentSet>().EnviromentPattern;
 		GroundObject = _currentDungeonBG.transform.Find("Canvas_Ground/GroundObject").GetComponent<RectTransform>();
 		EnvironmentObject = _currentDungeonBG.transform.Find("Canvas_Environment/EnvironmentObject").GetComponent<RectTransform>();
@@ -1136,7 +1136,7 @@ public class DungeonCtrl : MonoBehaviour {
 		GameObject SelectedMonster = _monsterSetting.SelectEncounter(_currentAreaNum);
 		// Marks this monster as met in PlayerPrefs, keyed by prefab name.
 		PlayerPrefs.SetInt(SelectedMonster.name,1);
-		_currentMonster = Instantiate(SelectedMonster) as GameObject;
+		_currentMonster = Instantiate(SelectedMonster);
 		_currentMonster.name = SelectedMonster.name;
 		// New encounters spawn at the right edge and slide in during GoToNextWave. At an area
 		// start they are placed at their prefab position.
@@ -1489,12 +1489,12 @@ public class DungeonCtrl : MonoBehaviour {
 			}
 			else{
 				_messageText.text = "勇者の ぶき がなおった！";
-				int Point = PlayerPrefs.GetInt("EquipWeaponInventoryNum");
-				int Durable = HeroStats._myInventory._weaponList[Point].Durable;
-				int MaxDurable = HeroStats._myInventory._weaponList[Point].ItemObject.GetComponent<WeaponStats>().MaxDurable;
+				int EquipIndex = PlayerPrefs.GetInt("EquipWeaponInventoryNum");
+				int Durable = HeroStats._myInventory._weaponList[EquipIndex].Durable;
+				int MaxDurable = HeroStats._myInventory._weaponList[EquipIndex].ItemObject.GetComponent<WeaponStats>().MaxDurable;
 				// Passes both the current and the maximum durability. The weapon window then shows
 				// the maximum as the new value.
-				HeroStats._myInventory._weaponBag.updateDurableItem(Point,Durable,MaxDurable,ConstData.ITEM_KIND.WEAPON);
+				HeroStats._myInventory._weaponBag.updateDurableItem(EquipIndex,Durable,MaxDurable,ConstData.ITEM_KIND.WEAPON);
 				_weaponWindow.transform.Find("Text").GetComponent<Text>().text = HeroStats._equipWeapon.GetComponent<BaseItemStats>().Name;
 				_weaponWindow.transform.Find("Num").GetComponent<Text>().text = "：" + HeroStats._equipWeapon.GetComponent<WeaponStats>().MaxDurable.ToString();
 				_weaponWindow.transform.Find("NearBreak").gameObject.SetActive(false);
@@ -1505,10 +1505,10 @@ public class DungeonCtrl : MonoBehaviour {
 			}
 			else{
 				_messageText.text = "勇者の ぼうぐ がなおった！";
-				int Point = PlayerPrefs.GetInt("EquipArmorInventoryNum");
-				int Durable = HeroStats._myInventory._armorList[Point].Durable;
-				int MaxDurable = HeroStats._myInventory._armorList[Point].ItemObject.GetComponent<ArmorStats>().MaxDurable;
-				HeroStats._myInventory._armorBag.updateDurableItem(Point,Durable,MaxDurable,ConstData.ITEM_KIND.ARMOR);
+				int EquipIndex = PlayerPrefs.GetInt("EquipArmorInventoryNum");
+				int Durable = HeroStats._myInventory._armorList[EquipIndex].Durable;
+				int MaxDurable = HeroStats._myInventory._armorList[EquipIndex].ItemObject.GetComponent<ArmorStats>().MaxDurable;
+				HeroStats._myInventory._armorBag.updateDurableItem(EquipIndex,Durable,MaxDurable,ConstData.ITEM_KIND.ARMOR);
 				_armorWindow.transform.Find("Text").GetComponent<Text>().text = HeroStats._equipArmor.GetComponent<BaseItemStats>().Name;
 				_armorWindow.transform.Find("Num").GetComponent<Text>().text = "：" + HeroStats._equipArmor.GetComponent<ArmorStats>().MaxDurable.ToString();
 				_armorWindow.transform.Find("NearBreak").gameObject.SetActive(false);
@@ -1618,8 +1618,8 @@ public class DungeonCtrl : MonoBehaviour {
 			
 			// A roll of 0 never drops, so a SupplyRate of 0 means the monster never drops.
 			// Rounding puts a roll of 0 at half the weight of the other values.
-			int SupplyRate = Mathf.RoundToInt(UnityEngine.Random.value * 100);
-			if(SupplyRate != 0 && SupplyRate <= MonsterStats.SupplyRate){
+			int DropRoll = Mathf.RoundToInt(UnityEngine.Random.value * 100);
+			if(DropRoll != 0 && DropRoll <= MonsterStats.SupplyRate){
 				// Choose yields a whole index as a float, so rounding only converts the type and
 				// never shifts the pick between entries.
 				int DropItemNum = Mathf.RoundToInt((Choose(MonsterStats._dropRate)));
@@ -1784,7 +1784,7 @@ public class DungeonCtrl : MonoBehaviour {
 		SetToolWindow(false);
 		// A temporary copy receives UseTool with the bag index and is then destroyed. The item's
 		// own script calls back into this class to carry out the effect.
-		GameObject _currentItem = Instantiate(WaitingItem) as GameObject;
+		GameObject _currentItem = Instantiate(WaitingItem);
 		_currentItem.SendMessage("UseTool",WaitingItemIndex);
 		Destroy(_currentItem);
 	}
