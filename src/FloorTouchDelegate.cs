@@ -29,14 +29,14 @@ public class FloorTouchDelegate : MonoBehaviour {
         if(Input.GetMouseButtonUp(0)){
             for(int i = 0; i < _floorList.Count; i++){
                 GameObject floor = _floorList[i];
-                RectTransform obj = floor.GetComponent<RectTransform>();
+                RectTransform rect = floor.GetComponent<RectTransform>();
                 Vector2 localPos = (Vector2)floor.transform.localPosition;
                 Vector3 screenPos = camera.WorldToScreenPoint(floor.transform.position);
                 Vector2 scale = _scaler.getDisplayScale();
                 // Floor bounds in screen pixels: the rect size scaled to the display, centred on
                 // the floor's screen point.
-                Vector2 pos = new Vector2(screenPos.x - obj.sizeDelta.x * scale.x / 2f,screenPos.y - obj.sizeDelta.y * scale.y / 2f);
-                Vector2 pos2 = new Vector2(screenPos.x + obj.sizeDelta.x * scale.x / 2f,screenPos.y + obj.sizeDelta.y * scale.y / 2f);
+                Vector2 minPos = new Vector2(screenPos.x - rect.sizeDelta.x * scale.x / 2f,screenPos.y - rect.sizeDelta.y * scale.y / 2f);
+                Vector2 maxPos = new Vector2(screenPos.x + rect.sizeDelta.x * scale.x / 2f,screenPos.y + rect.sizeDelta.y * scale.y / 2f);
                 // The tap must also hit a UI object whose name contains this object's name;
                 // otherwise no floor is returned at all, even if a later floor would match.
                 if(!isTouchArea(click,gameObject.name)){
@@ -44,7 +44,7 @@ public class FloorTouchDelegate : MonoBehaviour {
                 }
                 // Bounds are inclusive, so a tap on the border between two floors goes to the
                 // earlier one in the list.
-                if(pos.x <= click.x && pos2.x >= click.x && pos.y <= click.y && pos2.y >= click.y){
+                if(minPos.x <= click.x && maxPos.x >= click.x && minPos.y <= click.y && maxPos.y >= click.y){
                     _floor = i;
                     return floor;
                 }
@@ -60,13 +60,13 @@ public class FloorTouchDelegate : MonoBehaviour {
     private bool isTouchArea(Vector2 pos,string areaName) {
         PointerEventData pointer = new PointerEventData(EventSystem.current);
         pointer.position = pos;
-        List<RaycastResult> lists = new List<RaycastResult>();
-        EventSystem.current.RaycastAll(pointer,lists);
-        UnityEngine.Debug.Log("位置" + pos + " result数:" + lists.Count + " エリア名:" + areaName);
-        for(int i = 0; i < lists.Count ;i++){
-            UnityEngine.Debug.Log("i" + i + " エリア名:" + areaName + " 相手:" + lists[i].gameObject.name);
+        List<RaycastResult> results = new List<RaycastResult>();
+        EventSystem.current.RaycastAll(pointer,results);
+        UnityEngine.Debug.Log("位置" + pos + " result数:" + results.Count + " エリア名:" + areaName);
+        for(int i = 0; i < results.Count ;i++){
+            UnityEngine.Debug.Log("i" + i + " エリア名:" + areaName + " 相手:" + results[i].gameObject.name);
             //自分(タップ対象のエリア)の子に含まれているかの判定
-            if(lists[i].gameObject.name.Contains(areaName)){
+            if(results[i].gameObject.name.Contains(areaName)){
                 return true;
             }
         }
