@@ -52,24 +52,24 @@ public class GameCloudCreator : MonoBehaviour
 		{
 			cloudObject = _cloudNormalObject;
 		}
-		GameObject particleObject = 
+		GameObject newCloud = 
 				GameObject.Instantiate(cloudObject, _parent.transform);
 
 		// 一番下にしたら一番前に表示される
-		particleObject.transform.SetParent(_parent.transform);
+		newCloud.transform.SetParent(_parent.transform);
 		// First sibling draws first, so clouds stay behind the other children of the parent.
-		particleObject.transform.SetAsFirstSibling();
+		newCloud.transform.SetAsFirstSibling();
 
 		// 座標調整
-		Vector3 pos = particleObject.transform.localPosition;
+		Vector3 pos = newCloud.transform.localPosition;
 		// Random.Range with an int min and a float max uses the float overload, so the height is
 		// continuous.
-		float xPos = Random.Range(0, calcMaxHeight());
-		pos.y = xPos;
-		particleObject.transform.localPosition = pos;
+		float yPos = Random.Range(0, calcMaxHeight());
+		pos.y = yPos;
+		newCloud.transform.localPosition = pos;
 
 		// ディスプレイスケール設定
-		GameCloud cloud = particleObject.GetComponent<GameCloud>();
+		GameCloud cloud = newCloud.GetComponent<GameCloud>();
 		cloud.DisplayScale = _scaler;
 	}
 
