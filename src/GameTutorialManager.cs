@@ -67,13 +67,13 @@ public class GameTutorialManager : MonoBehaviour
 	}
 	private IEnumerator tutorialRankUpCoroutine()
 	{
-		var rankUpTutorial = ( _tutorialList.Count - 1 );
-		changeEnableButton( _tutorialList[ rankUpTutorial ].getEnableButtonName() );
-		_tutorialList[ rankUpTutorial ].executeTutorial();
+		var rankUpIndex = ( _tutorialList.Count - 1 );
+		changeEnableButton( _tutorialList[ rankUpIndex ].getEnableButtonName() );
+		_tutorialList[ rankUpIndex ].executeTutorial();
 		yield return new WaitUntil
 		(() =>
  			{
-			return _tutorialList[ rankUpTutorial ].FinishTutorial;
+			return _tutorialList[ rankUpIndex ].FinishTutorial;
 			}
 		);
 		PlayerPrefs.SetInt( DataKey.DATAKEY_INT_TUTORIAL_RANK, 1 );
