@@ -130,7 +130,7 @@ public class HeroBattleStats : MonoBehaviour
 		_weaponEffect = _equipWeapon.GetComponent<WeaponStats>()._weaponEffect;
 
 		//ハンドポジションに装備した武器を生成
-		_weaponObject = Instantiate(_equipWeapon, _handPosition.position, Quaternion.identity, _handPosition) as GameObject;
+		_weaponObject = Instantiate(_equipWeapon, _handPosition.position, Quaternion.identity, _handPosition);
 	}
 
 	/// <summary>武器を消費する</summary>
@@ -323,19 +323,19 @@ public class HeroBattleStats : MonoBehaviour
 
 
 		// This counts the active conditions, from 0 to 3. The count decides the slot layout.
-		int _bool = 0;
+		int conditionCount = 0;
 
 		int _poisonNum = _isPoison == true ? 1 : 0;
 		int _paralyzeNum = _isParalyzed == true ? 1 : 0;
 		int _confuseNum = _isConfusion == true ? 1 : 0;
 
-		_bool = _poisonNum + _paralyzeNum + _confuseNum;
+		conditionCount = _poisonNum + _paralyzeNum + _confuseNum;
 
-		if(_bool > 0)
+		if(conditionCount > 0)
 		{
 			Condition.SetActive(true);
 
-			switch(_bool)
+			switch(conditionCount)
 			{
 				//条件が１つの場合
 			case 1:
