@@ -40,10 +40,10 @@ public class HouseCoinUpdator : MonoBehaviour
         }
 
         //次にお屋敷から家賃生成する時間
-        int buildTime = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_CREATE_RENT_TIME);
+        int rentTime = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_CREATE_RENT_TIME);
 
         //まだその時間になっていなければ処理しない
-        if (buildTime > TimeTool.getNowUnixTime())
+        if (rentTime > TimeTool.getNowUnixTime())
         {
             return;
         }
