@@ -115,11 +115,11 @@ public class MansionFloorCreator : MonoBehaviour {
 		for(int i = 0; i < num; i++){
 			// Index starts at 2 because index 1 is the entrance. Floor i+1 sits one floor height
 			// above the one below it.
-			GameObject fl = createFloor(_floorObj,i+2,"MansionFloor"+(i+1));
-			createRooms(fl,i+1);
+			GameObject floor = createFloor(_floorObj,i+2,"MansionFloor"+(i+1));
+			createRooms(floor,i+1);
 			// Each new floor moves to index 2, so a later (higher) floor ends up above earlier
 			// ones in the sibling order.
-			fl.transform.SetSiblingIndex(2);
+			floor.transform.SetSiblingIndex(2);
 		}
 	}
 	/// <summary>
@@ -130,7 +130,7 @@ public class MansionFloorCreator : MonoBehaviour {
 	/// <param name="index">何番目のフロアか</param>
 	public GameObject createFloor(GameObject prefab,int index,string floorName,bool addFloor=true){
 		//オブジェクトの生成
-		GameObject floor = Instantiate(prefab,_parent.transform) as GameObject;
+		GameObject floor = Instantiate(prefab,_parent.transform);
 		// Instantiate already parents the object. This repeats the same parent.
 		floor.transform.SetParent(_parent.transform);
 		//位置を下に下げていく
@@ -227,10 +227,10 @@ public class MansionFloorCreator : MonoBehaviour {
 		// entries.
 		_entranceObj = createFloor(_entranceObjList[level-1], 1,("entranceLv"+level),false);
 
-		int entranceIndex = _entranceObj.transform.parent.childCount;
+		int childCount = _entranceObj.transform.parent.childCount;
 		// Puts the entrance second from the end, below the floors and ahead of the last child.
-		_entranceObj.transform.SetSiblingIndex(entranceIndex-2);
-		Debug.Log("entChild:"+entranceIndex);
+		_entranceObj.transform.SetSiblingIndex(childCount-2);
+		Debug.Log("entChild:"+childCount);
 	}
 
 	private void createRooftop(int level,int floorNum){
@@ -244,17 +244,17 @@ public class MansionFloorCreator : MonoBehaviour {
 	/// フロアごとのエフェクトの親を作って、その親をフロアの親にセット２
 	/// </summary>
 	private void createBuildEffectParent(){
-		_efParentObj = Instantiate(_effectParent,_parent.transform) as GameObject;
+		_efParentObj = Instantiate(_effectParent,_parent.transform);
 		_efParentObj.transform.SetParent(_parent.transform);
 		_buildEffCreator.EffectParent = _efParentObj;
 	}
 	private void createBuildOldmanParent(){
-		_oldmanParentObj = Instantiate(_oldmanParent,_parent.transform) as GameObject;
+		_oldmanParentObj = Instantiate(_oldmanParent,_parent.transform);
 		_oldmanParentObj.transform.SetParent(_parent.transform);
 		_buildEffCreator.OldmanParent = _oldmanParentObj;
 	}
 	private void createCloudParent(){
-		_cloudParentObj = Instantiate(_cloudParent,_parent.transform) as GameObject;
+		_cloudParentObj = Instantiate(_cloudParent,_parent.transform);
 		_cloudParentObj.transform.SetParent(_parent.transform);
 		_cloudCreator.Parent = _cloudParentObj;
 	}
