@@ -81,10 +81,10 @@ public class MansionHouseRoom : BaseMansionRoom {
         }else{
             base.enterRoom();
             int now = TimeTool.getNowUnixTime();
-            int spendTime = _updateTime - now;
-            spendTime = spendTime <= 0 ? 0 : spendTime;
+            int remainTime = _updateTime - now;
+            remainTime = remainTime <= 0 ? 0 : remainTime;
             if(_enterCoinTime){
-                _enterCoinTime.setCoinTime(spendTime);
+                _enterCoinTime.setCoinTime(remainTime);
             }
             if(_soundPlayer){
                 _soundPlayer.clickPlaySound(0);
