@@ -46,23 +46,23 @@ public class MansionLevelUpConfirmButton : BaseShopConfirmOKButton {
         GameObject baseRoom = buildTempData.BaseRoom;
         // The new room is centred on the old one, then moved to the old room's parent so it
         // survives its destruction.
-        GameObject levelup = (GameObject)Instantiate(_tempData.ProductData,baseRoom.transform);
+        GameObject levelup = Instantiate(_tempData.ProductData,baseRoom.transform);
         levelup.transform.parent = baseRoom.transform;
         levelup.transform.localPosition = new Vector2(0,0);
         levelup.transform.parent = baseRoom.transform.parent;
         BaseMansionRoom roomData = baseRoom.GetComponent<BaseMansionRoom>();
-        BaseMansionRoom getRoom = levelup.GetComponent<BaseMansionRoom>();
+        BaseMansionRoom newRoom = levelup.GetComponent<BaseMansionRoom>();
         // Registers the new room under the old room's floor and number.
         _roomCreator.addRoomData(levelup.GetComponent<BaseMansionRoom>(),roomData.Kind,roomData.Floor,roomData.Number);
-        _roomCreator.addAccessorData(levelup,getRoom.Kind,roomData.Floor,roomData.Number);
+        _roomCreator.addAccessorData(levelup,newRoom.Kind,roomData.Floor,roomData.Number);
         // Level goes up in the save record found by floor and number, which must already exist.
-        updateRoomSaveData(getRoom.Floor,getRoom.Number);
+        updateRoomSaveData(newRoom.Floor,newRoom.Number);
         DestroyObject(baseRoom);
         
-        _buildUpEffect.startBuildEffect(getRoom);
+        _buildUpEffect.startBuildEffect(newRoom);
 
         // The product prefab's own level is what counts towards missions.
-        return getRoom.Level;
+        return newRoom.Level;
     }
     private void updateRoomSaveData(int floor,int number){
         RoomSaveData.RoomData data = RoomSaveData.Instance.searchRoomData(floor,number);
