@@ -101,7 +101,7 @@ public class MansionRoomCreator : MonoBehaviour {
 			roomObj = _celebHouseRoomList[level-1];
 		}
 		// An unknown kind leaves roomObj null and fails here.
-		return Instantiate(roomObj,floor) as GameObject;
+		return Instantiate(roomObj,floor);
 	}
 	/// <summary>
 	/// 入室ボタンから飛んでいく店への番地や対応するshopwindowの場所などを把握させるためのデータを格納する
@@ -113,7 +113,7 @@ public class MansionRoomCreator : MonoBehaviour {
 	public void addRoomData(BaseMansionRoom roomData,ConstData.ROOM_KIND kind,int floor,int number){
 		// The order of this array must match the order of _windowList and _shopInfoList. The loop
 		// runs to _windowList.Count, so that list cannot be longer than six.
-		ConstData.ROOM_KIND[] cKind = {
+		ConstData.ROOM_KIND[] shopKinds = {
 			ConstData.ROOM_KIND.WEAPON,
 			ConstData.ROOM_KIND.ARMOR,
 			ConstData.ROOM_KIND.TOOL,
@@ -125,7 +125,7 @@ public class MansionRoomCreator : MonoBehaviour {
 		ProductWindowInfo info = null;
 		// House kinds match nothing here, so their ShopWindow and ShopInfo stay null.
 		for(int i=0;i < _windowList.Count;i++){
-			if(cKind[i] == kind){
+			if(shopKinds[i] == kind){
 				window = _windowList[i];
 				info = _shopInfoList[i];
 				break;
