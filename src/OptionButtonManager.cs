@@ -59,11 +59,11 @@ public class OptionButtonManager : MonoBehaviour
     {
         // Looks the manager up by object name on each click, so an object with exactly that name
         // must exist in the scene.
-        AdfurikunMovieRewardManager webview = GameObject.Find("AdfurikunMovieRewardManager").GetComponent<AdfurikunMovieRewardManager>();
+        AdfurikunMovieRewardManager adManager = GameObject.Find("AdfurikunMovieRewardManager").GetComponent<AdfurikunMovieRewardManager>();
 
-        if (webview.getRewardOK())
+        if (adManager.getRewardOK())
         {
-            webview.playMovieReward();
+            adManager.playMovieReward();
             // The options object is hidden only when a reward ad was actually started.
             gameObject.SetActive(false);
         }
