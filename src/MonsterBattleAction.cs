@@ -37,8 +37,8 @@ public class MonsterBattleAction : MonoBehaviour
 	{
 		// Random.value can be 0 or 1, so a rate of 0 can still succeed when the roll is exactly 0,
 		// and a rate of 100 always succeeds.
-		float rate = Random.value * 100;
-		if(rate <= _poisonEffectRate)
+		float roll = Random.value * 100;
+		if(roll <= _poisonEffectRate)
 		{
 			return true;
 		}
@@ -50,8 +50,8 @@ public class MonsterBattleAction : MonoBehaviour
 
 	public bool IsParalyzeAttackSuccess()
 	{
-		float rate = Random.value * 100;
-		if(rate <= _paralyzeEffectRate)
+		float roll = Random.value * 100;
+		if(roll <= _paralyzeEffectRate)
 		{
 			return true;
 		}
@@ -63,8 +63,8 @@ public class MonsterBattleAction : MonoBehaviour
 
 	public bool IsConfusionAttackSuccess()
 	{
-		float rate = Random.value * 100;
-		if(rate <= _confusionEffectRate)
+		float roll = Random.value * 100;
+		if(roll <= _confusionEffectRate)
 		{
 			return true;
 		}
