@@ -4,19 +4,19 @@ public class MultipleBagHandler : MonoBehaviour {
 
 	public void addMultipleItem(BagList list,GameObject item,int num,ConstData.ITEM_KIND kind){
 		// The cast throws if the list is not a MultipleItemBagList.
-		MultipleItemBagList temp = (MultipleItemBagList)list;
-		temp.addMultipleItem(item,num,kind,true);
+		MultipleItemBagList multipleList = (MultipleItemBagList)list;
+		multipleList.addMultipleItem(item,num,kind,true);
 	}
 	public void removeMultipleItem(BagList list,GameObject item,int num,ConstData.ITEM_KIND kind){
-		MultipleItemBagList temp = (MultipleItemBagList)list;
-		temp.removeMultipleItem(item,num,kind);
+		MultipleItemBagList multipleList = (MultipleItemBagList)list;
+		multipleList.removeMultipleItem(item,num,kind);
 	}
 	public int getMultipleItemNum(BagList list,GameObject item){
-		MultipleItemBagList temp = (MultipleItemBagList)list;
-		int index = temp.searchBagListIndex(item);
+		MultipleItemBagList multipleList = (MultipleItemBagList)list;
+		int index = multipleList.searchBagListIndex(item);
 		// An item that is not in the bag counts as 0, so any num of 0 or less passes the check.
 		if(index == -1)return 0;
-		int itemNum = temp.getBag()[index].Num;
+		int itemNum = multipleList.getBag()[index].Num;
 		return itemNum;
 	}
 	/// <summary>
