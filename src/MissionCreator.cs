@@ -164,8 +164,8 @@ public class MissionCreator : MonoBehaviour
         num = num >= missionData.MaxNum ? missionData.MaxNum : num;
 
         //達成数表示
-        Text numIndoText = prefab.transform.Find("MissionNumText").gameObject.GetComponent<Text>();
-        numIndoText.text = num + "/" + missionData.MaxNum;
+        Text missionNumText = prefab.transform.Find("MissionNumText").gameObject.GetComponent<Text>();
+        missionNumText.text = num + "/" + missionData.MaxNum;
     }
 
     /// <summary>
