@@ -299,9 +299,9 @@ public class PlayerStats : MonoBehaviour
         int rankNum = int.Parse(_playerRankNum.text);
         rankNum++;
         // Rank is capped at 99, which limits maximum HP to 25 + 99*5 = 520.
-        if (rankNum >= 99)
+        if (rankNum >= ConstData.CONST_MAX_RANK)
         {
-            rankNum = 99;
+            rankNum = ConstData.CONST_MAX_RANK;
         }
         PlayerPrefs.SetInt(DataKey.DATAKEY_INT_PLAYER_RANK, rankNum);
 
