@@ -25,17 +25,17 @@ public class RoomTouchDelegate : MonoBehaviour {
         _number = num;
         // Centre of the covered slots: width 3 starting at num adds 1 slot width.
         float posX = ConstData.POS_X_START_FLOOR + ConstData.SIZE_WIDTH_FLOOR * (num + (width - 1 )/ 2f);
-        float posZ = -8.9f;
-        float posY = num * 0.5f + 1f;
+        float posY = -8.9f;
+        float offsetX = num * 0.5f + 1f;
         if(width == 2){
-            posY = posY / 2f;
-            posY += (num - 1) * 0.25f - 0.5f;
+            offsetX = offsetX / 2f;
+            offsetX += (num - 1) * 0.25f - 0.5f;
         }else if(width == 3){
-            posY += 0.5f;
+            offsetX += 0.5f;
         }
-        // A per-width tweak; posY is added to X and the Y output is a fixed depth.
-        posX = posX + posY;
-        return new Vector2(posX,posZ);
+        // A per-width tweak; offsetX is added to X and the Y output is a fixed depth.
+        posX = posX + offsetX;
+        return new Vector2(posX,posY);
     }
     /// <summary>
     /// Splits the floor's on-screen width into NUM_FLOOR_SPLIT equal slots; -1 when the tap lies
@@ -47,13 +47,13 @@ public class RoomTouchDelegate : MonoBehaviour {
         UnityEngine.Debug.Log("RX:" + rect.sizeDelta.x + " RY:" + rect.sizeDelta.y);
         UnityEngine.Debug.Log("SX:" + scale.x + " SY:" + scale.y);
         UnityEngine.Debug.Log("Click:" + click);
-        float kankaku = rect.sizeDelta.x * (float)scale.x / (float)NUM_FLOOR_SPLIT;
-        float startz = pos.x - rect.sizeDelta.x * (float)scale.x / 2f;
+        float slotWidth = rect.sizeDelta.x * scale.x / (float)NUM_FLOOR_SPLIT;
+        float startX = pos.x - rect.sizeDelta.x * scale.x / 2f;
         for(int i = 0; i < NUM_FLOOR_SPLIT; i++){
-            float tempPos1 = startz + (kankaku * i);
-            float tempPos2 = tempPos1 + kankaku;
+            float slotLeft = startX + (slotWidth * i);
+            float slotRight = slotLeft + slotWidth;
             // Inclusive edges, so a tap on a shared edge goes to the lower slot.
-            if(tempPos1 <= click.x && tempPos2 >= click.x ){
+            if(slotLeft <= click.x && slotRight >= click.x ){
                 return i;
             }
         }
