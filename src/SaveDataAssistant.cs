@@ -46,9 +46,9 @@ public class SaveDataAssistant
     {
         // Each save class gets its own file under persistentDataPath: the file name followed by
         // .json.
-        string logtxtPath = Application.persistentDataPath + "/" + fileName + ".json";
-        Debug.Log("ファイルパス:"+logtxtPath);
-        return logtxtPath;
+        string filePath = Application.persistentDataPath + "/" + fileName + ".json";
+        Debug.Log("ファイルパス:"+filePath);
+        return filePath;
     }
 
 }
