@@ -41,7 +41,7 @@ public class RankChangeOKButton : MonoBehaviour
 		//　現在ランクからのミッションセーブデータを作成
 		updateMissionSaveData(rank);
 		// 建物のためのデータ取得
-		int turn = updateBuildSaveData(rank);
+		int floorNum = updateBuildSaveData(rank);
 		// ランク更新
 		PlayerStats.InstancePlayerStats.rankReset(rank);
         PlayerPrefs.SetInt(DataKey.DATAKEY_INT_PLAYER_RANK, rank);
@@ -56,7 +56,7 @@ public class RankChangeOKButton : MonoBehaviour
 			Destroy(tr.gameObject);
 		}
 
-		_floorCreator.createAllFloor(turn);
+		_floorCreator.createAllFloor(floorNum);
 	}
 
 	// ミッションセーブデータ作成
@@ -73,8 +73,8 @@ public class RankChangeOKButton : MonoBehaviour
 			for(int j=0; j<mission.MissionList.Count; j++)
 			{
 				BaseMissionData miss = mission.MissionList[j] as BaseMissionData;
-				MissionSaveData.MissionData create =MissionSaveData.Instance.createMission(i+1,j,miss.MaxNum);
-				create.Clear=true;
+				MissionSaveData.MissionData savedMission =MissionSaveData.Instance.createMission(i+1,j,miss.MaxNum);
+				savedMission.Clear=true;
 			}
 		}
 		MissionSaveData.Instance.Save();
