@@ -50,26 +50,26 @@ public class ShopConfirmCounterButton : MonoBehaviour
 
         if( _sumText )
         {
-            int c_num = _counterOver.getCounterNum();
+            int counterNum = _counterOver.getCounterNum();
             
-            _sumText.updateSumText( c_num );
+            _sumText.updateSumText( counterNum );
         }
     }
 
     private void changeColor()
     {
-        int c_num = -1;
+        int overState = -1;
         
         if( _counterOver.ShopKind == ConstData.SHOP_KIND.PAWN )
         {
-            c_num =_counterOver.isEnoughItem( _tempData.ProductKind );
+            overState =_counterOver.isEnoughItem( _tempData.ProductKind );
         }
         else
         {
-            c_num = _counterOver.isOverBag( _tempData.ProductKind );
+            overState = _counterOver.isOverBag( _tempData.ProductKind );
         }
 
         // Red warns that the count is zero, over the bag limit, or more than the player owns.
-        _counterOver.changeCounterColor( ( ( c_num > 0 )? true: false ) );
+        _counterOver.changeCounterColor( ( ( overState > 0 )? true: false ) );
     }
 }
