@@ -92,7 +92,7 @@ public class SmithProductWindowCreator : BaseProductWindowCreator
 
         ToggleGroup group = parent.GetComponent<ToggleGroup>();
 
-        GameObject instPrefab = Instantiate( product, parent.transform ) as GameObject;
+        GameObject instPrefab = Instantiate( product, parent.transform );
 
         Text[] texts = instPrefab.GetComponentsInChildren<Text>();
         texts[0].text = name;

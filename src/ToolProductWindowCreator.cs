@@ -19,7 +19,7 @@ public class ToolProductWindowCreator : BaseProductWindowCreator
         int level = _productInfo.Level;
 
         // Tool kinds are assumed to be 0 to 4; tools of any other kind are never listed.
-        int toolKindMax = 5;
+        int toolKindMax = (int)ToolStats.ToolStatsKind.TOOL_MAX;
         for( int t = 0; t < toolKindMax; t++ )
         {
             for( int i = 0; i < gobjList.Count; i++ )
@@ -52,7 +52,7 @@ public class ToolProductWindowCreator : BaseProductWindowCreator
                     continue;
                 }
 
-                GameObject instPrefab = Instantiate( product, parent.transform ) as GameObject;
+                GameObject instPrefab = Instantiate( product, parent.transform );
 
                 Text[] texts = instPrefab.GetComponentsInChildren<Text>();
                 texts[0].text = itemStats.Name;

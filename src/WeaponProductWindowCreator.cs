@@ -44,7 +44,7 @@ public class WeaponProductWindowCreator : BaseProductWindowCreator
                     continue;
                 }
 
-                GameObject instPrefab = Instantiate( product, parent.transform ) as GameObject;
+                GameObject instPrefab = Instantiate( product, parent.transform );
 
                 Text[] texts = instPrefab.GetComponentsInChildren<Text>();
                 texts[0].text = wStats.Name;
