@@ -69,14 +69,14 @@ public class ToolBagList : MultipleItemBagList
 
         for(int i=0;i< list.Count;i++)
         {
-            var b = list[i];
+            var bagItem = list[i];
 
-            if(b==null)
+            if(bagItem==null)
             {
                 continue;
             }
 
-            var item = b.ItemObject;
+            var item = bagItem.ItemObject;
 
             if (item == null)
             {

@@ -68,14 +68,14 @@ public class WeaponBagList : EquipmentBagList
 
         for (int i = 0; i < list.Count; i++)
         {
-            var b = list[i];
+            var bagItem = list[i];
 
-            if (b == null)
+            if (bagItem == null)
             {
                 continue;
             }
 
-            var obj = b.ItemObject;
+            var obj = bagItem.ItemObject;
 
             if (obj == null)
             {
@@ -89,7 +89,7 @@ public class WeaponBagList : EquipmentBagList
                 continue;
             }
 
-            if (itemInfo.Name == checkName && b.Durable == durable)
+            if (itemInfo.Name == checkName && bagItem.Durable == durable)
             {
                 return i;
             }
