@@ -61,10 +61,10 @@ public class ShopProductKindTabButton : MonoBehaviour {
 	/// </summary>
 	private void allDeletePrefab(){
 		for(int i=0;i < _prefabParentList.Count;i++){
-			foreach(Transform ob in  _prefabParentList[i].transform){
+			foreach(Transform child in  _prefabParentList[i].transform){
 				// Destroy takes effect at the end of the frame, so the old items are still
 				// children while createProducts runs.
-				Destroy(ob.gameObject);
+				Destroy(child.gameObject);
 			}
 		}
 	}

@@ -7,11 +7,11 @@ public class WindowContentDelete : MonoBehaviour
 {
     private void OnDisable()
     {
-        foreach( Transform temp in gameObject.transform )
+        foreach( Transform child in gameObject.transform )
         {
             // Destroy runs at the end of the frame, so changing the children while iterating over
             // them is allowed here.
-            Destroy( temp.gameObject );
+            Destroy( child.gameObject );
         }
     }
 }
