@@ -17,7 +17,7 @@ public class BaseShopConfirmOKButton : MonoBehaviour
 
     protected VisibleGameObject _visible;
 
-    public ConstData.SHOP_KIND ShopnKind
+    public ConstData.SHOP_KIND ShopKind
     {
         get
         {

@@ -46,7 +46,7 @@ public class ShopConfirmPaymentSum : MonoBehaviour
 
         // Pawn pays the player: half the value per unit, truncated before multiplying (value 15,
         // count 3 gives 7*3 = 21), and never red.
-        if( _okButton && _okButton.ShopnKind == ConstData.SHOP_KIND.PAWN )
+        if( _okButton && _okButton.ShopKind == ConstData.SHOP_KIND.PAWN )
         {
             color = "White";
             _sumText.text = ( (int)( _productValue / 2f ) * num ).ToString();
