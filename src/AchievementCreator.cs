@@ -70,7 +70,7 @@ public class AchievementCreator : MonoBehaviour
                 createAchieveData( dataInstance,
                                     lData.Discription,
                                     lData.PresentNum,
-                                    lData.PresetnObject
+                                    lData.PresentObject
                                  );
 
                 createAchieveClear( dataInstance, sData.Clear, sData.GetPresent, lData.PresentKind );

@@ -62,7 +62,7 @@ public class AchievementDataButton : MonoBehaviour
         }
         else
         {
-            GameObject objProd = _tempData.AchieveData.PresetnObject;
+            GameObject objProd = _tempData.AchieveData.PresentObject;
 
             Debug.Log("Obj:" + objProd + "プレゼントもの:"  + changeItemKind( kind ) + " 個数:" + num);
 

@@ -82,7 +82,7 @@ public class AchievementList : ScriptableObject
         /// <summary>
         /// Null means a coin reward; the creator then shows the amount instead of an item name.
         /// </summary>
-        public GameObject PresetnObject
+        public GameObject PresentObject
         {
             get{return _presentObj;}
         }
