@@ -168,10 +168,10 @@ public class PlayerStats : MonoBehaviour
     void Update()
     {
         //ゲーム中に回復する処理
-        HPHealingUpadate();
+        HPHealingUpdate();
     }
 
-    void HPHealingUpadate()
+    void HPHealingUpdate()
     {
         // Writes the current time and HP every frame so the most recent values are there when
         // offline time is measured on the next start or resume.
