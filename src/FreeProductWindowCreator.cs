@@ -66,7 +66,7 @@ public class FreeProductWindowCreator : BaseProductWindowCreator
 		Toggle toggle = prod.GetComponent<Toggle>();
 		toggle.group = tg;
 
-		SaleProductToggleButton but = prod.GetComponent<SaleProductToggleButton>();;
+		SaleProductToggleButton but = prod.GetComponent<SaleProductToggleButton>();
 		but.TempData = _productInfo.TempData.GetComponent<ProductTempData>();
 		but.Owner = _productInfo.OwnerSerif;
         but.ProductKind = _productInfo.ItemKind; 
