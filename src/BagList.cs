@@ -389,7 +389,7 @@ public abstract class MultipleItemBagList : BagList
             return false;
         }
 
-        var existIndex = isExistItem(index);
+        var existIndex = searchBagIndex(index);
 
         var heldNum = 0;
         //存在しているならその分の数をプラスして保たれた値を取得
@@ -433,7 +433,7 @@ public abstract class MultipleItemBagList : BagList
 
         Debug.Log("addMultipleItem:itemIndex:" + index);
 
-        var existIndex = isExistItem(index);
+        var existIndex = searchBagIndex(index);
 
         Debug.Log("addMultipleItem:existIndex:" + existIndex);
 
@@ -487,7 +487,7 @@ public abstract class MultipleItemBagList : BagList
         }
 
         //現在の鞄のアイテムのインデックス
-        var bagIndex = isExistItem(index);
+        var bagIndex = searchBagIndex(index);
         if (bagIndex == -1)
         {
             return;
@@ -541,7 +541,7 @@ public abstract class MultipleItemBagList : BagList
     /// Linear search by master-list index that returns the bag position or -1. Relies on there
     /// being one entry per index.
     /// </summary>
-    private int isExistItem(int itemIndex)
+    private int searchBagIndex(int itemIndex)
     {
         for (int i = 0; i < _list.Count; i++)
         {
