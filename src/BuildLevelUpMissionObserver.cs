@@ -31,7 +31,7 @@ public class BuildLevelUpMissionObserver : MonoBehaviour {
                 continue;
             }
             LevelUpMissionData levelUpMission = (LevelUpMissionData)mission;
-            int level = isClearLevelMission(levelUpMission.DetailKind,levelUpMission.TargetLevel,data.Num);
+            int level = getClearLevel(levelUpMission.DetailKind,levelUpMission.TargetLevel,data.Num);
             if(level != -1){
                 _missionClear.gameObject.SetActive(true);
                 bool isEvolve = _missionClear.updateLevelUpClear(levelUpMission.DetailKind,level);
@@ -42,7 +42,7 @@ public class BuildLevelUpMissionObserver : MonoBehaviour {
         }
     }
     //部屋の種類を条件に目標のレベルを達成しているかの判定
-    private int isClearLevelMission(ConstData.ROOM_KIND roomKind,int level,int counted){
+    private int getClearLevel(ConstData.ROOM_KIND roomKind,int level,int counted){
         // Floors in save data are one-based, hence floor + 1.
         int floorCount = PlayerPrefs.GetInt(DataKey.DATAKEY_INT_MANSION_FLOOR);
         for(int floor = 0; floor < floorCount; floor++){
