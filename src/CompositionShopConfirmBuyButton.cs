@@ -39,8 +39,8 @@ public class CompositionShopConfirmBuyButton :BaseShopConfirmOKButton {
             // removeItem takes one piece of equipment a call, so equipment is removed Num times.
             int times = (kind == ConstData.ITEM_KIND.WEAPON || kind == ConstData.ITEM_KIND.ARMOR) ? data.Num : 1;
             for(int n = 0; n < times; n++) {
-                int index = _bagHandler.getMinDurableEquipmentItem(data.Material, kind);
-                changeEquipInventory(kind, _bagHandler.removeItem(data.Material, kind, data.Num, index));
+                int minDurable = _bagHandler.getMinDurableEquipmentItem(data.Material, kind);
+                changeEquipInventory(kind, _bagHandler.removeItem(data.Material, kind, data.Num, minDurable));
             }
         }
 
